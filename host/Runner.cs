@@ -42,8 +42,9 @@ public static class Runner {
 		return found.Count == 1 ? found[0] : null;
 	}
 
-	// An NGUI click: OnPress(true), OnPress(false) and OnClick to the object's scripts, then its UIButton handlers.
+	// An NGUI click, inside a frame after its Start calls: OnPress(true), OnPress(false) and OnClick to the object's scripts, then its UIButton handlers.
 	public static bool Click(string path) {
+		Engine.Step();
 		GameObject g = FindActive(path);
 		if (g == null) return false;
 		g.SendMessage("OnPress", true);

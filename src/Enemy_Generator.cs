@@ -290,9 +290,9 @@ public class Enemy_Generator : MonoBehaviour {
 	//This function determines weather a cube with [%rowNumber%][%columnNumber%] is in the borders of the board or not
 	bool IsAtBorder	(int rowNumber,int columnNumber)
 	{
-			if(rowNumber+1 < 0 && rowNumber +1 >= Level_Generation.CubeArray.GetLength(0) ) return false;
-			if(columnNumber+1 < 0 && columnNumber +1 >= Level_Generation.CubeArray.GetLength(1) ) return false;
-			if(columnNumber-1 < 0 && columnNumber -1 >= Level_Generation.CubeArray.GetLength(1) ) return false;
+			if(rowNumber+1 < 0 || rowNumber +1 >= Level_Generation.CubeArray.GetLength(0) ) return false;
+			if(columnNumber+1 < 0 || columnNumber +1 >= Level_Generation.CubeArray.GetLength(1) ) return false;
+			if(columnNumber-1 < 0 || columnNumber -1 >= Level_Generation.CubeArray.GetLength(1) ) return false;
 			
 			if(rowNumber % 2 == 0)
 			{

@@ -106,16 +106,17 @@ public class GridManager_Zen : MonoBehaviour
 
 
                 // Dictionary.Add throws on a duplicate key, so rowCount must never be reset
-                // without also clearing these dictionaries.
+                // without also clearing these dictionaries. EnemyVaules is set, not added: an enemy
+                // that hopped past the newest row may already have written this key.
                 GridValues.Add(rowCount.ToString() + "," + i.ToString(), _cubeValue);
                 GridObjects.Add(rowCount.ToString() + "," + i.ToString(), _cube);
                 if (_cubeValue == 1)
                 {
-                    EnemyVaules.Add(rowCount.ToString() + "," + i.ToString(), 50);
+                    EnemyVaules[rowCount.ToString() + "," + i.ToString()] = 50;
                 }
                 else 
                 {
-                	EnemyVaules.Add(rowCount.ToString() + "," + i.ToString(), _cubeValue);
+                	EnemyVaules[rowCount.ToString() + "," + i.ToString()] = _cubeValue;
                 }
                 _cube.GetComponent<Cube_Zen>().AssignMaterials(_cubeValue);
             }

@@ -133,9 +133,7 @@ public class Level_Generation : MonoBehaviour {
 	}
 	
 	void	IntialAnimation(){
-		for(int i= lastRow;i>=0;i--){
-				// The inner loop indexes columns with lastRow, so it reads outside the array
-				// whenever lastRow is at least the column count.
+		for(int i= CubeArray.GetLength(1)-1;i>=0;i--){
 				if(CubeArray[startAnimYpos,i]==1){
 						Cube_ObjectArray[startAnimYpos,i].GetComponent<Cube>().StartAnimation(borderElements);
 				}

@@ -84,7 +84,7 @@ public class PopUp : MonoBehaviour {
 			ContinueButton.gameObject.SetActive(false);
 			break;
 		case 2:
-			isContinueButton=false;
+			isContinueButton=true;
 			bg.height=296;
 			mainText.gameObject.SetActive(false);
 			YesButtonObject.gameObject.SetActive(false);

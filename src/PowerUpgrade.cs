@@ -80,7 +80,7 @@ public class PowerUpgrade : MonoBehaviour
         }
         else
         {
-            frostBlastCoinsLabel.text = shiledPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)].ToString() + " Coins";
+            frostBlastCoinsLabel.text = frostBlastPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)].ToString() + " Coins";
         }
 
         frostBlastPowerBar.fillAmount = PlayerPrefs.GetInt("FrostBlastPower", 1) / 5F;
@@ -92,12 +92,12 @@ public class PowerUpgrade : MonoBehaviour
         {
             return;
         }
-        if (PlayerPrefs.GetInt("Coins", 10000) < shiledPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)])
+        if (PlayerPrefs.GetInt("Coins", 10000) < frostBlastPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)])
         {
             ShowBuyScreen();
 			return;
         }
-        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - shiledPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)]);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - frostBlastPowerCoins[PlayerPrefs.GetInt("FrostBlastPower", 1)]);
         PlayerPrefs.SetInt("FrostBlastPower", PlayerPrefs.GetInt("FrostBlastPower", 1) + 1);
         _storeScreen.UpdateCoinLabel();
 		setFrostBlastBar();
@@ -111,7 +111,7 @@ public class PowerUpgrade : MonoBehaviour
         }
         else
         {
-            seedsCoinsLabel.text = shiledPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)].ToString() + " Coins";
+            seedsCoinsLabel.text = seedsPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)].ToString() + " Coins";
         }
 
         seedsPowerBar.fillAmount = PlayerPrefs.GetInt("SeedsPower", 1) / 5F;
@@ -123,12 +123,12 @@ public class PowerUpgrade : MonoBehaviour
         {
             return;
         }
-        if (PlayerPrefs.GetInt("Coins", 10000) < shiledPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)])
+        if (PlayerPrefs.GetInt("Coins", 10000) < seedsPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)])
         {
             ShowBuyScreen();
 			return;
         }
-        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - shiledPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)]);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - seedsPowerCoins[PlayerPrefs.GetInt("SeedsPower", 1)]);
         PlayerPrefs.SetInt("SeedsPower", PlayerPrefs.GetInt("SeedsPower", 1) + 1);
         _storeScreen.UpdateCoinLabel();
 		setSeedsBar();
@@ -142,7 +142,7 @@ public class PowerUpgrade : MonoBehaviour
         }
         else
         {
-            teleportCoinsLabel.text = shiledPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)].ToString() + " Coins";
+            teleportCoinsLabel.text = teleportPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)].ToString() + " Coins";
         }
 
         teleportPowerBar.fillAmount = PlayerPrefs.GetInt("TeleportPower", 1) / 5F;
@@ -154,12 +154,12 @@ public class PowerUpgrade : MonoBehaviour
         {
             return;
         }
-        if (PlayerPrefs.GetInt("Coins", 10000) < shiledPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)])
+        if (PlayerPrefs.GetInt("Coins", 10000) < teleportPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)])
         {
             ShowBuyScreen();
 			return;
         }
-        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - shiledPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)]);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - teleportPowerCoins[PlayerPrefs.GetInt("TeleportPower", 1)]);
         PlayerPrefs.SetInt("TeleportPower", PlayerPrefs.GetInt("TeleportPower", 1) + 1);
         _storeScreen.UpdateCoinLabel();
 		setTeleportBar();
@@ -173,7 +173,7 @@ public class PowerUpgrade : MonoBehaviour
         }
         else
         {
-            watchCoinsLabel.text = shiledPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)].ToString() + " Coins";
+            watchCoinsLabel.text = watchPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)].ToString() + " Coins";
         }
 
         watchPowerBar.fillAmount = PlayerPrefs.GetInt("WatchPower", 1) / 5F;
@@ -185,12 +185,12 @@ public class PowerUpgrade : MonoBehaviour
         {
             return;
         }
-        if (PlayerPrefs.GetInt("Coins", 10000) < shiledPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)])
+        if (PlayerPrefs.GetInt("Coins", 10000) < watchPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)])
         {
             ShowBuyScreen();
 			return;
         }
-        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - shiledPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)]);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - watchPowerCoins[PlayerPrefs.GetInt("WatchPower", 1)]);
         PlayerPrefs.SetInt("WatchPower", PlayerPrefs.GetInt("WatchPower", 1) + 1);
         _storeScreen.UpdateCoinLabel();
 		setWatchBar();
@@ -204,7 +204,7 @@ public class PowerUpgrade : MonoBehaviour
         }
         else
         {
-            rocketCoinsLabel.text = shiledPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)].ToString() + " Coins";
+            rocketCoinsLabel.text = rocketPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)].ToString() + " Coins";
         }
 
         rocketPowerBar.fillAmount = PlayerPrefs.GetInt("RocketPower", 1) / 5F;
@@ -216,12 +216,12 @@ public class PowerUpgrade : MonoBehaviour
         {
             return;
         }
-        if (PlayerPrefs.GetInt("Coins", 10000) < shiledPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)])
+        if (PlayerPrefs.GetInt("Coins", 10000) < rocketPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)])
         {
             ShowBuyScreen();
 			return;
         }
-        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - shiledPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)]);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) - rocketPowerCoins[PlayerPrefs.GetInt("RocketPower", 1)]);
         PlayerPrefs.SetInt("RocketPower", PlayerPrefs.GetInt("RocketPower", 1) + 1);
         _storeScreen.UpdateCoinLabel();
 		setRocketBar();

@@ -11,13 +11,18 @@ public abstract class GameTest : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	protected GameTest() {
-		if (!registered) { Scenes.RegisterAll(); registered = true; }
+		if (!registered) { Scenes.RegisterAll(); Application.RegisterScene("Blank", 99, () => { }); registered = true; }
 		Application.persistentDataPath = folder;
 		Time.timeScale = 1;
+		Application.isQuitting = false;
 		UnityEngine.Random.seed = 1;
 		Engine.Exceptions.Clear();
+		Heyzap.HeyzapAds.ResetForTest();
+		Prime31.IAP.ResetForTest();
 	}
+	// The test's scene ends before its folder goes, so the next test starts from a blank scene.
 	public void Dispose() {
+		Runner.Start("Blank");
 		if (Directory.Exists(folder)) Directory.Delete(folder, true);
 	}
 	protected static void Load(string scene) { Runner.Start(scene); }

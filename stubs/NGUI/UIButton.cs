@@ -26,8 +26,19 @@ public class UIButton : MonoBehaviour
 			Debug.Log("[UIButton] click on " + name + " ignored: collider disabled");
 			return false;
 		}
+		// As in the engine, a handler's exception is logged and recorded, and the game goes on.
 		foreach (Action a in onClick.ToArray())
-			a();
+		{
+			try
+			{
+				a();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				Engine.Exceptions.Add(e);
+			}
+		}
 		return true;
 	}
 }

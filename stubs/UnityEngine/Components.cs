@@ -56,7 +56,7 @@ namespace UnityEngine {
 		bool playing;
 		float startedAt;
 		// Every clip started here, oldest first, with PlayOneShot's and Play's alike.
-		public readonly List<AudioClip> played = new List<AudioClip>();
+		public List<AudioClip> played { get; private set; } = new List<AudioClip>();
 		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } }
 		public void Play() { if (clip != null) played.Add(clip); playing = true; startedAt = Time.realtimeSinceStartup; }
 		public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c); }
@@ -64,6 +64,7 @@ namespace UnityEngine {
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
 		internal override void OnEngineEnable() { if (playOnAwake && enabled && clip != null && !playing) Play(); }
+		internal override void ResetForClone() { base.ResetForClone(); played = new List<AudioClip>(); playing = false; }
 	}
 
 	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
@@ -84,7 +85,7 @@ namespace UnityEngine {
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 	public class Animation : Behaviour {
-		readonly List<AnimationState> states = new List<AnimationState>();
+		List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
@@ -121,6 +122,10 @@ namespace UnityEngine {
 			}
 		}
 		internal override void OnEngineEnable() { if (playAutomatically && clip != null && !isPlaying) Play(); }
+		internal override void ResetForClone() {
+			base.ResetForClone();
+			states = states.ConvertAll(s => new AnimationState { clip = s.clip, name = s.name, speed = s.speed, wrapMode = s.wrapMode });
+		}
 	}
 
 	public class Camera : Behaviour {

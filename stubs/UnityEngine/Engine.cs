@@ -161,8 +161,9 @@ namespace UnityEngine {
 				StopCoroutines(mb, x => true);
 				CancelInvoke(mb, null);
 			}
+			// Removed by reference: a destroyed component equals every destroyed object, the Transform included.
+			if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
 			c.destroyed = true;
-			if (!(c is Transform)) c.gameObject.components.Remove(c);
 		}
 
 		internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation) {

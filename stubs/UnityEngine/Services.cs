@@ -139,13 +139,13 @@ namespace UnityEngine {
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static string pending;
-		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-host");
+		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "game-host");
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; private set; }
 		public static int loadedLevel { get; private set; }
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting { get; set; }
 		public static readonly List<string> openedURLs = new List<string>();
 
 		// The host registers each scene builder under the scene's name and index in the build.

@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : GameTest {
+	public LevelTests() {
+		Heyzap.HeyzapAds.ResetForTest();
+		PowerUpManager.enemyPowerSpeed = 1;
+	}
+
+	static string Label(string path) { GameObject g = Runner.FindActive(path); return g == null ? null : g.GetComponent<UILabel>().text; }
+	static void WaitFor(Func<bool> done, float seconds) {
+		for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
+		Assert.True(done());
+	}
+	// Loads the level, skips the power-up shop and waits for the player to land on the start cube (+12).
+	internal static void Play(string scene, string power = "Skip") {
+		Load(scene);
+		Engine.Step();
+		Runner.Click("PowerUpSelection/" + power);
+		WaitFor(() => Label("GameUI/Score") == "12", 10);
+		Assert.Empty(Engine.Exceptions);
+	}
+	internal static void Hop(params string[] keys) {
+		foreach (string k in keys) {
+			Runner.Click("Keys/" + k);
+			Runner.Wait(0.4f);
+		}
+	}
+	static void NoEnemies() { Find<Enemy_Generator>("EnemyGenerator").enabled = false; }
+	static void OnlyEnemy(string name) {
+		Enemy_Generator g = Find<Enemy_Generator>("EnemyGenerator");
+		g.EnemyObj = Array.FindAll(g.EnemyObj, e => e.name == name);
+	}
+	static List<GameObject> Named(string name) { return Engine.Live().FindAll(g => g.name == name); }
+	static List<GameObject> Cubes() { return Engine.Live().FindAll(g => g.GetComponent<Cube>() != null); }
+	static Player Hero() { return UnityEngine.Object.FindObjectOfType<Player>(); }
+	// The path from the start cube 0,2 of Space_1 (rows 0-2, columns 2-3) to each of its cubes.
+	static readonly Dictionary<string, string[]> Space1Path = new Dictionary<string, string[]> {
+		{ "0,2", new string[0] }, { "1,2", new[] { "Down" } }, { "1,3", new[] { "Right" } },
+		{ "0,3", new[] { "Right", "Up" } }, { "2,2", new[] { "Right", "Down" } }, { "2,3", new[] { "Right", "Right" } },
+	};
+	static readonly string[] ClearSpace1 = { "Right", "Up", "Down", "Right", "Left", "Down", "Left" };
+
+	[Fact]
+	public void PowerSelectionBuysAPowerOrAsksForCoinsThenTheBoardDropsIn() {
+		PlayerPrefs.SetInt("Coins", 25);
+		Load("Space_1");
+		Engine.Step();
+		Runner.Click("PowerUpSelection/Rocket");
+		Assert.StartsWith("Sorry you don", Label("PopUp/Text"));
+		Assert.True(Find<TweenScale>("CoinsLabel").enabled);
+		Runner.Click("PopUp/No");
+		Runner.Click("PowerUpSelection/Shield");
+		Assert.Equal("15", Label("CoinsLabel"));
+		Assert.Equal(15, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("ShieldIcon", Find<PowerUpManager>("PowerUpManager")._powerUpButton.GetComponent<UITexture>().mainTexture.name);
+		Runner.Wait(1.1f + 2.1f);
+		Assert.Null(Runner.FindActive("PowerUpSelection"));
+		// The lowest row drops in first, row 0 last.
+		Assert.True(GameObject.Find("2,2").transform.position.y < 40);
+		Assert.Equal(50, GameObject.Find("0,2").transform.position.y);
+		WaitFor(() => Label("GameUI/Score") == "12", 3);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ArrowKeysHopDiagonallyPressingCubesAndHoppingOffEndsTheRun() {
+		Play("Space_1");
+		NoEnemies();
+		Assert.Null(Runner.FindActive("PowerButton"));
+		foreach (GameObject c in Cubes()) Assert.Equal(c.GetComponent<Cube>().cubeFinalPos, c.transform.position);
+		Hop("Right");
+		Assert.Equal("24", Label("GameUI/Score"));
+		Assert.Equal("1,3", Hero().transform.parent.parent.name);
+		Hop("Up");
+		Assert.Equal("36", Label("GameUI/Score"));
+		Hop("Up");
+		Assert.Null(Hero().transform.parent);
+		Runner.Wait(2.1f);
+		Assert.Equal("Game Over", Label("GameOverMenu/Header"));
+		Assert.True(Hero().transform.position.y < -5);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ClearingALevelShowsTheWinPopupSavesStarsAndNextOpensTheNextLevel() {
+		PlayerPrefs.SetString("CurrentLevelName", "Space_1");
+		Play("Space_1");
+		NoEnemies();
+		Hop(ClearSpace1);
+		Runner.Wait(0.5f);
+		// The player's cube zoomed to the camera with the player on it; the others fell and are gone.
+		GameObject cube = Assert.Single(Cubes());
+		Assert.Equal(cube.transform, Hero().transform.parent);
+		Assert.Equal(GameObject.Find("ZoomPosition").transform.position, cube.transform.position);
+		Runner.Wait(1.6f);
+		Assert.Equal("Level Cleared", Label("GameOverMenu/Header"));
+		Assert.Equal(PlayerPrefs.GetInt("Score").ToString(), Label("GameOverMenu/Score"));
+		Assert.True(PlayerPrefs.GetInt("Score") >= 72);
+		Assert.NotNull(Runner.FindActive("Star3"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Space_1_starts"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Space_2_unlock"));
+		Runner.Click("Next");
+		Assert.Equal("Space_2", Application.loadedLevelName);
+		Assert.Equal("Space_2", PlayerPrefs.GetString("CurrentLevelName"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// After a world's 5th level the next world's first is unlocked and Next opens the world menu.
+	[Fact]
+	public void ClearingAWorldsFifthLevelUnlocksTheNextWorldAndNextOpensTheWorldMenu() {
+		PlayerPrefs.SetString("CurrentLevelName", "Space_5");
+		Play("Space_5");
+		NoEnemies();
+		Hop("Right", "Up", "Down", "Right", "Down", "Left", "Down", "Up", "Left");
+		Runner.Wait(2.1f);
+		Assert.Equal("Level Cleared", Label("GameOverMenu/Header"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Villege_1_unlock"));
+		Runner.Click("Next");
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal("WorldMenu", MainMenu.ScreenName);
+	}
+
+	// Every story level's board drops in and play starts on its start cube.
+	[Fact]
+	public void EveryLevelLoadsItsBoardAndStartsPlay() {
+		for (int w = 0; w < Build.Worlds.Length; w++)
+			for (int n = 1; n <= 5; n++) {
+				Play(LevelScene.SceneName(w, n));
+				Assert.Equal(Level_Generation.CubeNames.Count, Cubes().Count);
+			}
+	}
+
+	[Fact]
+	public void EnemiesDropInCostHeartsAndAtNoHeartsTheGameIsOver() {
+		Play("Beach_1");
+		OnlyEnemy("Buster");
+		// A Buster drops onto the player's cube every gap and squashes the player: a heart lost, flattened and held.
+		WaitFor(() => Runner.FindActive("Heart3") == null, 8);
+		Assert.Equal(0.1f, Hero().transform.localScale.y, 3);
+		Transform cube = Hero().transform.parent;
+		Hop("Right");
+		Assert.Equal(cube, Hero().transform.parent);
+		WaitFor(() => Label("GameOverMenu/Header") == "Game Over", 20);
+		Assert.Null(Runner.FindActive("Heart1"));
+		Assert.Single(Named("DeadParticle(Clone)"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void CoinsDropOntoCubesTouchingOneCountsItAndTheOthersBlinkAway() {
+		PlayerPrefs.SetInt("Coins", 7);
+		Play("Space_1");
+		NoEnemies();
+		WaitFor(() => Named("Coin(Clone)").Count == 1, 2);
+		Runner.Wait(1);
+		string[] path = Space1Path[Named("Coin(Clone)")[0].transform.parent.parent.name];
+		Hop(path);
+		Assert.Equal("1", Label("GameUI/Coins"));
+		Assert.Equal((12 * (1 + path.Length) + 5).ToString(), Label("GameUI/Score"));
+		Assert.Equal(8, PlayerPrefs.GetInt("Coins"));
+		// The next coin away from the player blinks after 4 s and is gone about 2.25 s later.
+		WaitFor(() => Named("Coin(Clone)").Exists(c => c.transform.parent.parent != Hero().transform.parent.parent), 12);
+		GameObject coin = Named("Coin(Clone)").Find(c => c.transform.parent.parent != Hero().transform.parent.parent);
+		Runner.Wait(4.1f);
+		Assert.False(coin.GetComponent<Renderer>().enabled);
+		Runner.Wait(2.3f);
+		Assert.False(coin);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Theory]
+	[InlineData("Shield", "ShieldPower", 1)]
+	[InlineData("FrostBlast", "FrostBlastPower", 0)]
+	[InlineData("Seeds", "SeedsPower", 0)]
+	[InlineData("Teleport", "TeleportPower", 0)]
+	[InlineData("Watch", "WatchPower", 1)]
+	[InlineData("Rocket", "RocketPower", 1)]
+	public void ADoubleTapFiresTheArmedPowerScaledByItsUpgrade(string power, string upgrade, int level) {
+		PlayerPrefs.SetInt("Coins", 100);
+		PlayerPrefs.SetInt(upgrade, level);
+		Play("Space_1", power);
+		NoEnemies();
+		if (power == "FrostBlast") Hop("Right");
+		Transform cube = Hero().transform.parent.parent;
+		Runner.Tap();
+		Runner.Tap();
+		switch (power) {
+			case "Shield":
+				Runner.Wait(5.8f);
+				Assert.NotNull(Runner.FindActive("Shield"));
+				Runner.Wait(0.3f);
+				Assert.Null(Runner.FindActive("Shield"));
+				break;
+			case "FrostBlast":
+				// Facing right-down from 1,3: the player's cube and the next one on the line, 2,3.
+				Assert.Equal(new[] { "1,3", "2,3" }, Named("FreezeBlastParticle(Clone)").ConvertAll(p => Near(p.transform.position)).OrderBy(n => n));
+				break;
+			case "Seeds":
+				Assert.NotNull(Runner.FindActive("Grass(Clone)"));
+				Runner.Wait(0.5f);
+				Assert.NotEqual(cube, Hero().transform.parent.parent);
+				Runner.Wait(3.2f);
+				Assert.Null(Runner.FindActive("Grass(Clone)"));
+				break;
+			case "Teleport":
+				Assert.Equal(2, Named("TeleportParticle(Clone)").Count);
+				Runner.Wait(2.5f);
+				Assert.NotEqual(cube, Hero().transform.parent.parent);
+				Assert.Equal(Vector3.one, Hero().transform.localScale);
+				break;
+			case "Watch":
+				Assert.Equal(0.35f, PowerUpManager.enemyPowerSpeed);
+				Runner.Wait(9.8f);
+				Assert.Equal(0.35f, PowerUpManager.enemyPowerSpeed);
+				Runner.Wait(0.3f);
+				Assert.Equal(1f, PowerUpManager.enemyPowerSpeed);
+				break;
+			case "Rocket":
+				// Level 1: the neighbours 1,2 and 1,3 and one further cube on the line, 2,3.
+				Runner.Wait(2);
+				Assert.Equal("48", Label("GameUI/Score"));
+				break;
+		}
+		Assert.Empty(Engine.Exceptions);
+	}
+	// The name of the cube under a position.
+	static string Near(Vector3 p) {
+		return Cubes().Find(c => Mathf.Abs(c.transform.position.x - p.x) < 0.3f && Mathf.Abs(c.transform.position.z - p.z) < 0.3f).name;
+	}
+
+	[Fact]
+	public void PauseStopsTimeSavesTheTogglesAndItsButtonsWork() {
+		Play("Space_1");
+		NoEnemies();
+		Runner.Click("Pause");
+		Assert.Equal(0, Time.timeScale);
+		Runner.Click("Sound");
+		Runner.Click("Music");
+		Runner.Click("Control");
+		Assert.Equal(new[] { 0, 0, 1 }, new[] { PlayerPrefs.GetInt("Sound", 1), PlayerPrefs.GetInt("Music", 1), PlayerPrefs.GetInt("Control", 0) });
+		Assert.NotNull(Runner.FindActive("Sound/Off"));
+		Hop("Right");
+		Assert.Equal("12", Label("GameUI/Score"));
+		// Resume: the swipe control chosen in the pause menu applies.
+		Runner.Click("Resume");
+		Runner.Wait(1.1f);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Null(Runner.FindActive("Keys"));
+		Runner.Swipe(100, -100);
+		Runner.Wait(0.4f);
+		Assert.Equal("24", Label("GameUI/Score"));
+		Runner.Click("Pause");
+		Runner.Click("PauseMenu/Restart");
+		Assert.NotNull(Runner.FindActive("PowerUpSelection"));
+		Assert.Equal(1, Time.timeScale);
+		Play("Space_1");
+		Runner.Click("Pause");
+		Runner.Click("MainMenu");
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void GameOverShowsScoreAndCoinsSharesAndRestarts() {
+		PlayerPrefs.SetInt("Coins", 40);
+		Play("Space_1");
+		NoEnemies();
+		Hop("Up");
+		Runner.Wait(2.1f);
+		Assert.Equal("Game Over", Label("GameOverMenu/Header"));
+		Assert.Equal("12", Label("GameOverMenu/Score"));
+		Assert.Equal("40", Label("GameOverMenu/Coins"));
+		Assert.NotNull(Runner.FindActive("YouFailed"));
+		int shared = AndroidJavaObject.startedActivities.Count, achievements = Social.achievementsUIShown;
+		Runner.Click("Share");
+		Assert.Equal(shared + 1, AndroidJavaObject.startedActivities.Count);
+		Assert.StartsWith("I’m enjoying Marve!", (string)AndroidJavaObject.startedActivities[shared].Extra("EXTRA_TEXT"));
+		Runner.Click("Achievements");
+		Assert.Equal(achievements + 1, Social.achievementsUIShown);
+		Runner.Click("GameOverMenu/Restart");
+		Assert.Equal("Space_1", Application.loadedLevelName);
+		Assert.NotNull(Runner.FindActive("PowerUpSelection"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Theory]
+	[InlineData(0, 1)]
+	[InlineData(1, 0)]
+	public void FromTheFourthDeathAnInterstitialIsShownUnlessAdsAreRemoved(int removeAds, int shown) {
+		PlayerPrefs.SetInt("RemoveAds", removeAds);
+		Heyzap.HZInterstitialAd.SetAvailableForTest(true);
+		Play("Space_1");
+		AdManager.isPlayerDeathCounter = 3;
+		Hop("Up");
+		Assert.Equal(shown, Heyzap.HZInterstitialAd.ShownCount);
+	}
+
+	// Every third game over with a video available the video popup shows; Back, Continue and a watched
+	// video all lead to the game-over popup, and a completed video gives 20 coins.
+	[Theory]
+	[InlineData("Back", 40)]
+	[InlineData("Continue", 40)]
+	[InlineData("EarnVideo", 60)]
+	public void TheVideoPopupLeadsToTheGameOverPopup(string choice, int coins) {
+		PlayerPrefs.SetInt("Coins", 40);
+		PlayerPrefs.SetInt("VideoAdCount", 2);
+		Heyzap.HZIncentivizedAd.SetAvailableForTest(true, "incentivized_result_complete");
+		Play("Space_1");
+		NoEnemies();
+		Hop("Up");
+		Runner.Wait(2.1f);
+		Assert.Null(Runner.FindActive("GameOverMenu"));
+		Assert.NotNull(Runner.FindActive("PopUp/EarnVideo"));
+		if (choice == "Back") Runner.Key(KeyCode.Escape); else Runner.Click(choice);
+		Runner.Wait(1);
+		Assert.Equal("Game Over", Label("GameOverMenu/Header"));
+		Assert.Equal(coins, PlayerPrefs.GetInt("Coins"));
+		if (choice == "EarnVideo") Assert.Equal("60", Label("CoinsNumber"));
+		Runner.Click("GameOverMenu/Menu");
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	// A Froster picked at the board's edge (an odd row's column 0 here) must not end enemy spawning.
+	[Fact]
+	public void FrostersSpawnAndFireIceCubesOnABoardWithEdgeCubes() {
+		Play("Volcano_1");
+		OnlyEnemy("Froster");
+		int ice = 0;
+		for (int i = 0; i < 25 * 60 && Label("GameOverMenu/Header") == null; i++) {
+			Engine.Step();
+			ice = Math.Max(ice, GameObject.FindGameObjectsWithTag("ICECUBE").Length);
+		}
+		Assert.True(ice > 0);
+		Assert.Empty(Engine.Exceptions);
+	}
+}
