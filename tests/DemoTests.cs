@@ -4,7 +4,6 @@ using Xunit;
 
 public class DemoTests : GameTest {
 	public DemoTests() {
-		Heyzap.HeyzapAds.ResetForTest();
 		PowerUpManager.enemyPowerSpeed = 1;
 	}
 

@@ -6,7 +6,6 @@ using Xunit;
 
 public class LevelTests : GameTest {
 	public LevelTests() {
-		Heyzap.HeyzapAds.ResetForTest();
 		PowerUpManager.enemyPowerSpeed = 1;
 	}
 
@@ -322,6 +321,28 @@ public class LevelTests : GameTest {
 		if (choice == "EarnVideo") Assert.Equal("60", Label("CoinsNumber"));
 		Runner.Click("GameOverMenu/Menu");
 		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	// Each kind, alone in a world that has it, drops onto the board, then moves its own way (a Bomb blows up) and runs without a fault.
+	[Theory]
+	[InlineData("Blobster", "Space_5")] [InlineData("Ergan", "Villege_5")] [InlineData("Buster", "Beach_5")]
+	[InlineData("Fruza", "Snow_5")] [InlineData("Zeek", "Jungle_5")] [InlineData("Slicer", "Jungle_5")]
+	[InlineData("Bomb", "Desert_5")] [InlineData("Bob", "Cemetery_5")] [InlineData("Selubus", "Volcano_5")]
+	public void EachEnemyKindDropsInAndMoves(string kind, string scene) {
+		Play(scene);
+		OnlyEnemy(kind);
+		WaitFor(() => Named(kind + "(Clone)").Count > 0, 8);
+		GameObject enemy = Named(kind + "(Clone)")[0];
+		Runner.Wait(1.5f);
+		Vector3 landed = enemy.transform.position;
+		bool moved = false;
+		for (int i = 0; i < 15 * 60 && enemy && !moved; i++) {
+			Engine.Step();
+			moved = !enemy || Vector3.Distance(enemy.transform.position, landed) > 0.5f;
+		}
+		Assert.True(moved);
+		Runner.Wait(10);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	// A Froster picked at the board's edge (an odd row's column 0 here) must not end enemy spawning.
