@@ -9,7 +9,6 @@ public class AdManager : MonoBehaviour {
     {
         if (instance == null) instance = this;
 
-        isPlayerDeathCounter = 0;
         Heyzap.HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
         Heyzap.HZIncentivizedAd.Fetch("default");
         Heyzap.HZIncentivizedAd.SetDisplayListener(delegate(string adState, string adTag)

@@ -292,10 +292,13 @@ public class LevelTests : GameTest {
 	public void FromTheFourthDeathAnInterstitialIsShownUnlessAdsAreRemoved(int removeAds, int shown) {
 		PlayerPrefs.SetInt("RemoveAds", removeAds);
 		Heyzap.HZInterstitialAd.SetAvailableForTest(true);
-		Play("Space_1");
-		AdManager.isPlayerDeathCounter = 3;
-		Hop("Up");
-		Assert.Equal(shown, Heyzap.HZInterstitialAd.ShownCount);
+		// The count goes on across the levels loaded in between.
+		for (int death = 1; death <= 4; death++) {
+			Play("Space_1");
+			Hop("Up");
+			Runner.Wait(2);
+			Assert.Equal(death == 4 ? shown : 0, Heyzap.HZInterstitialAd.ShownCount);
+		}
 	}
 
 	// Every third game over with a video available the video popup shows; Back, Continue and a watched
