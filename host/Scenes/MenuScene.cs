@@ -34,6 +34,12 @@ public static class MenuScene {
 		B.Button("Characters", main.transform, main.CharacterButton);
 		B.Button("Options", main.transform, main.OptionButton);
 		B.Button("Store", main.transform, main.StoreButton);
+		// A spinning cube on the main menu, pressed and unpressed in turn: its outer and inner parts are children 0 and 1.
+		CubeMatrial spinner = B.Add<CubeMatrial>("SpinningCube", main.transform);
+		spinner.cubeDefault = B.Mat("CubeUnpressed");
+		spinner.cubePressed = B.Mat("CubePressed");
+		B.Go("Outer", spinner.transform).AddComponent<MeshRenderer>();
+		B.Go("Inner", spinner.transform).AddComponent<MeshRenderer>();
 
 		WorldMenu worlds = Screen<WorldMenu>("WorldMenu", root, out slide);
 		worlds.allTweenPositions = slide;
