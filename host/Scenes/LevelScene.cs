@@ -33,7 +33,7 @@ public static partial class LevelScene {
 
 		GameObject cam = B.Go("Main Camera", null, new Vector3(0, 0, -10));
 		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>().orthographic = true;
+		cam.AddComponent<Camera>();
 		CameraManager zoom = cam.AddComponent<CameraManager>();
 		zoom.enabled = false;
 		zoom.minOrthographic = 3;

@@ -11,9 +11,7 @@ namespace UnityEngine {
 	}
 	public class Texture2D : Texture {
 		public Texture2D(string name) : base(name) { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
-	public class Sprite : Object { }
 	public class TextAsset : Object {
 		public string text;
 		public TextAsset(string name, string text) { this.name = name; this.text = text; }
@@ -22,23 +20,22 @@ namespace UnityEngine {
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material(string name) { this.name = name; }
-		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 	}
 
 	public class Renderer : Component {
 		Material _material;
 		public bool enabled = true;
 		public Material material { get { return _material ?? (_material = new Material("Default")); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
 	}
 	public class MeshRenderer : Renderer { }
+	public class SpriteRenderer : Renderer { public Color color = Color.white; }
 	public class SkinnedMeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Color color = Color.white; public Sprite sprite; }
 
 	public class ParticleSystem : Component {
 		public bool isPlaying { get; private set; }
-		public bool playOnAwake = true;
+		public bool loop, playOnAwake = true;
+		public float volume = 1;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		internal override void OnEngineEnable() { if (playOnAwake) isPlaying = true; }
@@ -50,9 +47,8 @@ namespace UnityEngine {
 	}
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public bool loop, mute;
-		public bool playOnAwake = true;
-		public float volume = 1, pitch = 1;
+		public bool loop, playOnAwake = true;
+		public float volume = 1;
 		bool playing;
 		float startedAt;
 		// Every clip started here, oldest first, with PlayOneShot's and Play's alike.
@@ -77,11 +73,10 @@ namespace UnityEngine {
 	public class AnimationState {
 		public AnimationClip clip;
 		public string name;
-		public float speed = 1, time, weight = 1;
+		public float speed = 1, time;
 		public WrapMode wrapMode;
 		public bool enabled;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length == 0 ? 1 : time / length; } set { time = value * length; } }
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 	public class Animation : Behaviour {
@@ -96,11 +91,7 @@ namespace UnityEngine {
 			if (clip == null) clip = c;
 		}
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
-		public int GetClipCount() { return states.Count; }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		// The name of the clip playing now, or null.
-		public string playing { get { AnimationState s = states.Find(x => x.enabled); return s == null ? null : s.name; } }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name) {
 			AnimationState s = this[name];
@@ -110,9 +101,7 @@ namespace UnityEngine {
 			s.time = 0;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 		internal void Tick(float dt) {
 			foreach (AnimationState s in states) {
 				if (!s.enabled) continue;
@@ -129,15 +118,8 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		public float orthographicSize = 5, fieldOfView = 60;
-		public bool orthographic;
+		public float orthographicSize = 5;
 		public Color backgroundColor = Color.black;
-		public static Camera main {
-			get {
-				GameObject g = GameObject.FindGameObjectWithTag("MainCamera");
-				return g == null ? null : g.GetComponent<Camera>();
-			}
-		}
 	}
 
 	public struct Bounds {
@@ -161,6 +143,4 @@ namespace UnityEngine {
 		}
 	}
 	public class BoxCollider : Collider { }
-	public class SphereCollider : Collider { public float radius { get { return size.x / 2; } set { size = Vector3.one * value * 2; } } }
-	public class Rigidbody : Component { public bool isKinematic, useGravity; }
 }

@@ -185,7 +185,7 @@ namespace UnityEngine {
 		}
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
 			GameObject g = new GameObject(src.name);
-			g.tag = src.tag; g.layer = src.layer; g.activeSelfValue = src.activeSelfValue;
+			g.tag = src.tag; g.activeSelfValue = src.activeSelfValue;
 			map[src] = g;
 			map[src.transform] = g.transform;
 			g.transform.SetParentKeepLocal(parent);

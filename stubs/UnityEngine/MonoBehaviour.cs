@@ -33,9 +33,6 @@ namespace UnityEngine {
 			object r = Engine.Call(this, methodName, value == null ? new object[0] : new[] { value });
 			return Engine.StartCoroutine(this, r as IEnumerator, methodName);
 		}
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public static void print(object message) { Debug.Log(message); }

@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
 		public Type type;
@@ -36,7 +34,6 @@ namespace UnityEngine {
 
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.QueueDestroy(obj, t); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object Instantiate(Object original) {
 			if (original is Component) return ((Component)Instantiate(((Component)original).gameObject)).GetComponent(original.GetType());
@@ -60,7 +57,6 @@ namespace UnityEngine {
 		internal bool activeSelfValue = true;
 		internal bool isPrefab;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -82,7 +78,6 @@ namespace UnityEngine {
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value) {
 			if (value == activeSelfValue || destroyed) return;
@@ -118,20 +113,6 @@ namespace UnityEngine {
 			foreach (Component c in components) if (c is T && !c.destroyed) list.Add(c as T);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : Object {
-			List<GameObject> tree = new List<GameObject>();
-			transform.Collect(tree);
-			foreach (GameObject g in tree) { T c = g.GetComponent<T>(); if (c) return c; }
-			return null;
-		}
-		public T[] GetComponentsInChildren<T>() where T : Object { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Object {
-			List<GameObject> tree = new List<GameObject>();
-			transform.Collect(tree);
-			List<T> list = new List<T>();
-			foreach (GameObject g in tree) if (includeInactive || g.activeInHierarchy) list.AddRange(g.GetComponents<T>());
-			return list.ToArray();
-		}
 		internal IEnumerable<Component> Components { get { return components.ToArray(); } }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -139,7 +120,6 @@ namespace UnityEngine {
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public bool CompareTag(string t) { return tag == t; }
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
@@ -163,7 +143,6 @@ namespace UnityEngine {
 			foreach (GameObject g in Engine.Live()) if (g.activeInHierarchy && g.tag == tag) return g;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> list = new List<GameObject>();
 			foreach (GameObject g in Engine.Live()) if (g.activeInHierarchy && g.tag == tag) list.Add(g);
@@ -180,9 +159,6 @@ namespace UnityEngine {
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Object { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : Object { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Object { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Object { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Object { return go.GetComponentsInChildren<T>(includeInactive); }
 		public bool CompareTag(string t) { return go.tag == t; }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object arg) { go.SendMessage(method, arg); }
@@ -192,7 +168,6 @@ namespace UnityEngine {
 		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
 		public ParticleSystem particleSystem { get { return go.particleSystem; } }
-		public Camera camera { get { return go.camera; } }
 		// Called when the object becomes active or the component is added to an active object.
 		internal virtual void OnEngineEnable() { }
 		// What a copy made by Instantiate must not share with its original.

@@ -13,16 +13,13 @@ namespace UnityEngine {
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return frameTime; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
 		public static int frameCount { get; private set; }
-		static float levelStart;
 		internal static void Advance() {
 			frameCount++;
 			deltaTime = frameTime * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += frameTime;
 		}
-		internal static void LevelLoaded() { levelStart = time; }
 	}
 
 	public enum KeyCode {
@@ -61,8 +58,6 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int b) { return mouse[b]; }
 		public static bool GetMouseButtonDown(int b) { return mouse[b] && !mouseBefore[b]; }
 		public static bool GetMouseButtonUp(int b) { return !mouse[b] && mouseBefore[b]; }
-		public static bool anyKey { get { return held.Count > 0 || mouse[0] || mouse[1] || mouse[2]; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in held) if (!before.Contains(k)) return true; return GetMouseButtonDown(0); } }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
 	}
@@ -70,14 +65,10 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width = 1280;
 		public static int height = 720;
-		public static float dpi = 160;
-		public static int sleepTimeout;
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace); }
 	}
@@ -109,16 +100,11 @@ namespace UnityEngine {
 		static void Set(string key, object value) { Values[key] = value; changed = true; }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); changed = true; }
-		public static void DeleteAll() { Values.Clear(); changed = true; }
 		public static void Save() {
 			Directory.CreateDirectory(Application.persistentDataPath);
 			List<string> lines = new List<string>();
@@ -133,16 +119,12 @@ namespace UnityEngine {
 		internal static void SaveIfChanged() { if (changed) Save(); }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
-
 	public static class Application {
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static string pending;
 		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "game-host");
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; private set; }
 		public static int loadedLevel { get; private set; }
 		public static bool isQuitting { get; set; }
@@ -166,7 +148,6 @@ namespace UnityEngine {
 			Engine.ClearScene();
 			loadedLevelName = name;
 			loadedLevel = sceneOrder.IndexOf(name);
-			Time.LevelLoaded();
 			Engine.BeginLoad();
 			try { scenes[name](); } finally { Engine.EndLoad(); }
 		}

@@ -56,7 +56,6 @@ namespace UnityEngine {
 			return t;
 		}
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 		internal void Collect(List<GameObject> list) {
 			list.Add(gameObject);
 			foreach (Transform c in children.ToArray()) c.Collect(list);
@@ -71,7 +70,6 @@ namespace UnityEngine {
 			Vector3 p = Quaternion.Inverse(_localRotation) * (inParent - _localPosition);
 			return new Vector3(Div(p.x, _localScale.x), Div(p.y, _localScale.y), Div(p.z, _localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public Vector3 position {
 			get { return parentValue == null ? _localPosition : parentValue.TransformPoint(_localPosition); }
@@ -88,17 +86,12 @@ namespace UnityEngine {
 		public Vector3 lossyScale { get { return parentValue == null ? _localScale : Vector3.Scale(parentValue.lossyScale, _localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space) {
 			Quaternion q = Quaternion.Euler(euler);
 			if (space == Space.Self) localRotation = _localRotation * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d) { position = position + rotation * d; }
-		public void LookAt(Vector3 target) { forward = target - position; }
-		public void LookAt(Transform target) { LookAt(target.position); }
 		internal void CopyLocal(Transform from) {
 			_localPosition = from._localPosition; _localRotation = from._localRotation; _localScale = from._localScale; eulerHint = from.eulerHint;
 		}
