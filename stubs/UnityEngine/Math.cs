@@ -161,6 +161,7 @@ namespace UnityEngine {
 		static int _seed;
 		public static int seed { get { return _seed; } set { _seed = value; rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		// Both bounds included, as the engine does.
+		public static float Range(float min, float max) { return min + rng.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 	}
 }
