@@ -9,29 +9,8 @@ public class TweenAlpha : UITweener
 
 	public override void Sample(float factor)
 	{
-		float a = from + (to - from) * factor;
-		UITexture tex = GetComponent<UITexture>();
-		if (tex != null)
-		{
-			Color c = tex.color;
-			c.a = a;
-			tex.color = c;
-			return;
-		}
-		UILabel label = GetComponent<UILabel>();
-		if (label != null)
-		{
-			Color c = label.color;
-			c.a = a;
-			label.color = c;
-			return;
-		}
-		Renderer r = GetComponent<Renderer>();
-		if (r != null && r.material != null)
-		{
-			Color c = r.material.color;
-			c.a = a;
-			r.material.color = c;
-		}
+		Color c = TweenColor.Get(gameObject);
+		c.a = from + (to - from) * factor;
+		TweenColor.Set(gameObject, c);
 	}
 }

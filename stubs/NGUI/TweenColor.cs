@@ -7,47 +7,40 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	Color current = Color.white;
-
-	// The colour currently shown by the target (the last sampled one when there is no target).
+	// The colour the target shows (white when there is none).
 	public Color value
 	{
-		get
-		{
-			UITexture tex = GetComponent<UITexture>();
-			if (tex != null)
-				return tex.color;
-			UILabel label = GetComponent<UILabel>();
-			if (label != null)
-				return label.color;
-			Renderer r = GetComponent<Renderer>();
-			if (r != null && r.material != null)
-				return r.material.color;
-			return current;
-		}
-		set
-		{
-			current = value;
-			UITexture tex = GetComponent<UITexture>();
-			if (tex != null)
-			{
-				tex.color = value;
-				return;
-			}
-			UILabel label = GetComponent<UILabel>();
-			if (label != null)
-			{
-				label.color = value;
-				return;
-			}
-			Renderer r = GetComponent<Renderer>();
-			if (r != null && r.material != null)
-				r.material.color = value;
-		}
+		get { return Get(gameObject); }
+		set { Set(gameObject, value); }
 	}
 
 	public override void Sample(float factor)
 	{
 		value = Color.Lerp(from, to, factor);
+	}
+
+	internal static Color Get(GameObject g)
+	{
+		UITexture tex = g.GetComponent<UITexture>();
+		if (tex != null)
+			return tex.color;
+		UILabel label = g.GetComponent<UILabel>();
+		if (label != null)
+			return label.color;
+		Renderer r = g.GetComponent<Renderer>();
+		return r != null ? r.material.color : Color.white;
+	}
+
+	internal static void Set(GameObject g, Color c)
+	{
+		UITexture tex = g.GetComponent<UITexture>();
+		UILabel label = g.GetComponent<UILabel>();
+		Renderer r = g.GetComponent<Renderer>();
+		if (tex != null)
+			tex.color = c;
+		else if (label != null)
+			label.color = c;
+		else if (r != null)
+			r.material.color = c;
 	}
 }
