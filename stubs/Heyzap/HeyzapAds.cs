@@ -1,4 +1,4 @@
-// Stand-in for the Heyzap ads SDK's HeyzapAds entry point: records the start call and logs it.
+// Stand-in for the Heyzap ads SDK's HeyzapAds entry point: logs the start call.
 using UnityEngine;
 
 namespace Heyzap
@@ -7,21 +7,14 @@ namespace Heyzap
 	{
 		public const int FLAG_NO_OPTIONS = 0;
 
-		public static bool IsStarted;
-		public static string PublisherId;
-
 		public static void Start(string publisherId, int options)
 		{
-			IsStarted = true;
-			PublisherId = publisherId;
 			Debug.Log("[Heyzap] Start publisherId=" + publisherId + " options=" + options);
 		}
 
-		// Test hook: forgets the start call and all ad availability, listeners and counters.
+		// Test hook: forgets all ad availability, listeners and counters.
 		public static void ResetForTest()
 		{
-			IsStarted = false;
-			PublisherId = null;
 			HZIncentivizedAd.ResetForTest();
 			HZInterstitialAd.ResetForTest();
 			HZVideoAd.ResetForTest();

@@ -10,9 +10,6 @@ namespace Prime31
 	{
 		static readonly HashSet<string> paid = new HashSet<string>();
 
-		public static bool IsInitialized;
-		public static string PublicKey;
-
 		// Ids of every purchase attempt since the last reset, in order.
 		public static readonly List<string> PurchaseAttempts = new List<string>();
 
@@ -23,19 +20,15 @@ namespace Prime31
 			Debug.Log("[IAP] (test) product marked paid: " + productId);
 		}
 
-		// Test hook: forgets init, paid products and purchase attempts.
+		// Test hook: forgets paid products and purchase attempts.
 		public static void ResetForTest()
 		{
 			paid.Clear();
 			PurchaseAttempts.Clear();
-			IsInitialized = false;
-			PublicKey = null;
 		}
 
 		public static void init(string key)
 		{
-			IsInitialized = true;
-			PublicKey = key;
 			Debug.Log("[IAP] init key=" + key);
 		}
 
