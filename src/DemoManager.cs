@@ -141,12 +141,12 @@ public class DemoManager : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            // Two clicks within 0.35 seconds count as a double tap that fires the power-up and
-            // resumes play.
+            // Two clicks within 0.35 seconds count as a double tap that resumes play and fires the
+            // power-up.
             if ((Time.time - lastClickTime) < catchTime)
             {
-                PowerUpManager._instance.PowerButtonPressed();
                 PowerDeactivate();
+                PowerUpManager._instance.PowerButtonPressed();
             }
 
             lastClickTime = Time.time;

@@ -159,8 +159,7 @@ public class Player_Zen : MonoBehaviour
 		
 		//COin
 		if (col.transform.tag == "COIN") {
-			// Each coin is saved at once under "Coins"; GameOver adds the run's coin count to the
-			// same key again.
+			// Each coin is saved at once under "Coins", as in the story mode.
 			PlayerPrefs.SetInt("Coins",PlayerPrefs.GetInt("Coins",10000) + 1);
 			col.GetComponent<Coin_Zen>().InCollisionWithPlayer ();
 			coin++;
@@ -991,7 +990,6 @@ public class Player_Zen : MonoBehaviour
 			PlayerPrefs.SetInt ("BestScore_Zen", score);
 			}
 		
-		PlayerPrefs.SetInt("Coins",PlayerPrefs.GetInt("Coins")+coin);
 		_StopEnemy (false);
 		CancelInvoke ("PlayIdealAnimation");
 		_gameManager.GameOver ();

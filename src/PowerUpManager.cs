@@ -25,6 +25,7 @@ public class PowerUpManager : MonoBehaviour
     {
         _instance = this;
         powerNumber = -1;
+        enemyPowerSpeed = 1f;
         // Each "WatchPower" upgrade level adds 5 seconds of slowdown: level 0 gives 5 s, level 2
         // gives 15 s.
         normalSpeedTime = (PlayerPrefs.GetInt("WatchPower", 0) + 1) * 5;
@@ -57,8 +58,7 @@ public class PowerUpManager : MonoBehaviour
         if (powerNumber == -1) return;
 
         // Cases 0 and 4 always use up the power. For cases 1, 2, 3 and 5 it is used up only when
-        // the player method returns false, so a true result keeps the power held for another
-        // press.
+        // the player method returns true (the power started), so a refused press keeps it held.
         switch (powerNumber)
         {
             case 0:
@@ -74,7 +74,7 @@ public class PowerUpManager : MonoBehaviour
 
                 bool b = _nguiManager._player.ActivateFreezeBlastPowerUp();
 
-                if (!b)
+                if (b)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -87,7 +87,7 @@ public class PowerUpManager : MonoBehaviour
             case 2:
                 bool s = _nguiManager._player.ActivateSeedPower();
 
-                if (!s)
+                if (s)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -101,7 +101,7 @@ public class PowerUpManager : MonoBehaviour
 
                 bool c = _nguiManager._player.ActivateTeleportPower();
 
-                if (!c)
+                if (c)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -129,7 +129,7 @@ public class PowerUpManager : MonoBehaviour
             case 5:
                 bool a = _nguiManager._player.RocketPowerUp();
 
-                if (!a)
+                if (a)
                 {
                     if (noPowerUpsAnimation)
                     {

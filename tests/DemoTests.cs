@@ -3,10 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class DemoTests : GameTest {
-	public DemoTests() {
-		PowerUpManager.enemyPowerSpeed = 1;
-	}
-
 	static void WaitShown(string step, float seconds) {
 		for (int i = 0; i < seconds * 60 && Runner.FindActive(step) == null; i++) Engine.Step();
 		Assert.NotNull(Runner.FindActive(step));
@@ -22,7 +18,9 @@ public class DemoTests : GameTest {
 		Runner.Click("IntroDone");
 		Assert.Null(Runner.FindActive("Intro"));
 		Runner.Click("SelectPowerDone");
-		Runner.Click("PowerUpSelection/Shield");
+		// A power that needs play (the Rocket) fires at the Power step too.
+		PlayerPrefs.SetInt("Coins", 100);
+		Runner.Click("PowerUpSelection/Rocket");
 		WaitShown("Hand_right", 6.5f);
 		// A wrong direction hops but leaves the arrow where it is; each right one moves on to the next.
 		LevelTests.Hop("Down", "Up");
@@ -42,7 +40,7 @@ public class DemoTests : GameTest {
 		Runner.Tap();
 		Assert.Null(Runner.FindActive("Power"));
 		Assert.NotNull(Runner.FindActive("GoodLuck"));
-		Assert.NotNull(Runner.FindActive("Hopper(Clone)/Shield"));
+		Assert.NotNull(Runner.FindActive("Hopper(Clone)/Rocket"));
 		Runner.Wait(2.1f);
 		Assert.Null(Runner.FindActive("GoodLuck"));
 		Assert.Empty(Engine.Exceptions);

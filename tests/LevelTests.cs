@@ -5,10 +5,6 @@ using UnityEngine;
 using Xunit;
 
 public class LevelTests : GameTest {
-	public LevelTests() {
-		PowerUpManager.enemyPowerSpeed = 1;
-	}
-
 	static string Label(string path) { GameObject g = Runner.FindActive(path); return g == null ? null : g.GetComponent<UILabel>().text; }
 	static void WaitFor(Func<bool> done, float seconds) {
 		for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
@@ -55,7 +51,7 @@ public class LevelTests : GameTest {
 		Runner.Click("PowerUpSelection/Shield");
 		Assert.Equal("15", Label("CoinsLabel"));
 		Assert.Equal(15, PlayerPrefs.GetInt("Coins"));
-		Assert.Equal("ShieldIcon", Find<PowerUpManager>("PowerUpManager")._powerUpButton.GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("ShieldIcon", PowerIcon());
 		Runner.Wait(1.1f + 2.1f);
 		Assert.Null(Runner.FindActive("PowerUpSelection"));
 		// The lowest row drops in first, row 0 last.
@@ -183,10 +179,19 @@ public class LevelTests : GameTest {
 		PlayerPrefs.SetInt(upgrade, level);
 		Play("Space_1", power);
 		NoEnemies();
-		if (power == "FrostBlast") Hop("Right");
+		if (power == "FrostBlast") {
+			// A double tap mid-hop is refused and the power stays armed.
+			Runner.Click("Keys/Right");
+			Runner.Tap();
+			Runner.Tap();
+			Assert.Equal("FrostBlastIcon", PowerIcon());
+			Runner.Wait(0.4f);
+		}
 		Transform cube = Hero().transform.parent.parent;
 		Runner.Tap();
 		Runner.Tap();
+		// Fired, the power is used up.
+		Assert.Equal("NoPowerUp", PowerIcon());
 		switch (power) {
 			case "Shield":
 				Runner.Wait(5.8f);
@@ -226,6 +231,22 @@ public class LevelTests : GameTest {
 		}
 		Assert.Empty(Engine.Exceptions);
 	}
+	static string PowerIcon() { return Find<PowerUpManager>("PowerUpManager")._powerUpButton.GetComponent<UITexture>().mainTexture.name; }
+
+	// Restarting during a Watch slowdown starts the new level with enemies at normal speed.
+	[Fact]
+	public void TheWatchSlowdownEndsWithItsLevel() {
+		PlayerPrefs.SetInt("Coins", 100);
+		Play("Space_1", "Watch");
+		Runner.Tap();
+		Runner.Tap();
+		Assert.Equal(0.35f, PowerUpManager.enemyPowerSpeed);
+		Runner.Click("Pause");
+		Runner.Click("PauseMenu/Restart");
+		Engine.Step();
+		Assert.Equal(1f, PowerUpManager.enemyPowerSpeed);
+	}
+
 	// The name of the cube under a position.
 	static string Near(Vector3 p) {
 		return Cubes().Find(c => Mathf.Abs(c.transform.position.x - p.x) < 0.3f && Mathf.Abs(c.transform.position.z - p.z) < 0.3f).name;

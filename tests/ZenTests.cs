@@ -80,6 +80,11 @@ public class ZenTests : GameTest {
 		Assert.Equal("1", Text("GameUI/Coins"));
 		Assert.Equal(6, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(50, GridManager_Zen.EnemyVaules["1,2"]);
+		// The run's end stores nothing more.
+		for (int i = 0; i < 10 * 60 && !Over; i++) Engine.Step();
+		Runner.Wait(3);
+		Assert.Equal("6", Text("GameOver/Box/CoinsNumber"));
+		Assert.Equal(6, PlayerPrefs.GetInt("Coins"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
