@@ -231,6 +231,7 @@ public class LevelTests : GameTest {
 		}
 		Assert.Empty(Engine.Exceptions);
 	}
+
 	static string PowerIcon() { return Find<PowerUpManager>("PowerUpManager")._powerUpButton.GetComponent<UITexture>().mainTexture.name; }
 
 	// Restarting during a Watch slowdown starts the new level with enemies at normal speed.
