@@ -46,7 +46,7 @@ public class Level_Generation : MonoBehaviour {
 
 		string text										=	LevelFiles[0].text;
 
-		string[]	more_lines							=	text.Split('\n');
+		string[]	more_lines							=	text.TrimEnd().Split('\n');
 		
 			for (int i = 0; i < more_lines.Length; i++)
 			{

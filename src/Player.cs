@@ -1415,7 +1415,7 @@ public class Player : MonoBehaviour {
 		else {
 			// Snap to the live cube position because the cube may have moved during the hop; when
 			// off the grid, keep the computed EndPos.
-			if(xPos>=0 && yPos>=0 && Level_Generation.CubeArray[xPos,yPos]!=0)
+			if(!Check_ForOutBoundry())
 			transform.position = Level_Generation.Cube_ObjectArray[xPos, yPos].GetComponent<Cube>().getCubeChild().position + 
 				new Vector3(0, yPlayerDifference, 0);
 			else
@@ -1489,11 +1489,10 @@ public class Player : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Out of bounds means a negative index or a grid cell of 0. Indices above the array size are
-	/// not tested here.
+	/// Out of bounds means an index outside the grid or a grid cell of 0.
 	/// </summary>
 	private bool Check_ForOutBoundry() {
-		if (xPos < 0 || yPos < 0)
+		if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 			return true;
 		else if (Level_Generation.CubeArray[xPos, yPos] == 0) {
 			return true;
@@ -1544,9 +1543,9 @@ public class Player : MonoBehaviour {
 
 		transform.eulerAngles = forward;
 		StartPos = EndPos;
-		// Off-grid targets (negative index or a 0 cell) detach from the cube so the player is not
-		// carried by it; Check_ForOutBoundry later ends the game at that spot.
-		if(xPos<0 || yPos<0) {
+		// Off-grid targets (an index outside the grid or a 0 cell) detach from the cube so the player
+		// is not carried by it; Check_ForOutBoundry later ends the game at that spot.
+		if(xPos<0 || yPos<0 || xPos>=Level_Generation.CubeArray.GetLength(0) || yPos>=Level_Generation.CubeArray.GetLength(1)) {
 			transform.parent = null;
 			EndPos += new Vector3(0.752f*xSign, 0.922f*ySign, 0.752f*zSign);
 		}

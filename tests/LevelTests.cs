@@ -383,4 +383,33 @@ public class LevelTests : GameTest {
 		Assert.True(ice > 0);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// Plays Space_1 on the given board text in place of its own file.
+	static void PlayBoard(string board) {
+		Load("Space_1");
+		Find<Level_Generation>("LevelGeneration").LevelFiles[0] = new TextAsset("Board", board);
+		Engine.Step();
+		Runner.Click("PowerUpSelection/Skip");
+		WaitFor(() => Label("GameUI/Score") == "12", 10);
+		NoEnemies();
+	}
+
+	[Fact]
+	public void ABoardFileEndingInANewlineLoads() {
+		PlayBoard("0,0,1,1,0,0,0\n0,0,1,1,0,0,0\n0,0,1,1,0,0,0\n");
+		Assert.Equal(6, Cubes().Count);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Hopping right off a cube in the grid's last column ends the run like any other edge.
+	[Fact]
+	public void HoppingOffTheGridsLastColumnEndsTheRun() {
+		PlayBoard("0,0,1,1,1,1,1\n0,0,0,1,1,1,1\n0,0,1,0,0,0,0");
+		Hop("Right", "Up", "Right", "Up", "Right", "Up", "Right", "Up");
+		Assert.Equal("0,6", Hero().transform.parent.parent.name);
+		Hop("Right");
+		Runner.Wait(2.1f);
+		Assert.Equal("Game Over", Label("GameOverMenu/Header"));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
