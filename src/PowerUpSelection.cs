@@ -19,6 +19,7 @@ public class PowerUpSelection : MonoBehaviour
     public UILabel LevelName;
     public PlayAnimation animationPlay;
     public PlayAnimation animationPlayForHeader;
+    bool isClosing;
     void Start()
     {
     }
@@ -49,6 +50,7 @@ public class PowerUpSelection : MonoBehaviour
 
     IEnumerator DeactivateObject()
     {
+        isClosing = true;
         // Uses a scaled wait, so it would stall if the time scale were 0.
         yield return new WaitForSeconds(1);
         LevelName.gameObject.SetActive(true);
@@ -71,6 +73,9 @@ public class PowerUpSelection : MonoBehaviour
 
     void ActiavatePower(int _powerNumber)
     {
+        // After a choice the shop is closing: further buttons and Escape do nothing.
+        if (isClosing)
+            return;
         // 10 is the skip code. It skips charging and hands over no power-up.
         if(_powerNumber == 10)
         {

@@ -412,4 +412,19 @@ public class LevelTests : GameTest {
 		Assert.Equal("Game Over", Label("GameOverMenu/Header"));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// While the shop closes after a buy, another buy or Escape does nothing.
+	[Fact]
+	public void ThePowerShopTakesOneChoice() {
+		PlayerPrefs.SetInt("Coins", 25);
+		Load("Space_1");
+		Engine.Step();
+		Runner.Click("PowerUpSelection/Shield");
+		Runner.Click("PowerUpSelection/Shield");
+		Runner.Key(KeyCode.Escape);
+		Assert.Equal(15, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("ShieldIcon", PowerIcon());
+		WaitFor(() => Label("GameUI/Score") == "12", 6);
+		Assert.Equal(6, Cubes().Count);
+	}
 }
