@@ -80,16 +80,15 @@ public class GameOverMenu : MonoBehaviour {
 			}
 			
 			
-			// Stars come from score bands in starLimit: [0]-[1] gives 1, [1]-[3] gives 2, [3]-[5]
-			// gives 3, so starLimit needs at least six entries; a score above starLimit[5] gives 0
-			// stars and leaves the star objects as they were.
+			// Stars come from score bands in starLimit: [0]-[1] gives 1, [1]-[3] gives 2, from [3]
+			// on gives 3.
 			int	counterStars	=	0;
 			int scoreValue		=	PlayerPrefs.GetInt("Score",1);
 			
 			//show stars accordingly to score
 			if(scoreValue>=starLimit[0] && scoreValue<=starLimit[1]){counterStars+=1;for (int i = 0; i < 3; i++)startArray[i].gameObject.SetActive(false); startArray[0].gameObject.SetActive(true);}
 			else if(scoreValue>=starLimit[1] && scoreValue<=starLimit[3]){counterStars+=2;startArray[0].gameObject.SetActive(true);startArray[1].gameObject.SetActive(true);startArray[2].gameObject.SetActive(false);}
-			else if(scoreValue>=starLimit[3] && scoreValue<=starLimit[5]){counterStars+=3;startArray[0].gameObject.SetActive(true);startArray[1].gameObject.SetActive(true);startArray[2].gameObject.SetActive(true);}
+			else if(scoreValue>=starLimit[3]){counterStars+=3;startArray[0].gameObject.SetActive(true);startArray[1].gameObject.SetActive(true);startArray[2].gameObject.SetActive(true);}
 			// Below the first limit, all stars are hidden.
 			if (scoreValue < starLimit[0]) { for (int i = 0; i < 3; i++) startArray[i].gameObject.SetActive(false); }
 			

@@ -427,4 +427,17 @@ public class LevelTests : GameTest {
 		WaitFor(() => Label("GameUI/Score") == "12", 6);
 		Assert.Equal(6, Cubes().Count);
 	}
+
+	// A score above the top star limit still earns three stars.
+	[Fact]
+	public void AScoreAboveTheTopStarLimitEarnsThreeStars() {
+		PlayerPrefs.SetString("CurrentLevelName", "Space_1");
+		Play("Space_1");
+		NoEnemies();
+		Player.score += 100000;
+		Hop(ClearSpace1);
+		Runner.Wait(2.1f);
+		Assert.Equal("Level Cleared", Label("GameOverMenu/Header"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Space_1_starts"));
+	}
 }
