@@ -15,7 +15,6 @@ public class SubLevelElement : MonoBehaviour {
 		{
 			if (_levelName == "Space_1")
 			{
-				PlayerPrefs.SetInt("DemoLevelDone", 1);
 				_levelName = "Space_Demo";
 			}
 		}
@@ -74,6 +73,8 @@ public class SubLevelElement : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt(levelName + "_unlock", 0) == 1)
         {
+            if (levelName == "Space_Demo")
+                PlayerPrefs.SetInt("DemoLevelDone", 1);
             PlayerPrefs.SetString("CurrentLevelName", levelName);
             Application.LoadLevel(levelName);
         }

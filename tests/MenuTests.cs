@@ -80,7 +80,7 @@ public class MenuTests : GameTest, IDisposable {
 	}
 
 	[Fact]
-	public void LockedWorldsAndLevelsStayShutAndSpace1IsItselfOnceTheDemoWasOffered() {
+	public void LockedWorldsAndLevelsStayShutAndLevel1IsTheDemoUntilItIsPlayed() {
 		Open("WorldMenu");
 		Runner.Click("Villege");
 		Assert.True(Shown("WorldMenu/Villege"));
@@ -88,6 +88,10 @@ public class MenuTests : GameTest, IDisposable {
 		Runner.Click("SpaceLevels/Level2");
 		Assert.Equal("", PlayerPrefs.GetString("CurrentLevelName"));
 		Runner.Click("SpaceLevels/Back");
+		Runner.Click("Space");
+		Runner.Click("SpaceLevels/Level1");
+		Assert.Equal("Space_Demo", Application.loadedLevelName);
+		Open("WorldMenu");
 		Runner.Click("Space");
 		Runner.Click("SpaceLevels/Level1");
 		Assert.Equal("Space_1", Application.loadedLevelName);
