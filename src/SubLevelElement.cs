@@ -30,6 +30,7 @@ public class SubLevelElement : MonoBehaviour {
         }
 
         GetComponent<UITexture>().mainTexture = _ownTexure;
+        numberTexture.mainTexture = _numberTexure;
         numberTexture.width = 24;
         numberTexture.color = _levelNumberColor;
         for (int i = 0; i < 3; i++)
