@@ -86,6 +86,8 @@ public class Player : MonoBehaviour {
 	private Vector3 startScale;
 	private Vector3 endScale;
 	private GameObject grass;
+	private int seedXPos;
+	private int seedYPos;
 
   public float parabolaHeight = 1.0f;
 
@@ -1088,9 +1090,11 @@ public class Player : MonoBehaviour {
 						yPosition = System.Convert.ToInt32(randomData[2])-48;
 					}while (xPosition == xPos && yPosition == yPos);
 				}while(Level_Generation.EnemyGridArray[xPosition, yPosition] != 50);
-				// Marks the cell as occupied by the seed; DisableSeedPower restores 50 at the
-				// player's cell when it runs.
+				// Marks the cell as occupied by the seed; DisableSeedPower restores 50 there when it
+				// runs.
 				Level_Generation.EnemyGridArray[xPosition, yPosition] = 20;
+				seedXPos = xPosition;
+				seedYPos = yPosition;
 				
 				anotherCubePos = Level_Generation.Cube_ObjectArray[xPosition, yPosition].GetComponent<Cube>().getCubeChild().position +
 					new Vector3(0, yPlayerDifference, 0);
@@ -1132,7 +1136,7 @@ public class Player : MonoBehaviour {
 		thisUpdate = PlayerMovement;
 		if (grass != null)
 			grass.GetComponent<Grass>().setTweenDown();
-		Level_Generation.EnemyGridArray[xPos,yPos] = 50;
+		Level_Generation.EnemyGridArray[seedXPos,seedYPos] = 50;
 	}
 	#endregion
 	

@@ -440,4 +440,21 @@ public class LevelTests : GameTest {
 		Assert.Equal("Level Cleared", Label("GameOverMenu/Header"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Space_1_starts"));
 	}
+
+	// Hopping on while the seed power lasts: its cell is free for enemies again when the power ends.
+	[Fact]
+	public void TheSeedsCellIsFreedWhenThePowerEnds() {
+		PlayerPrefs.SetInt("Coins", 100);
+		PlayerPrefs.SetInt("SeedsPower", 0);
+		Play("Space_1", "Seeds");
+		NoEnemies();
+		Runner.Tap();
+		Runner.Tap();
+		Runner.Wait(0.5f);
+		int[] seed = Array.ConvertAll(Hero().transform.parent.parent.name.Split(','), int.Parse);
+		Hop(new[] { "Down", "Up", "Left" }[seed[0]]);
+		Assert.NotEqual(seed[0] + "," + seed[1], Hero().transform.parent.parent.name);
+		Runner.Wait(3);
+		Assert.Equal(50, Level_Generation.EnemyGridArray[seed[0], seed[1]]);
+	}
 }
