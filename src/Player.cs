@@ -1443,10 +1443,9 @@ public class Player : MonoBehaviour {
 			else if(!isZombieEffect){
 				bool _canIncreaseScore = 
 					Level_Generation.Cube_ObjectArray[xPos, yPos].GetComponent<Cube>().selectCube(false);
-				// Score is given only for a cube still in state 1, but the state becomes 2 only if
-				// selectCube accepts the press, so a cube needing several presses can score more
-				// than once.
-				if (Level_Generation.CubeArray[xPos, yPos] == 1)
+				// Score is given once, when selectCube accepts the press on a cube still in state 1
+				// and the state becomes 2.
+				if (Level_Generation.CubeArray[xPos, yPos] == 1 && _canIncreaseScore)
 					score += 12;
 				if (_canIncreaseScore) {
 					Level_Generation.CubeArray[xPos, yPos] = 2;
