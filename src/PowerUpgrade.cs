@@ -234,7 +234,7 @@ public class PowerUpgrade : MonoBehaviour
 	void CheckForAchievement()
 	{
 		bool rocketMax = false;      bool watchMax = false;       bool seedsMax = false;
-		bool frostBlastMax = false;	  bool shiledMax = false;
+		bool frostBlastMax = false;	  bool shiledMax = false;	   bool teleportMax = false;
 
 		if (PlayerPrefs.GetInt("RocketPower", 1) >= 5)
 			rocketMax = true;
@@ -246,10 +246,12 @@ public class PowerUpgrade : MonoBehaviour
 			frostBlastMax = true;
 		if (PlayerPrefs.GetInt("ShieldPower", 1) >= 5)
 			shiledMax = true;
+		if (PlayerPrefs.GetInt("TeleportPower", 1) >= 5)
+			teleportMax = true;
 
-		if(rocketMax || watchMax || seedsMax || frostBlastMax || shiledMax)
+		if(rocketMax || watchMax || seedsMax || frostBlastMax || shiledMax || teleportMax)
 			Leaderboard.ReportAchievement("max_any_power");
-		if(rocketMax && watchMax && seedsMax  && frostBlastMax  && shiledMax)
+		if(rocketMax && watchMax && seedsMax  && frostBlastMax  && shiledMax && teleportMax)
 			Leaderboard.ReportAchievement("upgrade_all_powers");
 
 	}
