@@ -23,9 +23,10 @@ public class CoinsEarned : MonoBehaviour {
 	}
 	
 	public void ActivateObject(int _amount) {
-		amount = _amount;
-		// A second call within 0.5 s overwrites amount, so both delayed runs add the newer value.
-		Invoke("RealActivateObject", 0.5f);
+		// A second call within 0.5 s adds to the pending amount, credited and shown once.
+		amount += _amount;
+		if(!IsInvoking("RealActivateObject"))
+			Invoke("RealActivateObject", 0.5f);
 	}
 	
 	#region display
@@ -37,6 +38,7 @@ public class CoinsEarned : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 10000) + amount);
 		coinText.text = "+" + amount.ToString();
+		amount = 0;
 		if(Application.loadedLevelName == "Menu") {
 			storeScreenText.text = characterScreenText.text = PlayerPrefs.GetInt("Coins", 10000).ToString();
 		} else {
