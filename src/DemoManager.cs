@@ -141,9 +141,9 @@ public class DemoManager : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            // Two clicks within 0.35 seconds count as a double tap that resumes play and fires the
-            // power-up.
-            if ((Time.time - lastClickTime) < catchTime)
+            // Two clicks within 0.35 seconds while the power hint shows count as a double tap that
+            // resumes play and fires the power-up.
+            if ((Time.time - lastClickTime) < catchTime && power.activeSelf)
             {
                 PowerDeactivate();
                 PowerUpManager._instance.PowerButtonPressed();
