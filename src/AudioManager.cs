@@ -14,7 +14,7 @@ public class AudioManager : MonoBehaviour {
 	
 	public static void SetClip (AudioClip clip) {
 		if (!instance)
-			instance.Awake();
+			FindObjectOfType<AudioManager>().Awake();
 		
 		// Setting the clip that is already playing does nothing, so the track does not restart.
 		if (instance.audio.isPlaying && instance.audio.clip && instance.audio.clip == clip) {
