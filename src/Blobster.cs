@@ -212,7 +212,7 @@ public class Blobster : MonoBehaviour
         }//if()
         else
         {
-            if (xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos, yPos] != 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos, yPos] != 0)
             {
                 // Re-reads the child position on landing, because the cube may have been pressed
                 // down during the hop.
@@ -227,7 +227,7 @@ public class Blobster : MonoBehaviour
 
             if (isOut)
             {
-                if (xPos >= 0 && yPos >= 0)
+                if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
                 {
                     Level_Generation.EnemyGridArray[xPos, yPos] = 50;
                 }
@@ -376,7 +376,7 @@ public class Blobster : MonoBehaviour
         {
             // A step of this size lands exactly one column past the last column, so the enemy
             // always leaves the grid.
-            int RandomNum = Level_Generation.CubeArray.GetLength(0) - (xPos + 1);
+            int RandomNum = Level_Generation.CubeArray.GetLength(0) - xPos;
 
             SetDirection(1, 1, -1 * RandomNum, RandomNum, 1, new Vector3(0, 135, 0));
         }
@@ -394,9 +394,9 @@ public class Blobster : MonoBehaviour
         xPos += xIncrement;
         yPos += yIncrement;
 
-        // A target cell with a non-negative index whose value is anything but 50 (an enemy or a
-        // coin) counts as blocked.
-        if (xPos >= 0 && yPos >= 0 && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
+        // A target cell inside the grid whose value is anything but 50 (an enemy or a coin) counts
+        // as blocked.
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
         {
             xPos = oldXpos;
             yPos = oldYpos;
@@ -426,7 +426,7 @@ public class Blobster : MonoBehaviour
         }
 
         StartPos = EndPos;
-        if (xPos < 0 || yPos < 0)
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
         {
             this.transform.parent = null;
             // Off-grid hops move a fixed cube-diagonal step, so the enemy jumps into empty space
@@ -454,7 +454,7 @@ public class Blobster : MonoBehaviour
             audio.PlayOneShot(JumpSound);
         }
 
-        if (xPos >= 0 && yPos >= 0)
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
         {
             Level_Generation.EnemyGridArray[xPos, yPos] = enemyNumber;
         }
@@ -465,7 +465,7 @@ public class Blobster : MonoBehaviour
 
     private bool Check_OutOfArea()
     {
-        if (xPos < 0 || yPos < 0)
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
         {
             return true;
         }
@@ -488,7 +488,7 @@ public class Blobster : MonoBehaviour
 
     public void DestoryThis()
     {
-        if (xPos >= 0 && yPos >= 0)
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
         {
             Level_Generation.EnemyGridArray[xPos, yPos] = 50;
         }

@@ -211,7 +211,7 @@ public class Bob : MonoBehaviour {
         {
             // Snaps onto the cube's current child position, which may have moved during the hop.
             // Off-grid, it keeps the extrapolated EndPos.
-            if (xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos, yPos] != 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos, yPos] != 0)
             {
                 transform.position = Level_Generation.Cube_ObjectArray[xPos, yPos].GetComponent<Cube>().getCubeChild().position + new Vector3(0, yDifference, 0);
             }
@@ -222,7 +222,7 @@ public class Bob : MonoBehaviour {
             bool isOutside = Check_OutOfArea();
             if (isOutside)
             {
-                if (xPos >= 0 && yPos >= 0)
+                if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
                 {
                     // 50 marks a cell free of enemies in EnemyGridArray.
                     Level_Generation.EnemyGridArray[xPos, yPos] = 50;
@@ -369,8 +369,8 @@ public class Bob : MonoBehaviour {
         else if (DirectionType == "GridOut")
         {
             // GridOut jumps straight past the last row in one step. For example, with 6 rows and
-            // xPos 2, gridRow is 3, so xPos becomes 5 and the z offset scales by -3.
-            int gridRow = Level_Generation.CubeArray.GetLength(0) - (xPos+1);
+            // xPos 2, gridRow is 4, so xPos becomes 6 and the z offset scales by -4.
+            int gridRow = Level_Generation.CubeArray.GetLength(0) - xPos;
             StartCoroutine(SetDirection(1, 1, -1*gridRow, gridRow, 1, new Vector3(0, 135f, 0)));
         }
     }
@@ -388,10 +388,8 @@ public class Bob : MonoBehaviour {
              xPos += xIncrement;
              yPos += yIncrement;
             // The target is occupied by another enemy, so the enemy reverts and tries another
-            // direction. After 3 consecutive blocks it switches to GridOut. The bounds are not
-            // checked above here, so xIncrement and yIncrement must keep xPos and yPos below the
-            // array size.
-            if (xPos>=0 && yPos>=0 && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
+            // direction. After 3 consecutive blocks it switches to GridOut.
+            if (xPos>=0 && yPos>=0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
             {
                 xPos = oldXpos;
                 yPos = oldYpos;
@@ -409,7 +407,7 @@ public class Bob : MonoBehaviour {
                 yield break;
             }
             StartPos = EndPos;
-            if (xPos < 0 || yPos < 0)
+            if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
             {
                 transform.parent = null;
                 // Off the grid there is no cube to follow, so the world position is extrapolated
@@ -431,7 +429,7 @@ public class Bob : MonoBehaviour {
             transform.eulerAngles = forward;
             thisUpdate = Character_Movement;
             PlayAnimation("Jump", 0.5f);
-            if (xPos >= 0 && yPos >= 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
             {
                 Level_Generation.EnemyGridArray[xPos, yPos] = enemyNumber;
             }
@@ -443,7 +441,7 @@ public class Bob : MonoBehaviour {
 
     bool Check_OutOfArea()
     {
-        if (xPos < 0 || yPos < 0)
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
         {
             return true;
         }
@@ -486,7 +484,7 @@ public class Bob : MonoBehaviour {
         {
             Destroy(_shadow);
         }
-        if (xPos >= 0 && yPos >= 0)
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
         {
             Level_Generation.EnemyGridArray[xPos, yPos] = 50;
         }

@@ -164,10 +164,10 @@ public class Buster : MonoBehaviour
 			if (isCharacterOut) {
 				thisUpdate = this.CharacterOut;
 			} else {	
-				// fwdpos is the number of rows left before the far edge; on a grid 7 rows tall at
-				// xPos 2 it is 4, so one hop lands beyond the last row and the enemy leaves the
+				// fwdpos is the number of rows to one past the far edge; on a grid 7 rows tall at
+				// xPos 2 it is 5, so one hop lands beyond the last row and the enemy leaves the
 				// board.
-				int fwdpos = Level_Generation.CubeArray.GetLength (0) - (xPos + 1);
+				int fwdpos = Level_Generation.CubeArray.GetLength (0) - xPos;
 				SetDirection (1, 1, -1 * (fwdpos), fwdpos, 1, new Vector3 (0, 135f, 0));
 				return;
 			}
@@ -197,11 +197,11 @@ public class Buster : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Negative indices and tiles valued 0 both count as off the board.
+	/// Indices outside the grid and tiles valued 0 both count as off the board.
 	/// </summary>
 	bool Check_OutOfArea()
 	{
-		if (xPos < 0 || yPos < 0)
+		if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 			return true;
 		else if (Level_Generation.CubeArray [xPos, yPos] == 0)
 			return true;
@@ -233,7 +233,7 @@ public class Buster : MonoBehaviour
 
 	public void DestoryThis()
 	{
-		if (xPos >= 0 && yPos >= 0) 
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) 
 			Level_Generation.EnemyGridArray [xPos, yPos] = 50;
 		
 		if (_shadow)

@@ -284,7 +284,7 @@ public class Ergan : MonoBehaviour
 		{
 			// Snaps to the tile centre while still on the board; off the board it keeps the
 			// computed EndPos so the fall continues from there.
-			if(xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos,yPos] != 0)
+			if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos,yPos] != 0)
 				transform.position = Level_Generation.Cube_ObjectArray [xPos, yPos].GetComponent<Cube> ().getCubeChild ().position + new Vector3 (0, yDifference, 0);
 			else
 				transform.position = EndPos;
@@ -294,7 +294,7 @@ public class Ergan : MonoBehaviour
 			if (isCharacterOut)
 			{
 				//Free Grid Array 
-				if(xPos >= 0 && yPos >= 0)
+				if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 					Level_Generation.EnemyGridArray[xPos,yPos] = 50;
 
 				thisUpdate = this.CharacterOut;
@@ -437,7 +437,7 @@ public class Ergan : MonoBehaviour
 		else if(DirectionType == "GridOut")
 		{
 			// Sends the enemy straight past the last row so it leaves the board.
-			int fwdpos = Level_Generation.CubeArray.GetLength (0) - (xPos + 1);
+			int fwdpos = Level_Generation.CubeArray.GetLength (0) - xPos;
 			SetDirection (1, 1, -1 * (fwdpos), fwdpos, 1, new Vector3 (0, 135f, 0));
 		}
 	}
@@ -452,9 +452,8 @@ public class Ergan : MonoBehaviour
 		yPos += yIncrement;
 
 		// When the target cell holds another enemy, the move is undone and the other axis is
-		// tried; after three blocked tries in a row the enemy switches to GridOut. A GridOut
-		// target can go past the array end and throw here.
-		if (xPos >= 0 && yPos >= 0 && Level_Generation.EnemyGridArray[xPos, yPos] != 50) 
+		// tried; after three blocked tries in a row the enemy switches to GridOut.
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.EnemyGridArray[xPos, yPos] != 50) 
 		{	
 			xPos = oldXpos;
 			yPos = oldYpos;
@@ -482,7 +481,7 @@ public class Ergan : MonoBehaviour
 
 		// Off the board the enemy is unparented and moves a fixed world step, so it does not
 		// follow a tile.
-		if(xPos < 0 || yPos < 0)
+		if(xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 		{
 			transform.parent = null;
 			EndPos += new Vector3 (0.752f * xSign, 0.922f * ySign,0.752f * zSign);
@@ -511,7 +510,7 @@ public class Ergan : MonoBehaviour
 
 		// The new cell is claimed before the old one is freed; the order matters only for the
 		// write guard, since the old cell is always inside the grid.
-		if (xPos >= 0 && yPos >= 0) 
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) 
 			Level_Generation.EnemyGridArray [xPos, yPos] = enemyNumber;
 		
 		Level_Generation.EnemyGridArray [oldXpos, oldYpos] = 50;
@@ -520,7 +519,7 @@ public class Ergan : MonoBehaviour
 
 	bool Check_OutOfArea()
 	{
-		if (xPos < 0 || yPos < 0)
+		if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 			return true;
 		else if (Level_Generation.CubeArray [xPos, yPos] == 0)
 			return true;
@@ -550,7 +549,7 @@ public class Ergan : MonoBehaviour
 	}
 	public void DestoryThis()
 	{
-		if (xPos >= 0 && yPos >= 0) 
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) 
 			Level_Generation.EnemyGridArray [xPos, yPos] = 50;
 		
 		if (_shadow)

@@ -207,7 +207,7 @@ public class Selubus : MonoBehaviour
         {
             // On landing, the position snaps to the cube's current position, because the cube may
             // have moved during the jump; EndPos was captured when the hop started.
-            if (xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos, yPos] != 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos, yPos] != 0)
             {
                 transform.position = Level_Generation.Cube_ObjectArray[xPos, yPos].GetComponent<Cube>().getCubeChild().position + new Vector3(0, yDifference, 0);
             }
@@ -221,7 +221,7 @@ public class Selubus : MonoBehaviour
             {
                 // The tile is released before the fall so other enemies can step onto it. The
                 // bounds check prevents a negative index.
-                if (xPos >= 0 && yPos >= 0) Level_Generation.EnemyGridArray[xPos, yPos] = 50;
+                if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) Level_Generation.EnemyGridArray[xPos, yPos] = 50;
                 thisUpdate = CharacterOut;
             }
             else
@@ -393,8 +393,8 @@ public class Selubus : MonoBehaviour
         else if(DirectionType == "GridOut")
         {
             // Picks a jump that takes the enemy past the far edge of the grid. With 8 columns and
-            // xPos 2, opposite = 8 - 3 = 5, so x grows by 5 and the enemy lands outside the grid.
-            int opposite =(Level_Generation.CubeArray.GetLength(0) -(xPos+1));
+            // xPos 2, opposite = 8 - 2 = 6, so x grows by 6 and the enemy lands outside the grid.
+            int opposite =(Level_Generation.CubeArray.GetLength(0) -xPos);
             StartCoroutine(SetDirection(1, 1, -1*opposite, opposite, 1, new Vector3(0, 135, 0)));
         }
     }
@@ -414,7 +414,7 @@ public class Selubus : MonoBehaviour
             // A target tile holding anything other than 50 counts as occupied. The enemy stays
             // put, switches its pattern and retries at once; after three blocked tries in a row it
             // switches to GridOut.
-            if (xPos >= 0 && yPos >= 0 && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.EnemyGridArray[xPos, yPos] != 50)
             {
                 xPos = oldXpos;
                 yPos = oldYpos;
@@ -438,10 +438,10 @@ public class Selubus : MonoBehaviour
                 yield break;
             }
             StartPos = EndPos;
-            // A negative index or an empty tile (0) means there is no cube to land on. The enemy
-            // is unparented and moves by one fixed tile step, so Check_OutOfArea later sends it
-            // into CharacterOut.
-            if (xPos < 0 || yPos < 0)
+            // An index outside the grid or an empty tile (0) means there is no cube to land on. The
+            // enemy is unparented and moves by one fixed tile step, so Check_OutOfArea later sends
+            // it into CharacterOut.
+            if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
             {
                 transform.parent = null;
                 EndPos += new Vector3(0.752f * xSign, 0.922f * ySign, 0.752f * zSign);
@@ -470,7 +470,7 @@ public class Selubus : MonoBehaviour
                     audio.PlayOneShot(JumpSound);
                 }
             }
-            if (xPos >= 0 && yPos >= 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
                 Level_Generation.EnemyGridArray[xPos, yPos] = enemyNumber;
             // The old tile is freed only after the new one is marked, so the enemy is never absent
             // from the grid in between. The old position has already passed the bounds check, so
@@ -481,7 +481,7 @@ public class Selubus : MonoBehaviour
 
     private bool Check_OutOfArea()
     {
-        if (xPos < 0 || yPos < 0)
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
         {
             return true;
         }
@@ -521,7 +521,7 @@ public class Selubus : MonoBehaviour
     {
         // Frees the grid tile so the cell does not stay marked as occupied after the enemy is
         // gone.
-        if (xPos >= 0 && yPos >= 0) Level_Generation.EnemyGridArray[xPos, yPos] = 50;
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) Level_Generation.EnemyGridArray[xPos, yPos] = 50;
         if(_shadow)
         {
             Destroy(_shadow);

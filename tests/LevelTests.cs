@@ -383,4 +383,28 @@ public class LevelTests : GameTest {
 		Assert.True(ice > 0);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// Stops the generator and puts an enemy of the level's kind on cube x,y, moving the given way.
+	static GameObject Put(string kind, int x, int y, string mode) {
+		Enemy_Generator g = Find<Enemy_Generator>("EnemyGenerator");
+		g.CancelInvoke();
+		GameObject e = (GameObject)UnityEngine.Object.Instantiate(Array.Find(g.EnemyObj, o => o.name == kind));
+		Component c = e.GetComponent(typeof(Cube).Assembly.GetType(kind));
+		c.GetType().GetField("_enemyGenerator").SetValue(c, g);
+		c.GetType().GetMethod("Initilize").Invoke(c, new object[] { x, y, mode, 0 });
+		return e;
+	}
+
+	// Two enemies blocked three times by coins on the cubes ahead both jump out of the grid, although the
+	// first one's jump claims a cell ahead of the second one's.
+	[Theory]
+	[InlineData("Blobster", "Snow_5")] [InlineData("Ergan", "Jungle_5")]
+	public void EnemiesBlockedThreeTimesJumpOutOfTheGrid(string kind, string scene) {
+		Play(scene);
+		foreach (string cell in new[] { "1,3", "1,4", "3,3", "3,4" }) Level_Generation.EnemyGridArray[cell[0] - '0', cell[2] - '0'] = 15;
+		GameObject first = Put(kind, 2, 3, "Horizontal"), second = Put(kind, 0, 3, "Horizontal");
+		for (int i = 0; i < 10 * 60 && (first || second); i++) Engine.Step();
+		Assert.False(first || second);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
