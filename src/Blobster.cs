@@ -118,6 +118,7 @@ public class Blobster : MonoBehaviour
             // On level clear the enemy falls out through CharacterOut; otherwise it freezes in
             // place.
             thisUpdate = CharacterOut;
+            CancelInvoke("DeactivateFreezeBlast");
         }
         else
         {

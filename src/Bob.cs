@@ -108,6 +108,7 @@ public class Bob : MonoBehaviour {
         {
             // On level clear the enemy sinks off screen. Otherwise it just freezes in place.
             thisUpdate = CharacterOut;
+            CancelInvoke("DeactivateFreezeBlast");
         }
         else
         { thisUpdate = null; }

@@ -166,6 +166,7 @@ public class Ergan : MonoBehaviour
 		if(isLevelClear)
 		{
 			thisUpdate = this.CharacterOut;
+			CancelInvoke ("DeactivateFreezeBlast");
 		}
 		else
 		{

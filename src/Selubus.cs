@@ -127,6 +127,7 @@ public class Selubus : MonoBehaviour
         if (isLevelClear)
         {
             thisUpdate = CharacterOut;
+            CancelInvoke("DeactivateFreezeBlast");
         }
         else
         {
