@@ -529,8 +529,8 @@ public class Fruza : MonoBehaviour
         yPos += yIncrement;
         // A target tile is enterable only when its EnemyGridArray cell is 50, the free marker; any
         // other value means another enemy holds it. A negative index counts as a step off the
-        // board and is always taken.
-        if (xPos < 0 || yPos < 0 || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
+        // board and is always taken, as is a GridOut step.
+        if (xPos < 0 || yPos < 0 || DirectionType == "GridOut" || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
         {
             StartPos = EndPos;
             if (xPos < 0 || yPos < 0)
@@ -585,8 +585,8 @@ public class Fruza : MonoBehaviour
                 DirectionType = "Horizontal";
             }
             iterationCount += 1;
-            // After three blocked attempts the enemy switches to GridOut, which is not checked
-            // against iterationCount again, so the retry chain stops.
+            // After three blocked attempts the enemy switches to GridOut, whose step is never
+            // blocked, so the retry chain stops.
             if (iterationCount >= 3)
             {
                 DirectionType = "GridOut";

@@ -397,7 +397,8 @@ public class Slicer : MonoBehaviour {
 		
 		// EnemyGridArray uses 50 as the free-cell marker; any other value means another enemy (or
 		// this one) holds the target, so the step is undone and another direction type is tried.
-		if(xPos >= 0 && yPos >= 0 && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
+		// A GridOut step is always taken.
+		if(xPos >= 0 && yPos >= 0 && DirectionType != "GridOut" && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
 			xPos = oldXpos;
 			yPos = oldYpos;
 			if(DirectionType != "Horizontal" && DirectionType != "Vertical"){

@@ -383,4 +383,54 @@ public class LevelTests : GameTest {
 		Assert.True(ice > 0);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// A freeze blast that reaches a Froster while it drops in freezes it on landing; thawed, it fires again.
+	[Fact]
+	public void AFrosterFrozenWhileDroppingInIsFrozenOnLandingThenFires() {
+		Play("Volcano_1");
+		OnlyEnemy("Froster");
+		WaitFor(() => Named("Froster(Clone)").Count > 0, 8);
+		Froster froster = Named("Froster(Clone)")[0].GetComponent<Froster>();
+		Runner.Wait(0.7f);
+		froster.FreezeBlastCall();
+		WaitFor(() => froster.IceCube.activeSelf, 1);
+		WaitFor(() => !froster.IceCube.activeSelf, 3.1f);
+		WaitFor(() => GameObject.FindGameObjectsWithTag("ICECUBE").Length > 0, 1);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// An enemy frozen when play stops (here the player hops off the board) stays still after it thaws.
+	[Theory]
+	[InlineData("Fruza", "Snow_5")] [InlineData("Slicer", "Jungle_5")] [InlineData("Zeek", "Jungle_5")]
+	public void AnEnemyFrozenWhenPlayStopsStaysStillAfterItThaws(string kind, string scene) {
+		Play(scene);
+		OnlyEnemy(kind);
+		WaitFor(() => Named(kind + "(Clone)").Count > 0, 8);
+		GameObject enemy = Named(kind + "(Clone)")[0];
+		Runner.Wait(1.5f);
+		enemy.SendMessage("FreezeBlastCall");
+		WaitFor(() => enemy.transform.Find("IceCube").gameObject.activeSelf, 3);
+		Runner.Wait(2.2f);
+		Vector3 frozen = enemy.transform.position;
+		Hop("Up");
+		Runner.Wait(1.5f);
+		Assert.Equal(frozen, enemy.transform.position);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// An enemy whose every step is held by other enemies, the step off the board too, still hops off.
+	[Theory]
+	[InlineData("Fruza", "Snow_5")] [InlineData("Slicer", "Jungle_5")]
+	public void AnEnemyHemmedInOnEverySideHopsOffTheBoard(string kind, string scene) {
+		Play(scene);
+		OnlyEnemy(kind);
+		WaitFor(() => Named(kind + "(Clone)").Count > 0, 8);
+		GameObject enemy = Named(kind + "(Clone)")[0];
+		int[,] held = Level_Generation.EnemyGridArray;
+		for (int i = 0; i < held.GetLength(0); i++)
+			for (int j = 0; j < held.GetLength(1); j++)
+				if (held[i, j] == 50) held[i, j] = 9;
+		WaitFor(() => !enemy, 6);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
