@@ -104,6 +104,7 @@ public class Bomb : MonoBehaviour {
         
         CancelInvoke("PlayInflationAnimation");
         CancelInvoke("Blast");
+        CancelInvoke("DeactivateFreezeBlast");
         animation.Stop();
     }
 

@@ -126,7 +126,10 @@ public class Froster : MonoBehaviour
 			thisUpdate = null;
 		}
 
-		// Stopping also cancels the pending fire and leave timers so they cannot restart movement.
+		// Stopping also cancels the pending drop, thaw, fire and leave timers so they cannot restart
+		// movement.
+		CancelInvoke("AssignIntialUpdate");
+		CancelInvoke("DeactivateFreezeBlast");
 		CancelInvoke("FireCube");
 		CancelInvoke("GetOutOfGrid");
 	}
@@ -157,6 +160,8 @@ public class Froster : MonoBehaviour
 				InvokeRepeating("FireCube",0.5f,(1/PowerUpManager.enemyPowerSpeed));
 				Invoke("GetOutOfGrid",15 * PowerUpManager.enemyPowerSpeed);
 			}
+			else
+				IntitateIceCube();
 
 		}
 	}
@@ -165,9 +170,9 @@ public class Froster : MonoBehaviour
 	public void FreezeBlastCall()
 	{
 		isFreezeBlast = true;
-		// If the enemy is still dropping, thisUpdate is not null, so the freeze starts only when
-		// initialMovement checks isFreezeBlast; if it is already moving it stays unfrozen.
-		if(thisUpdate == null)
+		// Until the enemy has landed (tagged FROSTER) the freeze starts only when initialMovement
+		// checks isFreezeBlast; if it is already moving it stays unfrozen.
+		if(thisUpdate == null && transform.tag == "FROSTER")
 			IntitateIceCube();
 	}
 	

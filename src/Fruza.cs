@@ -103,7 +103,8 @@ public class Fruza : MonoBehaviour
     }
 
     /// <summary>
-    /// Level clear makes the enemy fall away. Any other stop freezes it in place.
+    /// Level clear makes the enemy fall away. Any other stop freezes it in place. A pending thaw is
+    /// cancelled so it cannot restart hopping.
     /// </summary>
     void StopMovement(bool isLevelClear)
     {
@@ -115,6 +116,7 @@ public class Fruza : MonoBehaviour
         {
             thisUpdate = null;
         }
+        CancelInvoke("DeactivateFreezeBlast");
         animation.Stop();
     }
 

@@ -87,7 +87,8 @@ public class Slicer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A cleared level makes the enemy fall away; any other stop just freezes it in place.
+	/// A cleared level makes the enemy fall away; any other stop just freezes it in place. A pending
+	/// thaw is cancelled so it cannot restart hopping.
 	/// </summary>
 	void StopMovement(bool isLevelClear){
 		
@@ -97,6 +98,7 @@ public class Slicer : MonoBehaviour {
 		thisUpdate = null;
 		}
 		
+		CancelInvoke("DeactivateFreezeBlast");
 		animation.Stop();
 	}
 	

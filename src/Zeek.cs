@@ -163,6 +163,8 @@ public class Zeek : MonoBehaviour
         {
             thisUpdate = null;
         }
+        // A pending thaw is cancelled too, so it cannot restart hopping.
+        CancelInvoke("DeactivateFreezeBlast");
         StopAllCoroutines();
         animation.Stop();
     }	
