@@ -237,6 +237,7 @@ public class Bomb : MonoBehaviour {
         GameObject particleInstance = Instantiate(BombDeadPrefab) as GameObject;
         particleInstance.GetComponent<ParticleSystem>().renderer.material = bombParticleMaterial;
         particleInstance.transform.localPosition = transform.position + new Vector3(0, 0.5f, 0);
+        Destroy(particleInstance, 2f);
         IntiateParticles(myRow, myColumn);
         // The neighbour offsets depend on row parity because alternate rows are offset. An even
         // row reaches columns y and y+1 in the adjacent rows, and an odd row reaches y-1 and y.
@@ -316,6 +317,7 @@ public class Bomb : MonoBehaviour {
         // The collider is removed at once so nothing hits the bomb during the 2-second delay
         // before the object is destroyed.
         Destroy(gameObject.collider);
+        CancelInvoke("PlayInflationAnimation");
         CancelInvoke("Blast");
         CancelInvoke("DeactivateFreezeBlast");
         

@@ -111,32 +111,30 @@ public class Zeek : MonoBehaviour
         // neighbours.
         if (row % 2 == 0)
         {
-            // The upper bound checks use <= GetLength, so an index equal to the length still
-            // passes here.
-            if (((row + 1 <= Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col + 1 <= Level_Generation.CubeArray.GetLength(1)) && (col + 1 >= 0)))
+            if (((row + 1 < Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col + 1 < Level_Generation.CubeArray.GetLength(1)) && (col + 1 >= 0)))
                 IntiateParticles(row + 1, col + 1);
 
-            if (row - 1 <= Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col <= Level_Generation.CubeArray.GetLength(1) && col >= 0)
+            if (row - 1 < Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col < Level_Generation.CubeArray.GetLength(1) && col >= 0)
                 IntiateParticles(row - 1, col);
 
-            if (((row + 1 <= Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col <= Level_Generation.CubeArray.GetLength(1)) && (col >= 0)))
+            if (((row + 1 < Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col < Level_Generation.CubeArray.GetLength(1)) && (col >= 0)))
                 IntiateParticles(row + 1, col);
 
-            if (row - 1 <= Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col + 1 <= Level_Generation.CubeArray.GetLength(1) && col + 1 >= 0)
+            if (row - 1 < Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col + 1 < Level_Generation.CubeArray.GetLength(1) && col + 1 >= 0)
                 IntiateParticles(row - 1, col + 1);
         }
         else
         {
-            if (((row + 1 <= Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col <= Level_Generation.CubeArray.GetLength(1)) && (col >= 0)))
+            if (((row + 1 < Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col < Level_Generation.CubeArray.GetLength(1)) && (col >= 0)))
                 IntiateParticles(row + 1, col);
 
-            if (row - 1 <= Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col - 1 <= Level_Generation.CubeArray.GetLength(1) && col - 1 >= 0)
+            if (row - 1 < Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col - 1 < Level_Generation.CubeArray.GetLength(1) && col - 1 >= 0)
                 IntiateParticles(row - 1, col - 1);
 
-            if (((row + 1 <= Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col - 1 <= Level_Generation.CubeArray.GetLength(1)) && (col - 1 >= 0)))
+            if (((row + 1 < Level_Generation.CubeArray.GetLength(0)) && (row + 1 >= 0)) && ((col - 1 < Level_Generation.CubeArray.GetLength(1)) && (col - 1 >= 0)))
                 IntiateParticles(row + 1, col - 1);
 
-            if (row - 1 <= Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col <= Level_Generation.CubeArray.GetLength(1) && col >= 0)
+            if (row - 1 < Level_Generation.CubeArray.GetLength(0) && row - 1 >= 0 && col < Level_Generation.CubeArray.GetLength(1) && col >= 0)
                 IntiateParticles(row - 1, col);
         }
     }
