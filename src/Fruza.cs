@@ -516,10 +516,10 @@ public class Fruza : MonoBehaviour
             innerCordinate[i] = passDatas[0] + "," + passDatas[1];
         }
         // Sorting the distances with the step strings as keys keeps each pair together. Index 0 is
-        // then the nearest neighbour. If no neighbour qualifies, the array is empty and index 0
-        // throws.
+        // then the nearest neighbour. If no neighbour qualifies, the down-right step is taken,
+        // which leaves the board.
         Array.Sort(innerNumberSorts, innerCordinate);
-        return innerCordinate[0];
+        return innerCordinate.Length > 0 ? innerCordinate[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
     }
 
 

@@ -385,8 +385,8 @@ public class Slicer : MonoBehaviour {
 		// player (Manhattan distance) first; ties keep no guaranteed order.
 		Array.Sort(temp2,temp1);
 		
-		// With no walkable neighbour the list is empty and indexing the first entry throws.
-		return temp1[0];
+		// With no walkable neighbour the down-right step is taken, which leaves the board.
+		return temp1.Length > 0 ? temp1[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
 	}
 	
 	public void SetDirection(int xSign,int ySign,int zSign,int xIncrement,int yIncrement,Vector3 forward){
