@@ -103,7 +103,8 @@ public class Fruza : MonoBehaviour
     }
 
     /// <summary>
-    /// Level clear makes the enemy fall away. Any other stop freezes it in place.
+    /// Level clear makes the enemy fall away. Any other stop freezes it in place. A pending thaw is
+    /// cancelled so it cannot restart hopping.
     /// </summary>
     void StopMovement(bool isLevelClear)
     {
@@ -115,6 +116,7 @@ public class Fruza : MonoBehaviour
         {
             thisUpdate = null;
         }
+        CancelInvoke("DeactivateFreezeBlast");
         animation.Stop();
     }
 
@@ -514,10 +516,10 @@ public class Fruza : MonoBehaviour
             innerCordinate[i] = passDatas[0] + "," + passDatas[1];
         }
         // Sorting the distances with the step strings as keys keeps each pair together. Index 0 is
-        // then the nearest neighbour. If no neighbour qualifies, the array is empty and index 0
-        // throws.
+        // then the nearest neighbour. If no neighbour qualifies, the down-right step is taken,
+        // which leaves the board.
         Array.Sort(innerNumberSorts, innerCordinate);
-        return innerCordinate[0];
+        return innerCordinate.Length > 0 ? innerCordinate[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
     }
 
 
@@ -529,8 +531,8 @@ public class Fruza : MonoBehaviour
         yPos += yIncrement;
         // A target tile is enterable only when its EnemyGridArray cell is 50, the free marker; any
         // other value means another enemy holds it. A negative index counts as a step off the
-        // board and is always taken.
-        if (xPos < 0 || yPos < 0 || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
+        // board and is always taken, as is a GridOut step.
+        if (xPos < 0 || yPos < 0 || DirectionType == "GridOut" || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
         {
             StartPos = EndPos;
             if (xPos < 0 || yPos < 0)
@@ -585,8 +587,8 @@ public class Fruza : MonoBehaviour
                 DirectionType = "Horizontal";
             }
             iterationCount += 1;
-            // After three blocked attempts the enemy switches to GridOut, which is not checked
-            // against iterationCount again, so the retry chain stops.
+            // After three blocked attempts the enemy switches to GridOut, whose step is never
+            // blocked, so the retry chain stops.
             if (iterationCount >= 3)
             {
                 DirectionType = "GridOut";

@@ -87,7 +87,8 @@ public class Slicer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A cleared level makes the enemy fall away; any other stop just freezes it in place.
+	/// A cleared level makes the enemy fall away; any other stop just freezes it in place. A pending
+	/// thaw is cancelled so it cannot restart hopping.
 	/// </summary>
 	void StopMovement(bool isLevelClear){
 		
@@ -97,6 +98,7 @@ public class Slicer : MonoBehaviour {
 		thisUpdate = null;
 		}
 		
+		CancelInvoke("DeactivateFreezeBlast");
 		animation.Stop();
 	}
 	
@@ -383,8 +385,8 @@ public class Slicer : MonoBehaviour {
 		// player (Manhattan distance) first; ties keep no guaranteed order.
 		Array.Sort(temp2,temp1);
 		
-		// With no walkable neighbour the list is empty and indexing the first entry throws.
-		return temp1[0];
+		// With no walkable neighbour the down-right step is taken, which leaves the board.
+		return temp1.Length > 0 ? temp1[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
 	}
 	
 	public void SetDirection(int xSign,int ySign,int zSign,int xIncrement,int yIncrement,Vector3 forward){
@@ -397,7 +399,8 @@ public class Slicer : MonoBehaviour {
 		
 		// EnemyGridArray uses 50 as the free-cell marker; any other value means another enemy (or
 		// this one) holds the target, so the step is undone and another direction type is tried.
-		if(xPos >= 0 && yPos >= 0 && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
+		// A GridOut step is always taken.
+		if(xPos >= 0 && yPos >= 0 && DirectionType != "GridOut" && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
 			xPos = oldXpos;
 			yPos = oldYpos;
 			if(DirectionType != "Horizontal" && DirectionType != "Vertical"){
