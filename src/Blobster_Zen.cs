@@ -96,6 +96,8 @@ public class Blobster_Zen : MonoBehaviour {
 	}
 	
 	public void StopMovement(bool isLevelClear){
+		// A pending thaw is dropped, so it cannot set the enemy moving again.
+		CancelInvoke("DeactivateFreezeBlast");
 		if(isLevelClear == true){
 			Invoke("DestoryThis",3);
 			// A cleared level floats the enemy upward for 3 seconds before it is removed.

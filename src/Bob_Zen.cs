@@ -100,7 +100,9 @@ public class Bob_Zen : MonoBehaviour
 	public void StopMovement(bool isLevelClear)
 	{
 		// On a cleared level the enemy rises 0.2 units every frame for 3 seconds before it is
-		// destroyed. Otherwise it simply stops where it is.
+		// destroyed. Otherwise it simply stops where it is. A pending hop or thaw is dropped.
+		StopAllCoroutines();
+		CancelInvoke("DeactivateFreezeBlast");
 		if(isLevelClear)
 		{
 			Invoke("DestoryThis",3.0f);

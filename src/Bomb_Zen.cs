@@ -114,9 +114,9 @@ public class Bomb_Zen : MonoBehaviour
 		}
 		else
 		{
-			// A bomb frozen before it ticks thaws into movement without ticking, since
-			// StartTicking is not called again.
-			IntitateIceCube();
+			// A bomb frozen before it ticks is already in its ice cube; it tries to tick again once
+			// the 3-second freeze is over.
+			Invoke("StartTicking",3.0f);
 		}
 	}
 	
@@ -221,6 +221,8 @@ public class Bomb_Zen : MonoBehaviour
 	
 	public void StopMovement(bool isLevelClear)
 	{
+		// A pending thaw is dropped, so it cannot set the bomb moving again.
+		CancelInvoke("DeactivateFreezeBlast");
 		if(isLevelClear)
 		{
 		Invoke("DestoryThis",3.0f);
@@ -600,8 +602,9 @@ public class Bomb_Zen : MonoBehaviour
 	{
 		if(xPos>=0 && yPos>=0)
 			GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()]=50;
-		// Removing the collider and cancelling the pending blast and thaw makes sure a destroyed
-		// bomb cannot explode or reactivate.
+		// Removing the collider, dropping the movement and cancelling the pending blast and thaw
+		// makes sure a destroyed bomb cannot explode, hop on or reactivate.
+		thisUpdate = null;
 		Destroy(gameObject.collider);
 		CancelInvoke("Blast");
 		CancelInvoke("DeactivateFreezeBlast");

@@ -114,10 +114,11 @@ public class Buster_Zen : MonoBehaviour
 
 	/// <summary>
 	/// Level clear makes the enemy rise for 3 s and then be destroyed; any other stop just freezes
-	/// it where it is.
+	/// it where it is. A pending thaw is dropped.
 	/// </summary>
 	public void StopMovement(bool isLevelClear)
 	{
+		CancelInvoke("DeactivateFreezeBlast");
 		if(isLevelClear)
 		{
 			Invoke ("DestoryThis",3f);

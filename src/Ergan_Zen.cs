@@ -112,7 +112,8 @@ public class Ergan_Zen : MonoBehaviour
 
 	public void StopMovement(bool isLevelClear)
 	{
-
+		// A pending thaw is dropped, so it cannot set the enemy moving again.
+		CancelInvoke("DeactivateFreezeBlast");
 
 		if(isLevelClear)
 		{

@@ -118,7 +118,8 @@ public class Froster_Zen : MonoBehaviour
 	}
 	void FireCube ()
 	{
-		if (!GameManager_Zen.isGamePlaying) {
+		// A frozen enemy holds its fire until it thaws.
+		if (!GameManager_Zen.isGamePlaying || isFreezeBlast) {
 			return;
 		}
 		PlayAnimation ("Fire", 1f);
@@ -168,10 +169,11 @@ public class Froster_Zen : MonoBehaviour
 	}
 	/// <summary>
 	/// When the level is cleared the enemy rises for 3 seconds and is then destroyed. Otherwise it
-	/// just stops where it is.
+	/// just stops where it is. A pending thaw is dropped.
 	/// </summary>
 	public void StopMovement (bool isLevelClear)
 	{
+		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
 			thisUpdate = new ThisUpdate (CharacterUp);

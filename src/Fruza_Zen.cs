@@ -119,10 +119,12 @@ public class Fruza_Zen : MonoBehaviour
 		isCollidedWithPlayer = true;
 	}
 	/// <summary>
-	/// On level clear the enemy rises and is destroyed after 3 seconds. Otherwise it only halts.
+	/// On level clear the enemy rises and is destroyed after 3 seconds. Otherwise it only halts. A
+	/// pending thaw is dropped.
 	/// </summary>
 	public void StopMovement (bool isLevelClear)
 	{
+		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
 			thisUpdate = new ThisUpdate (CharacterUp);

@@ -84,7 +84,9 @@ public class Selubus_Zen : MonoBehaviour {
 		public void StopMovement(bool isLevelClear)
 		{
 			// At level clear the enemy rises for three seconds and is then destroyed. Otherwise it
-			// only freezes in place.
+			// only freezes in place. A pending hop or thaw is dropped.
+			StopAllCoroutines();
+			CancelInvoke("DeactivateFreezeBlast");
 			if (isLevelClear)
 			{
 				Invoke("DestoryThis", 3f);

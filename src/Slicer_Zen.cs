@@ -79,6 +79,8 @@ public class Slicer_Zen : MonoBehaviour {
 
 		public void StopMovement(bool isLevelClear)
 		{
+			// A pending thaw is dropped, so it cannot set the enemy moving again.
+			CancelInvoke("DeactivateFreezeBlast");
 			if (isLevelClear)
 			{
 				// The enemy floats up, then is destroyed after three seconds.

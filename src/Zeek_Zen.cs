@@ -96,10 +96,12 @@ public class Zeek_Zen : MonoBehaviour
 
 	/// <summary>
 	/// On level clear the enemy floats upward for three seconds and then is destroyed; otherwise it
-	/// simply halts where it is.
+	/// simply halts where it is. A pending hop or thaw is dropped.
 	/// </summary>
 	public void StopMovement (bool isLevelClear)
 	{
+		StopAllCoroutines ();
+		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
 			thisUpdate = CharacterUp;
