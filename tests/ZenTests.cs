@@ -273,6 +273,35 @@ public class ZenTests : GameTest {
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// The player's death stops every enemy where it is: neither the half-second pause before a hop
+	// (Bob, Selubus, Zeek) nor the thaw of a frozen enemy sets it moving in the second before the run ends.
+	[Theory]
+	[InlineData(3, false)] [InlineData(4, false)] [InlineData(5, false)]
+	[InlineData(0, true)] [InlineData(1, true)] [InlineData(2, true)] [InlineData(3, true)] [InlineData(4, true)]
+	[InlineData(5, true)] [InlineData(6, true)] [InlineData(7, true)] [InlineData(8, true)] [InlineData(9, true)]
+	public void EnemiesStayStoppedWhenThePlayerDies(int kind, bool frozen) {
+		StartRun();
+		Enemy_Generator_Zen gen = Game._enemyGenerator;
+		gen.CancelInvoke("Generate_Enemy");
+		GameObject prefab = gen.EnemyObj[kind];
+		dynamic enemy = Place(prefab).GetComponent(typeof(Player_Zen).Assembly.GetType(prefab.name));
+		enemy.Initilize(8, 1, "Random", kind);
+		if (frozen) {
+			enemy.FreezeBlastCall();
+			while (!enemy.IceCube.activeSelf) Engine.Step();
+			Hop(-200);
+			Runner.Wait(2);
+		} else Runner.Wait(1.6f);
+		// Hopping onto a Fruza ends the run a second later.
+		Place(gen.EnemyObj[1]).GetComponent<Fruza_Zen>().Initilize(frozen ? 2 : 1, frozen ? 1 : 2, "Random", 1);
+		Hop(-200);
+		Vector3 at = enemy.transform.position;
+		Runner.Wait(2);
+		Assert.True(Over);
+		Assert.Equal(at, enemy.transform.position);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// A death shows an interstitial from the fourth one on, and every third one offers a rewarded video when
 	// one is loaded; watching it gives 20 coins.
 	[Fact]
