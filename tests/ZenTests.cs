@@ -302,6 +302,45 @@ public class ZenTests : GameTest {
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// A Froster in the frost blast's ice holds its fire until it thaws.
+	[Fact]
+	public void AFrozenFrosterHoldsItsFireUntilItThaws() {
+		StartRun();
+		Enemy_Generator_Zen gen = Game._enemyGenerator;
+		gen.CancelInvoke("Generate_Enemy");
+		Froster_Zen froster = Place(gen.EnemyObj[6]).GetComponent<Froster_Zen>();
+		AudioSource sound = froster.GetComponent<AudioSource>();
+		froster.Initilize(8, 1, "Random", 6);
+		froster.FreezeBlastCall();
+		Runner.Wait(2);
+		Assert.DoesNotContain(sound.played, c => c.name == "FrosterFire");
+		Hop(-200);
+		Runner.Wait(1.2f);
+		Assert.Contains(sound.played, c => c.name == "FrosterFire");
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// A bomb frozen before its fuse is lit hops on after the thaw, then ticks and blasts mid-hop; once
+	// gone it holds no tile (it is the only enemy, number 7). The player hops on to stay in the run.
+	[Fact]
+	public void ABombFrozenBeforeItsFuseBlastsAfterTheThawAndHoldsNoTile() {
+		StartRun();
+		Enemy_Generator_Zen gen = Game._enemyGenerator;
+		gen.CancelInvoke("Generate_Enemy");
+		Bomb_Zen bomb = Place(gen.EnemyObj[7]).GetComponent<Bomb_Zen>();
+		AudioSource sound = bomb.GetComponent<AudioSource>();
+		bomb.Initilize(6, 0, "Horizontal", 7);
+		bomb.FreezeBlastCall();
+		for (int i = 0; i < 5; i++) {
+			Hop(i % 2 == 0 ? -200 : 200);
+			Runner.Wait(1.5f);
+		}
+		Assert.Contains(sound.played, c => c.name == "Blast");
+		Assert.False(bomb);
+		Assert.DoesNotContain(GridManager_Zen.GridValues, p => p.Value == 1 && GridManager_Zen.EnemyVaules[p.Key] == 7);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// A death shows an interstitial from the fourth one on, and every third one offers a rewarded video when
 	// one is loaded; watching it gives 20 coins.
 	[Fact]
