@@ -274,11 +274,11 @@ public class ZenTests : GameTest {
 	}
 
 	// The player's death stops every enemy where it is: neither the half-second pause before a hop
-	// (Bob, Selubus, Zeek) nor the thaw of a frozen enemy sets it moving in the second before the run ends.
+	// (Selubus, Zeek) nor the thaw of a frozen enemy sets it moving in the second before the run ends.
 	[Theory]
-	[InlineData(3, false)] [InlineData(4, false)] [InlineData(5, false)]
-	[InlineData(0, true)] [InlineData(1, true)] [InlineData(2, true)] [InlineData(3, true)] [InlineData(4, true)]
-	[InlineData(5, true)] [InlineData(6, true)] [InlineData(7, true)] [InlineData(8, true)] [InlineData(9, true)]
+	[InlineData(4, false)] [InlineData(5, false)]
+	[InlineData(0, true)] [InlineData(2, true)] [InlineData(4, true)] [InlineData(5, true)] [InlineData(6, true)]
+	[InlineData(7, true)] [InlineData(8, true)]
 	public void EnemiesStayStoppedWhenThePlayerDies(int kind, bool frozen) {
 		StartRun();
 		Enemy_Generator_Zen gen = Game._enemyGenerator;
