@@ -199,7 +199,7 @@ public class Fruza : MonoBehaviour
         {
             // Snap to the tile's current child position, which may have moved during the hop.
             // Off-board tiles use the computed EndPos instead.
-            if (xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos, yPos] != 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos, yPos] != 0)
             {
                 transform.position = Level_Generation.Cube_ObjectArray[xPos, yPos].GetComponent<Cube>().getCubeChild().position + new Vector3(0, yDifference, 0);
             }
@@ -210,7 +210,7 @@ public class Fruza : MonoBehaviour
             bool result = Check_OutOfArea();
             if (result)
             {
-                if (xPos >= 0 && yPos >= 0)
+                if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
                 {
                     // Leaving the board frees the cell the enemy was on.
                     Level_Generation.EnemyGridArray[xPos, yPos] = 50;
@@ -370,10 +370,10 @@ public class Fruza : MonoBehaviour
         }
         else if (DirectionType == "GridOut")
         {
-            // The x increment equals the rows left below the last one. With 7 rows and xPos 2 that
-            // is 4, so the target row is 6, the last row. The offset passed for the fall is scaled
-            // by the same length.
-            int length = Level_Generation.CubeArray.GetLength(0) - (xPos + 1);
+            // The x increment equals the rows left from this one. With 7 rows and xPos 2 that is 5,
+            // so the target row is 7, one past the last row. The offset passed for the fall is
+            // scaled by the same length.
+            int length = Level_Generation.CubeArray.GetLength(0) - xPos;
             SetDirection(1, 1, -1*length, length, 1, new Vector3(0, 135, 0));
 
         }
@@ -530,12 +530,12 @@ public class Fruza : MonoBehaviour
         xPos += xIncrement;
         yPos += yIncrement;
         // A target tile is enterable only when its EnemyGridArray cell is 50, the free marker; any
-        // other value means another enemy holds it. A negative index counts as a step off the
-        // board and is always taken, as is a GridOut step.
-        if (xPos < 0 || yPos < 0 || DirectionType == "GridOut" || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
+        // other value means another enemy holds it. An index outside the grid counts as a step off
+        // the board and is always taken, as every GridOut step is.
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1) || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
         {
             StartPos = EndPos;
-            if (xPos < 0 || yPos < 0)
+            if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
             {
                 transform.parent = null;
                 // An off-board target has no tile to land on, so EndPos is pushed one tile step
@@ -560,7 +560,7 @@ public class Fruza : MonoBehaviour
             {
                 audio.PlayOneShot(JumpSound);
             }
-            if (xPos >= 0 && yPos >= 0)
+            if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
             {
                 Level_Generation.EnemyGridArray[xPos, yPos] = enemyNumber;
             }
@@ -587,8 +587,8 @@ public class Fruza : MonoBehaviour
                 DirectionType = "Horizontal";
             }
             iterationCount += 1;
-            // After three blocked attempts the enemy switches to GridOut, whose step is never
-            // blocked, so the retry chain stops.
+            // After three blocked attempts the enemy switches to GridOut, whose step leaves the
+            // grid and is never blocked, so the retry chain stops.
             if (iterationCount >= 3)
             {
                 DirectionType = "GridOut";
@@ -599,7 +599,7 @@ public class Fruza : MonoBehaviour
 
     bool Check_OutOfArea()
     {
-        if (xPos < 0 || yPos < 0)
+        if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
         {
             return true;
         }
@@ -636,7 +636,7 @@ public class Fruza : MonoBehaviour
     /// </summary>
     public void DestoryThis()
     {
-        if (xPos >= 0 && yPos >= 0)
+        if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
         {
             Level_Generation.EnemyGridArray[xPos, yPos] = 50;
         }

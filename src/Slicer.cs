@@ -162,7 +162,7 @@ public class Slicer : MonoBehaviour {
 		}else{
 			// At the end of a hop the position snaps to the cube's child again, since the cube may
 			// have moved during the jump; off-grid, it snaps to the computed EndPos.
-			if(xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray[xPos,yPos] != 0){
+			if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray[xPos,yPos] != 0){
 				transform.position = Level_Generation.Cube_ObjectArray[xPos,yPos].GetComponent<Cube>().getCubeChild().position + new Vector3(0,yDifference,0);
 			}else{
 				transform.position = EndPos;
@@ -171,7 +171,7 @@ public class Slicer : MonoBehaviour {
 			bool _result;
 			_result = Check_OutOfArea();
 			if(_result){
-				if(xPos >= 0 && yPos >= 0)
+				if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 				Level_Generation.EnemyGridArray[xPos,yPos] = 50;
 				thisUpdate = CharacterOut;
 			}else{
@@ -261,8 +261,8 @@ public class Slicer : MonoBehaviour {
 			GetRotationAndCordinates(Convert.ToInt32(rowAndColumn[0]),Convert.ToInt32(rowAndColumn[1]));
 		}else if(DirectionType == "GridOut"){
 			// GridOut jumps straight past the last row in one hop: with 6 rows and xPos 2, the
-			// move is 6 - 3 = 3 rows, and the x and z offsets scale by the same 3.
-			int _moveVal = Level_Generation.CubeArray.GetLength(0) - (xPos + 1);
+			// move is 6 - 2 = 4 rows, and the x and z offsets scale by the same 4.
+			int _moveVal = Level_Generation.CubeArray.GetLength(0) - xPos;
 			int reducedmoveVal = _moveVal;
 			SetDirection(1,1,-1 * reducedmoveVal,reducedmoveVal,1,new Vector3(0,135,0));
 		}
@@ -399,8 +399,8 @@ public class Slicer : MonoBehaviour {
 		
 		// EnemyGridArray uses 50 as the free-cell marker; any other value means another enemy (or
 		// this one) holds the target, so the step is undone and another direction type is tried.
-		// A GridOut step is always taken.
-		if(xPos >= 0 && yPos >= 0 && DirectionType != "GridOut" && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
+		// A step off the grid, as every GridOut step is, is always taken.
+		if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.EnemyGridArray[xPos,yPos] != 50){
 			xPos = oldXpos;
 			yPos = oldYpos;
 			if(DirectionType != "Horizontal" && DirectionType != "Vertical"){
@@ -425,7 +425,7 @@ public class Slicer : MonoBehaviour {
 			// Leaving the grid or landing on a removed cube (CubeArray 0) detaches the enemy from
 			// the cube and moves EndPos by one fixed cube step, so Character_Movement later sees
 			// it out of area and starts the fall.
-			if(xPos < 0 || yPos < 0)
+			if(xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 			{
 				transform.parent = null;
 				
@@ -445,7 +445,7 @@ public class Slicer : MonoBehaviour {
 			if(PlayerPrefs.GetInt("Sound",1) == 1 && JumpSound)
 			audio.PlayOneShot(JumpSound);
 			
-			if(xPos >= 0 && yPos >= 0)
+			if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 			Level_Generation.EnemyGridArray[xPos,yPos] = enemyNumber;
 			
 			
@@ -456,7 +456,7 @@ public class Slicer : MonoBehaviour {
 	}
 	
 	bool Check_OutOfArea(){
-		if(xPos < 0 || yPos < 0){return true;}
+		if(xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1)){return true;}
 		if(Level_Generation.CubeArray[xPos,yPos] == 0){return true;}
 		return false;
 	}
@@ -478,7 +478,7 @@ public class Slicer : MonoBehaviour {
 	
 	public void DestoryThis(){
 		// Destroying frees the grid cell so other enemies can step onto it.
-		if(xPos >= 0 && yPos >= 0)
+		if(xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 		Level_Generation.EnemyGridArray[xPos,yPos] = 50;
 		
 		if(_shadow)

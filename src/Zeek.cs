@@ -234,7 +234,7 @@ public class Zeek : MonoBehaviour
 		else 
 		{
 			// Snaps onto the cube anchor when one exists, so small lerp overshoot is corrected.
-			if (xPos >= 0 && yPos >= 0 && Level_Generation.CubeArray [xPos, yPos] != 0)
+			if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1) && Level_Generation.CubeArray [xPos, yPos] != 0)
 				transform.position = Level_Generation.Cube_ObjectArray [xPos, yPos].GetComponent<Cube> ().getCubeChild ().position + new Vector3 (0, yDifference, 0);
 			else 
 			{
@@ -255,7 +255,7 @@ public class Zeek : MonoBehaviour
 				bool _isOut = Check_OutOfArea ();
 				if (_isOut) 
 				{
-					if (xPos >= 0 && yPos >= 0)
+					if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 						Level_Generation.EnemyGridArray [xPos, yPos] = 50;
 					thisUpdate = CharacterOut;
 				} 
@@ -363,8 +363,8 @@ public class Zeek : MonoBehaviour
         else if (DirectionType == "GridOut")
         {
             // GridOut jumps straight off the grid: the x step equals the rows left, e.g. 5 rows
-            // with xPos 1 gives 3.
-            int _gridIncreament = Level_Generation.CubeArray.GetLength(0) - (xPos + 1);
+            // with xPos 1 gives 4.
+            int _gridIncreament = Level_Generation.CubeArray.GetLength(0) - xPos;
             StartCoroutine(SetDirection(1, 1, -1 * _gridIncreament, _gridIncreament, 1, new Vector3(0, 135, 0)));
         }
 	}
@@ -381,12 +381,12 @@ public class Zeek : MonoBehaviour
             xPos = xPos + xIncreament;
             yPos = yPos + yIncreament;
             // A move is taken only if the target is off the grid or has no enemy on it.
-            if (xPos < 0 || yPos < 0 || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
+            if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1) || Level_Generation.EnemyGridArray[xPos, yPos] == 50)
             {
 
                 StartPos = EndPos;
 
-                if (xPos < 0 || yPos < 0 || Level_Generation.CubeArray[xPos, yPos] == 0)
+                if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1) || Level_Generation.CubeArray[xPos, yPos] == 0)
                 {
                     transform.parent = null;
                     // Off the grid the enemy unparents and jumps a fixed offset into empty space,
@@ -404,7 +404,7 @@ public class Zeek : MonoBehaviour
                 thisUpdate = Character_Movement;
                 PlayAnimation("Jump", 0.8f);
 
-                if (xPos >= 0 && yPos >= 0)
+                if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
                     Level_Generation.EnemyGridArray[xPos, yPos] = enemyNumber;
 
                 // The old cell is freed after the new one is claimed.
@@ -445,7 +445,7 @@ public class Zeek : MonoBehaviour
 
 	bool Check_OutOfArea()
 	{
-		if (xPos < 0 || yPos < 0) 
+		if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1)) 
 		{
 			return true;
 		}
@@ -480,7 +480,7 @@ public class Zeek : MonoBehaviour
 
 	public void DestoryThis()
 	{
-		if (xPos >= 0 && yPos >= 0)
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1))
 			Level_Generation.EnemyGridArray[xPos, yPos] = 50;
 		if (_shadow)
 			Destroy (_shadow);
