@@ -284,7 +284,7 @@ public class Froster : MonoBehaviour
 				
 				// Same exit hop as Buster: fwdpos rows forward carries the enemy past the far
 				// edge.
-				int fwdpos = Level_Generation.CubeArray.GetLength (0) - (xPos + 1);
+				int fwdpos = Level_Generation.CubeArray.GetLength (0) - xPos;
 				SetDirection (1, 1, -1 * (fwdpos), fwdpos, 1, new Vector3 (0, 135f, 0));
 				return;
 			}
@@ -314,7 +314,7 @@ public class Froster : MonoBehaviour
 	
 	bool Check_OutOfArea()
 	{
-		if (xPos < 0 || yPos < 0)
+		if (xPos < 0 || yPos < 0 || xPos >= Level_Generation.CubeArray.GetLength(0) || yPos >= Level_Generation.CubeArray.GetLength(1))
 			return true;
 		else if (Level_Generation.CubeArray [xPos, yPos] == 0)
 			return true;
@@ -344,7 +344,7 @@ public class Froster : MonoBehaviour
 
 	public void DestoryThis()
 	{
-		if (xPos >= 0 && yPos >= 0) 
+		if (xPos >= 0 && yPos >= 0 && xPos < Level_Generation.CubeArray.GetLength(0) && yPos < Level_Generation.CubeArray.GetLength(1)) 
 			Level_Generation.EnemyGridArray [xPos, yPos] = 50;
 		
 		if (_shadow)
