@@ -384,9 +384,9 @@ public class LevelTests : GameTest {
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// Plays Space_1 on the given board text in place of its own file.
-	static void PlayBoard(string board) {
-		Load("Space_1");
+	// Plays a level (Space_1 unless named) on the given board text in place of its own file.
+	static void PlayBoard(string board, string scene = "Space_1") {
+		Load(scene);
 		Find<Level_Generation>("LevelGeneration").LevelFiles[0] = new TextAsset("Board", board);
 		Engine.Step();
 		Runner.Click("PowerUpSelection/Skip");
@@ -529,6 +529,20 @@ public class LevelTests : GameTest {
 			for (int j = 0; j < held.GetLength(1); j++)
 				if (held[i, j] == 50) held[i, j] = 9;
 		WaitFor(() => !enemy, 6);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// An enemy on the grid's last row of cubes, with no cube above it, hops on down, off the board, and
+	// falls out. The coins are stopped, as they take a cube's row from one digit.
+	[Theory]
+	[InlineData("Slicer", "Jungle_1")] [InlineData("Zeek", "Jungle_1")] [InlineData("Fruza", "Snow_1")] [InlineData("Froster", "Snow_1")]
+	[InlineData("Bob", "Cemetery_1")] [InlineData("Ergan", "Villege_1")] [InlineData("Buster", "Beach_1")]
+	[InlineData("Blobster", "Space_1")] [InlineData("Selubus", "Volcano_1")]
+	public void AnEnemyOnTheGridsLastRowHopsOffIt(string kind, string scene) {
+		PlayBoard(string.Concat(Enumerable.Repeat("1,1,1,1,1,1,1\n", 9)) + "0,0,0,0,0,0,0\n1,1,1,1,1,1,1", scene);
+		Find<CoinManager>("CoinManager").CancelInvoke();
+		GameObject enemy = Put(kind, 10, 3, "Horizontal");
+		WaitFor(() => !enemy, 20);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
