@@ -72,9 +72,9 @@ public class PowerUpManager : MonoBehaviour
                 break;
             case 1:
 
-                bool b = _nguiManager._player.ActivateFreezeBlastPowerUp();
+                bool freezeBlastStarted = _nguiManager._player.ActivateFreezeBlastPowerUp();
 
-                if (b)
+                if (freezeBlastStarted)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -85,9 +85,9 @@ public class PowerUpManager : MonoBehaviour
                 }
                 break;
             case 2:
-                bool s = _nguiManager._player.ActivateSeedPower();
+                bool seedStarted = _nguiManager._player.ActivateSeedPower();
 
-                if (s)
+                if (seedStarted)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -99,9 +99,9 @@ public class PowerUpManager : MonoBehaviour
                 break;
             case 3:
 
-                bool c = _nguiManager._player.ActivateTeleportPower();
+                bool teleportStarted = _nguiManager._player.ActivateTeleportPower();
 
-                if (c)
+                if (teleportStarted)
                 {
                     if (noPowerUpsAnimation)
                     {
@@ -127,9 +127,9 @@ public class PowerUpManager : MonoBehaviour
                 powerNumber = -1;
                 break;
             case 5:
-                bool a = _nguiManager._player.RocketPowerUp();
+                bool rocketStarted = _nguiManager._player.RocketPowerUp();
 
-                if (a)
+                if (rocketStarted)
                 {
                     if (noPowerUpsAnimation)
                     {
