@@ -822,8 +822,8 @@ public class Player : MonoBehaviour {
 			#endregion
 			if (_checkLevelClear != null)
 			{
-				bool b = _checkLevelClear();
-				if (b)
+				bool isLevelClear = _checkLevelClear();
+				if (isLevelClear)
 				{
 					thisUpdate = NoUpdate;
 					StopEnemies(true);
@@ -954,8 +954,8 @@ public class Player : MonoBehaviour {
 	{
 		if (Level_Generation.CubeArray[x, y] == 1)
 		{
-			bool b = Level_Generation.Cube_ObjectArray[x, y].GetComponent<Cube>().selectCube(true);
-			if (b)
+			bool isCubeFinished = Level_Generation.Cube_ObjectArray[x, y].GetComponent<Cube>().selectCube(true);
+			if (isCubeFinished)
 			{
 				Level_Generation.CubeArray[x, y] = 2;
 				score += 12;
@@ -1151,20 +1151,20 @@ public class Player : MonoBehaviour {
 	#region FreezeBlastPowerUp
 	public bool ActivateFreezeBlastPowerUp()
 	{
-		bool b = false;
+		bool isActivated = false;
 		if (thisUpdate == NoUpdate || thisUpdate == GetInput_Mouse
 		    || thisUpdate == GetInput_KeyBoard)
 		{
 			if (Game_Manager.isGamePlaying && !isCharacterFroze)
 			{
-				b = true;
+				isActivated = true;
 				FreezeEnemies();
 				if (PlayerPrefs.GetInt("Sound", 1) == 1)
 					audio.PlayOneShot(frostBlastSound);
 			}
 		}
 
-		return b;
+		return isActivated;
 	}
 
 	/// <summary>
@@ -1429,9 +1429,9 @@ public class Player : MonoBehaviour {
 			if(!isShieldPower)
 			collider.enabled = true;
 
-			bool b = Check_ForOutBoundry();
+			bool isOut = Check_ForOutBoundry();
 
-			if (b) {
+			if (isOut) {
 				StopEnemies(false);
 				PlayerPrefs.SetInt("Score", score);
 				if (_gameOverEvent != null)
@@ -1504,8 +1504,8 @@ public class Player : MonoBehaviour {
 	}
 	
 	private string getRandomDirection() {
-		int a = Random.Range(0, 4);
-		switch (a) {
+		int directionIndex = Random.Range(0, 4);
+		switch (directionIndex) {
 		case 0:
 			return "right";
 		case 1:
