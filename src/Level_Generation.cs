@@ -46,14 +46,14 @@ public class Level_Generation : MonoBehaviour {
 
 		string text										=	LevelFiles[0].text;
 
-		string[]	more_lines							=	text.TrimEnd().Split('\n');
+		string[]	lines							=	text.TrimEnd().Split('\n');
 		
-			for (int i = 0; i < more_lines.Length; i++)
+			for (int i = 0; i < lines.Length; i++)
 			{
-				string[] myside						= more_lines[i].Split(',');
+				string[] cells						= lines[i].Split(',');
 				
-				for (int j = 0; j < myside.Length; j++)
-					tempLevel[i,j] = System.Convert.ToInt32(myside[j]);
+				for (int j = 0; j < cells.Length; j++)
+					tempLevel[i,j] = System.Convert.ToInt32(cells[j]);
 			}
 			
 		
