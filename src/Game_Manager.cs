@@ -37,10 +37,10 @@ public class Game_Manager : MonoBehaviour {
 	bool	CheckForLevelclear(){
 		for(int i=0;i< Level_Generation.CubeNames.Count;i++){	
 			
-			string	indexToUse	=	Level_Generation.CubeNames[i];
+			string	cubeName	=	Level_Generation.CubeNames[i];
 			
-			int rowNumber		= System.Convert.ToInt32(indexToUse[0])-48;
-			int columnNumber	= System.Convert.ToInt32(indexToUse[2])-48;
+			int rowNumber		= System.Convert.ToInt32(cubeName[0])-48;
+			int columnNumber	= System.Convert.ToInt32(cubeName[2])-48;
 			
 			if(Level_Generation.CubeArray[rowNumber,columnNumber] == 1)
 				return false;
@@ -67,10 +67,10 @@ public class Game_Manager : MonoBehaviour {
 		
 		for(int i=0;i< Level_Generation.CubeNames.Count;i++){	
 			
-			string	indexToUse	=	Level_Generation.CubeNames[i];
+			string	cubeName	=	Level_Generation.CubeNames[i];
 			
-			int rowNumber		= System.Convert.ToInt32(indexToUse[0])-48;
-			int columnNumber	= System.Convert.ToInt32(indexToUse[2])-48;
+			int rowNumber		= System.Convert.ToInt32(cubeName[0])-48;
+			int columnNumber	= System.Convert.ToInt32(cubeName[2])-48;
 			
 			if(rowNumber == playerRowNumber && columnNumber == playerColumnNumber){
 				// The player is parented to its cube, so it moves and rotates with the cube as it
