@@ -442,12 +442,12 @@ public class Player : MonoBehaviour {
 			// ice cube can hit.
 			_freezeEvent(col.GetComponent<IceCubeFroster>().intiaterFroster);
 
-			GameObject IceFroster = Instantiate(IceCubePrefab) as GameObject;
-			IceFroster.transform.parent = transform;
-			IceFroster.transform.localPosition = new Vector3(0,0.3f,0);
-			IceFroster.transform.forward = transform.forward;
-			IceFroster.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
-			Destroy(IceFroster, 3);
+			GameObject iceCube = Instantiate(IceCubePrefab) as GameObject;
+			iceCube.transform.parent = transform;
+			iceCube.transform.localPosition = new Vector3(0,0.3f,0);
+			iceCube.transform.forward = transform.forward;
+			iceCube.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
+			Destroy(iceCube, 3);
 			if (PlayerPrefs.GetInt("Sound", 1) == 1)
 				audio.PlayOneShot(freezeSound);
 			DecreaseLife(false);
@@ -985,16 +985,16 @@ public class Player : MonoBehaviour {
 				thisUpdate = NoUpdate;
 				teleportMovementCount = 0;
 				timer = 0;
-				string randomData = string.Empty;
+				string cubeName = string.Empty;
 				int xPosition = 0;
 				int yPosition = 0;
 
 				// Picks a random cube other than the current one. CubeNames entries are read as a
 				// digit at index 0 and index 2, so this only works for single-digit coordinates.
 				do{
-					randomData = Level_Generation.CubeNames[UnityEngine.Random.Range(0, Level_Generation.CubeNames.Count)];
-					xPosition = System.Convert.ToInt32(randomData[0])-48;
-					yPosition = System.Convert.ToInt32(randomData[2])-48;
+					cubeName = Level_Generation.CubeNames[UnityEngine.Random.Range(0, Level_Generation.CubeNames.Count)];
+					xPosition = System.Convert.ToInt32(cubeName[0])-48;
+					yPosition = System.Convert.ToInt32(cubeName[2])-48;
 				}while (xPosition == xPos && yPosition == yPos);
 
 				anotherCubePos = Level_Generation.Cube_ObjectArray[xPosition, yPosition].GetComponent<Cube>().getCubeChild().position +
@@ -1077,7 +1077,7 @@ public class Player : MonoBehaviour {
 				isSeedPower = true;
 				thisUpdate = NoUpdate;
 				timer = 0;
-				string randomData = string.Empty;
+				string cubeName = string.Empty;
 				int xPosition = 0;
 				int yPosition = 0;
 				
@@ -1085,9 +1085,9 @@ public class Player : MonoBehaviour {
 				// such cell exists, this loop never ends.
 				do{
 					do{
-						randomData = Level_Generation.CubeNames[UnityEngine.Random.Range(0, Level_Generation.CubeNames.Count)];
-						xPosition = System.Convert.ToInt32(randomData[0])-48;
-						yPosition = System.Convert.ToInt32(randomData[2])-48;
+						cubeName = Level_Generation.CubeNames[UnityEngine.Random.Range(0, Level_Generation.CubeNames.Count)];
+						xPosition = System.Convert.ToInt32(cubeName[0])-48;
+						yPosition = System.Convert.ToInt32(cubeName[2])-48;
 					}while (xPosition == xPos && yPosition == yPos);
 				}while(Level_Generation.EnemyGridArray[xPosition, yPosition] != 50);
 				// Marks the cell as occupied by the seed; DisableSeedPower restores 50 there when it
