@@ -120,7 +120,7 @@ public class DemoManager : MonoBehaviour
              // After the fourth correct swipe the swipe tutorial ends.
              if (index == 4)
             {
-                selectCharacter.g.GetComponent<Player>().TutorialValueChange();
+                selectCharacter.hero.GetComponent<Player>().TutorialValueChange();
                 Invoke("OffSwipeControl", 2);
             }
            

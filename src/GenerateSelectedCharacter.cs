@@ -17,7 +17,7 @@ public	class	GenerateSelectedCharacter	:	MonoBehaviour{
 	public	bool				isTutorialScene;
 	
 	[HideInInspector]
-	public	GameObject			g;								//picked hero character object
+	public	GameObject			hero;							//picked hero character object
 
 	/// <summary>
 	/// Spawns the selected hero and only then enables Game_Manager and Enemy_Generator, so their
@@ -30,13 +30,13 @@ public	class	GenerateSelectedCharacter	:	MonoBehaviour{
 	//Based on hero character selected, instantiate hero object in hte level
 	void	IntiatiateSelectedCharacter(){
 		// The "SelectedChar" value must index both CharacterPrefabs and characterPotrait.
-		g										= 	Instantiate(CharacterPrefabs[PlayerPrefs.GetInt("SelectedChar",0)]) as GameObject;
+		hero									= 	Instantiate(CharacterPrefabs[PlayerPrefs.GetInt("SelectedChar",0)]) as GameObject;
 
 		this.characterTexture.mainTexture		=	characterPotrait[PlayerPrefs.GetInt("SelectedChar",0)];
-		g.transform.position					=	new Vector3(0,6.26f,0);
+		hero.transform.position					=	new Vector3(0,6.26f,0);
 		
-		_nguiManager.setPlayerRef(g.GetComponent<Player>());
-		g.GetComponent<Player>().setLifeHearts(this._nguiManager.healthHearts , isTutorialScene);
+		_nguiManager.setPlayerRef(hero.GetComponent<Player>());
+		hero.GetComponent<Player>().setLifeHearts(this._nguiManager.healthHearts , isTutorialScene);
 		
 		this._gameManager.gameObject.SetActive(true);
 		this._enemyGenerator.gameObject.SetActive(true);
