@@ -24,14 +24,9 @@ public class Comet : MonoBehaviour
     {
         var yPos = Random.Range(4, 14);
 
-        var randNum = 0;
-
-        // Always 1, so the comet always travels left to right.
-        randNum = 1;
-
-
-        _tweenPosition.from = new Vector3(-13 * randNum, yPos, 0);
-        _tweenPosition.to = new Vector3(13 * randNum, yPos - 9, 0);
+        // The comet always travels left to right.
+        _tweenPosition.from = new Vector3(-13, yPos, 0);
+        _tweenPosition.to = new Vector3(13, yPos - 9, 0);
 
         transform.right = _tweenPosition.from - _tweenPosition.to;
 
