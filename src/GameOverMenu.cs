@@ -109,18 +109,18 @@ public class GameOverMenu : MonoBehaviour {
 			if(PlayerPrefs.GetInt("Life",3)==3)	Leaderboard.ReportAchievement("invincible");
 			
 			//caloulate star, if 120, than report to game center
-			int counter = 0;
+			int totalStars = 0;
 			// Sums stars over 8 worlds of 5 levels, read from the "WorldName_<i>" keys; 40 levels
 			// at 3 stars each gives the 120 checked below.
 			for (int i = 0; i < 8; i++)
 			{
 				for (int j = 1; j < 6; j++)
 				{
-					counter += PlayerPrefs.GetInt(PlayerPrefs.GetString("WorldName_" + i) + "_" + j.ToString() + "_starts", 0);
+					totalStars += PlayerPrefs.GetInt(PlayerPrefs.GetString("WorldName_" + i) + "_" + j.ToString() + "_starts", 0);
 				}
 			}
 			
-			if (counter >= 120) 
+			if (totalStars >= 120) 
 				Leaderboard.ReportAchievement("collect_all_stars");
 		}else{
 			//Failure popup animation
