@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 /// <summary>
 /// Hub screen; ScreenName records the last screen so returning from a level can reopen it.
 /// </summary>
@@ -177,5 +176,4 @@ public class MainMenu : MonoBehaviour {
 			BackButton();
 		}
 	}
-	static Dictionary<string,int> cd;
 }
