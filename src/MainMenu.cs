@@ -65,9 +65,9 @@ public class MainMenu : MonoBehaviour {
 		int starsCount=0;
 		// Sums saved stars over 8 worlds and levels 1 to 5; the "_starts" key spelling must match
 		// where stars are stored.
-		for(int i2=0;i2<8;i2++){
+		for(int worldIndex=0;worldIndex<8;worldIndex++){
 			for(int i=1;i<6;i++){
-				starsCount+=PlayerPrefs.GetInt(_worldMenu.worldNames[i2]+"_"+i.ToString()+"_starts",0);
+				starsCount+=PlayerPrefs.GetInt(_worldMenu.worldNames[worldIndex]+"_"+i.ToString()+"_starts",0);
 			}
 		}
 		// Once set the flag is never cleared here, so arcade stays unlocked even if the star total

@@ -20,9 +20,9 @@ public class ModeMenu : MonoBehaviour {
 		}
 		int starsCount=0;
 		// Same star count as MainMenu: 8 worlds by levels 1 to 5.
-		for(int i2=0;i2<8;i2++){
+		for(int worldIndex=0;worldIndex<8;worldIndex++){
 			for(int i=1;i<6;i++){
-				starsCount+=PlayerPrefs.GetInt(_worldMenu.worldNames[i2]+"_"+i.ToString()+"_starts",0);
+				starsCount+=PlayerPrefs.GetInt(_worldMenu.worldNames[worldIndex]+"_"+i.ToString()+"_starts",0);
 			}
 		}
 		if(starsCount>=90){
