@@ -26,7 +26,7 @@ public class WorldElements : MonoBehaviour
 		else 
 		{
 			LockedObject.SetActive(true);
-			requiredStarsLabel.text = ((int)(starsToUnlock - _totalStars)).ToString();
+			requiredStarsLabel.text = (starsToUnlock - _totalStars).ToString();
 		}
 	}
 
