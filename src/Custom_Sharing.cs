@@ -34,10 +34,10 @@ public class Custom_Sharing : MonoBehaviour
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("fromFile", fileJO);
 
         // Check to See if File Exists Or not
-        bool isRxist = fileJO.Call<bool>("exists");
+        bool fileExists = fileJO.Call<bool>("exists");
 
 
-        if (isRxist) { Debug.Log("File Existing."); }
+        if (fileExists) { Debug.Log("File Existing."); }
         if (File.Exists(pic))
         {
             //Intent.EXTRA_STREAM => To attach an image with Share
