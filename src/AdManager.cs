@@ -18,10 +18,7 @@ public class AdManager : MonoBehaviour {
     }
     public bool isVideoAdAvailable()
     {
-        string tag = "default";
-        bool isRewardAd = false;
-        isRewardAd = Heyzap.HZIncentivizedAd.IsAvailable(tag);
-        return isRewardAd;
+        return Heyzap.HZIncentivizedAd.IsAvailable("default");
     }
     #region Reward Button
     public void ShowRewardVideoAd()
