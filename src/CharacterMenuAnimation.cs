@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CharacterMenuAnimation : MonoBehaviour {
 
-	private bool isSameAnim = false;
+	private bool isIdleTurn = false;
 	
 
 	// Use this for initialization
@@ -11,7 +11,7 @@ public class CharacterMenuAnimation : MonoBehaviour {
 	}
 	
 	void OnEnable() {
-		isSameAnim = false;
+		isIdleTurn = false;
 		PlayAnimation(); 
 	}
 	
@@ -24,8 +24,8 @@ public class CharacterMenuAnimation : MonoBehaviour {
 	/// Alternates between the idle or jump clip and the blink clip every 2 seconds until disabled.
 	/// </summary>
 	private void PlayAnimation () {
-		isSameAnim  = !isSameAnim;
-		if(isSameAnim) {
+		isIdleTurn  = !isIdleTurn;
+		if(isIdleTurn) {
 			// If the Ideal clip is under 0.2 s long, Jump is played in its place.
 			if(animation.GetClip("Ideal").length < 0.2f) {
 				animation.Play("Jump");
