@@ -7,7 +7,7 @@ public class CharacterScare : MonoBehaviour
 	/// Starts at 10 so Update does nothing until Startjumping sets it to 0.
 	/// </summary>
 	float timer = 10f; //your timer  
-	bool isIdealAnim = false;
+	bool isBlinkTurn = false;
 	public TweenPosition _tweenlocalPosition;
 	public InitialAnim _intialAnim;
 	
@@ -31,8 +31,8 @@ public class CharacterScare : MonoBehaviour
 	/// Toggles blink and idle every 2 seconds once the jumps end.
 	/// </summary>
 	private void PlayIdeaLoopAnimation () {
-		isIdealAnim = !isIdealAnim;
-		if(isIdealAnim) {
+		isBlinkTurn = !isBlinkTurn;
+		if(isBlinkTurn) {
 			PlayAnimation("EyeBlink" , 1);
 		}
 		else {
