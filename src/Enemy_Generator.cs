@@ -124,18 +124,18 @@ public class Enemy_Generator : MonoBehaviour {
 			//Earger have a horizantal behaviour
 			case "Ergan(Clone)":
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,135,0);
-				string indexToUse1					= 	 Level_Generation.CubeNames[Random.Range(0,Level_Generation.CubeNames.Count)];
+				string indexToUseErgan					= 	 Level_Generation.CubeNames[Random.Range(0,Level_Generation.CubeNames.Count)];
 				
-				int rowNumber1						= 	System.Convert.ToInt32(indexToUse1[0])-48;
-				int columnNumber1					= 	System.Convert.ToInt32(indexToUse1[2])-48;
+				int rowNumberErgan						= 	System.Convert.ToInt32(indexToUseErgan[0])-48;
+				int columnNumberErgan					= 	System.Convert.ToInt32(indexToUseErgan[2])-48;
 				
-				if(Level_Generation.EnemyGridArray[rowNumber1,columnNumber1] != 50)
+				if(Level_Generation.EnemyGridArray[rowNumberErgan,columnNumberErgan] != 50)
 				{ 
 					Destroy(_enemy);
 					break;
 				}
 				
-				_enemy.GetComponent<Ergan>().Initilize(rowNumber1,columnNumber1,"Horizontal",enemyNumber);
+				_enemy.GetComponent<Ergan>().Initilize(rowNumberErgan,columnNumberErgan,"Horizontal",enemyNumber);
 				_enemy.GetComponent<Ergan>()._enemyGenerator		=	this;
 				break;
 			//Buster starts at the player's cube
@@ -160,9 +160,9 @@ public class Enemy_Generator : MonoBehaviour {
 			case "Zeek(Clone)":
 				string typeOfZeekMovement		   = "Random";
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,-135,0);
-				string indexToUsee					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
-				int rowNumberZeek					= System.Convert.ToInt32(indexToUsee[0])-48;	
-				int columnNumberZeek				= System.Convert.ToInt32(indexToUsee[2])-48;	
+				string indexToUseZeek					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				int rowNumberZeek					= System.Convert.ToInt32(indexToUseZeek[0])-48;	
+				int columnNumberZeek				= System.Convert.ToInt32(indexToUseZeek[2])-48;	
 				
 				if(Level_Generation.EnemyGridArray[rowNumberZeek,columnNumberZeek] != 50)
 				{
@@ -175,22 +175,22 @@ public class Enemy_Generator : MonoBehaviour {
 			
 			case "Bomb(Clone)":
 				_enemy.transform.localEulerAngles 					= 	new Vector3(0,-135,0);
-				string indexToUse2									= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
-				int rowNumber2										= 	System.Convert.ToInt32(indexToUse2[0])-48;	//row
-				int columnNumber2									= 	System.Convert.ToInt32(indexToUse2[2])-48;	//Column
+				string indexToUseBomb									= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				int rowNumberBomb										= 	System.Convert.ToInt32(indexToUseBomb[0])-48;	//row
+				int columnNumberBomb									= 	System.Convert.ToInt32(indexToUseBomb[2])-48;	//Column
 				
-				if(Level_Generation.EnemyGridArray[rowNumber2,columnNumber2] != 50)
+				if(Level_Generation.EnemyGridArray[rowNumberBomb,columnNumberBomb] != 50)
 				{
 						Destroy(_enemy);
 						break;
 				}
-				_enemy.GetComponent<Bomb>().Initilize(rowNumber2,columnNumber2,"Random",enemyNumber);
+				_enemy.GetComponent<Bomb>().Initilize(rowNumberBomb,columnNumberBomb,"Random",enemyNumber);
 				_enemy.GetComponent<Bomb>()._enemyGenerator			=	this;
 				break;
 			
 			case "Froster(Clone)":
-				string indexToUse5			=	string.Empty;
-				int rowNumber5,columnNumber5;
+				string indexToUseFroster			=	string.Empty;
+				int rowNumberFroster,columnNumberFroster;
 				
 				if(Random.Range(0,2)==0)
 					_enemy.transform.localEulerAngles = new Vector3(0,-135,0);
@@ -200,69 +200,69 @@ public class Enemy_Generator : MonoBehaviour {
 				//No froster is at borders
 				do
 				{
-					indexToUse5		=	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
-					rowNumber5		= 	System.Convert.ToInt32(indexToUse5[0])-48;	
-					columnNumber5	= 	System.Convert.ToInt32(indexToUse5[2])-48;	
+					indexToUseFroster		=	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+					rowNumberFroster		= 	System.Convert.ToInt32(indexToUseFroster[0])-48;	
+					columnNumberFroster	= 	System.Convert.ToInt32(indexToUseFroster[2])-48;	
 				}	
-				while(IsAtBorder(rowNumber5,columnNumber5));
+				while(IsAtBorder(rowNumberFroster,columnNumberFroster));
 				
-				if(Level_Generation.EnemyGridArray[rowNumber5,columnNumber5] != 50) 
+				if(Level_Generation.EnemyGridArray[rowNumberFroster,columnNumberFroster] != 50) 
 				{
 						Destroy(_enemy);
 						break;
 				}
 				
-				_enemy.GetComponent<Froster>().Initilize(rowNumber5,columnNumber5,"Random",enemyNumber);
+				_enemy.GetComponent<Froster>().Initilize(rowNumberFroster,columnNumberFroster,"Random",enemyNumber);
 				_enemy.GetComponent<Froster>()._enemyGenerator	=	this;
 				break;
 			
 			//Follow the player
 			case "Fruza(Clone)":
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,135,0);
-				string indexToUse7					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
-				int rowNumber7						= 	System.Convert.ToInt32(indexToUse7[0])-48;	//row
-				int columnNumber7					= 	System.Convert.ToInt32(indexToUse7[2])-48;	//Column
+				string indexToUseFruza					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				int rowNumberFruza						= 	System.Convert.ToInt32(indexToUseFruza[0])-48;	//row
+				int columnNumberFruza					= 	System.Convert.ToInt32(indexToUseFruza[2])-48;	//Column
 				
-				if(Level_Generation.EnemyGridArray[rowNumber7,columnNumber7] != 50)
+				if(Level_Generation.EnemyGridArray[rowNumberFruza,columnNumberFruza] != 50)
 				{
 						Destroy(_enemy);
 						break;
 				}
 				
-				_enemy.GetComponent<Fruza>().Initilize(rowNumber7,columnNumber7,"Follow",enemyNumber);
+				_enemy.GetComponent<Fruza>().Initilize(rowNumberFruza,columnNumberFruza,"Follow",enemyNumber);
 				_enemy.GetComponent<Fruza>()._enemyGenerator	=	this;
 				break;
 			
 			//Same as Fruza
 			case "Slicer(Clone)":
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,135,0);
-				string indexToUse233	= Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				string indexToUseSlicer	= Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
 				
-				int rowNumber7q				= System.Convert.ToInt32(indexToUse233[0])-48;	//row
-				int columnNumber7w			= System.Convert.ToInt32(indexToUse233[2])-48;	//Column
+				int rowNumberSlicer				= System.Convert.ToInt32(indexToUseSlicer[0])-48;	//row
+				int columnNumberSlicer			= System.Convert.ToInt32(indexToUseSlicer[2])-48;	//Column
 				
-				if(Level_Generation.EnemyGridArray[rowNumber7q,columnNumber7w] != 50){
+				if(Level_Generation.EnemyGridArray[rowNumberSlicer,columnNumberSlicer] != 50){
 					Destroy(_enemy);
 					break;
 				}
 				
-				_enemy.GetComponent<Slicer>().Initilize(rowNumber7q,columnNumber7w,"Follow",enemyNumber);
+				_enemy.GetComponent<Slicer>().Initilize(rowNumberSlicer,columnNumberSlicer,"Follow",enemyNumber);
 				_enemy.GetComponent<Slicer>()._enemyGenerator	=	this;
 				break;
 			
 			case "Bob(Clone)":
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,135,0);
-				string indexToUse8					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
-				int rowNumber8						= 	System.Convert.ToInt32(indexToUse8[0])-48;	
-				int columnNumber8					= 	System.Convert.ToInt32(indexToUse8[2])-48;	
+				string indexToUseBob					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				int rowNumberBob						= 	System.Convert.ToInt32(indexToUseBob[0])-48;	
+				int columnNumberBob					= 	System.Convert.ToInt32(indexToUseBob[2])-48;	
 				
-				if(Level_Generation.EnemyGridArray[rowNumber8,columnNumber8] != 50)
+				if(Level_Generation.EnemyGridArray[rowNumberBob,columnNumberBob] != 50)
 				{
 						Destroy(_enemy);
 						break;
 				}
 				
-				_enemy.GetComponent<Bob>().Initilize(rowNumber8,columnNumber8,"Random",enemyNumber);
+				_enemy.GetComponent<Bob>().Initilize(rowNumberBob,columnNumberBob,"Random",enemyNumber);
 				_enemy.GetComponent<Bob>()._enemyGenerator	=	this;
 				break;		
 			
@@ -271,18 +271,18 @@ public class Enemy_Generator : MonoBehaviour {
 				string typeOfmove			= "Random";
 				_enemy.transform.localEulerAngles = new Vector3(0,-135,0);
 				
-				string indexToUse9				= Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
+				string indexToUseSelubus				= Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
 				
-				int rowNumber9					= System.Convert.ToInt32(indexToUse9[0])-48;	//row
-				int columnNumber9				= System.Convert.ToInt32(indexToUse9[2])-48;	//Column
+				int rowNumberSelubus					= System.Convert.ToInt32(indexToUseSelubus[0])-48;	//row
+				int columnNumberSelubus				= System.Convert.ToInt32(indexToUseSelubus[2])-48;	//Column
 				
-				if(Level_Generation.EnemyGridArray[rowNumber9,columnNumber9] != 50)
+				if(Level_Generation.EnemyGridArray[rowNumberSelubus,columnNumberSelubus] != 50)
 				{
 					Destroy(_enemy);
 					break;
 				}
 				
-				_enemy.GetComponent<Selubus>().Initilize(rowNumber9,columnNumber9,typeOfmove,enemyNumber);
+				_enemy.GetComponent<Selubus>().Initilize(rowNumberSelubus,columnNumberSelubus,typeOfmove,enemyNumber);
 				_enemy.GetComponent<Selubus>()._enemyGenerator	=	this;
 				break;
 		}
