@@ -158,7 +158,6 @@ public class Enemy_Generator : MonoBehaviour {
 				_enemy.GetComponent<Buster>()._enemyGenerator		=	this;
 				break;
 			case "Zeek(Clone)":
-				string typeOfZeekMovement		   = "Random";
 				_enemy.transform.localEulerAngles	= 	new Vector3(0,-135,0);
 				string indexToUseZeek					= 	Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
 				int rowNumberZeek					= System.Convert.ToInt32(indexToUseZeek[0])-48;	
@@ -169,7 +168,7 @@ public class Enemy_Generator : MonoBehaviour {
 						Destroy(_enemy);
 						break;
 				}
-				_enemy.GetComponent<Zeek>().Initilize(rowNumberZeek,columnNumberZeek,typeOfZeekMovement,enemyNumber);
+				_enemy.GetComponent<Zeek>().Initilize(rowNumberZeek,columnNumberZeek,"Random",enemyNumber);
 				_enemy.GetComponent<Zeek>()._enemyGenerator			=		this;				
 				break;
 			
@@ -268,7 +267,6 @@ public class Enemy_Generator : MonoBehaviour {
 			
 			//Same as Zeek
 			case "Selubus(Clone)":
-				string typeOfmove			= "Random";
 				_enemy.transform.localEulerAngles = new Vector3(0,-135,0);
 				
 				string indexToUseSelubus				= Level_Generation.CubeNames[	Random.Range(0,Level_Generation.CubeNames.Count)	];
@@ -282,7 +280,7 @@ public class Enemy_Generator : MonoBehaviour {
 					break;
 				}
 				
-				_enemy.GetComponent<Selubus>().Initilize(rowNumberSelubus,columnNumberSelubus,typeOfmove,enemyNumber);
+				_enemy.GetComponent<Selubus>().Initilize(rowNumberSelubus,columnNumberSelubus,"Random",enemyNumber);
 				_enemy.GetComponent<Selubus>()._enemyGenerator	=	this;
 				break;
 		}
