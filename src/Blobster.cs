@@ -377,9 +377,9 @@ public class Blobster : MonoBehaviour
         {
             // A step of this size lands exactly one column past the last column, so the enemy
             // always leaves the grid.
-            int RandomNum = Level_Generation.CubeArray.GetLength(0) - xPos;
+            int rowsLeft = Level_Generation.CubeArray.GetLength(0) - xPos;
 
-            SetDirection(1, 1, -1 * RandomNum, RandomNum, 1, new Vector3(0, 135, 0));
+            SetDirection(1, 1, -1 * rowsLeft, rowsLeft, 1, new Vector3(0, 135, 0));
         }
     }
 
