@@ -263,8 +263,7 @@ public class Slicer : MonoBehaviour {
 			// GridOut jumps straight past the last row in one hop: with 6 rows and xPos 2, the
 			// move is 6 - 2 = 4 rows, and the x and z offsets scale by the same 4.
 			int _moveVal = Level_Generation.CubeArray.GetLength(0) - xPos;
-			int reducedmoveVal = _moveVal;
-			SetDirection(1,1,-1 * reducedmoveVal,reducedmoveVal,1,new Vector3(0,135,0));
+			SetDirection(1,1,-1 * _moveVal,_moveVal,1,new Vector3(0,135,0));
 		}
 	}
 	
