@@ -300,37 +300,37 @@ public class Slicer : MonoBehaviour {
 	}
 	
 	string FindAroundGrids(int thisRow,int thisColumn,int playerRow,int playerColumn){
-		List<string> tempString = new List<string>();
-		int tempVal;
+		List<string> candidates = new List<string>();
+		int distance;
 		
 		// Even and odd rows are offset against each other, so the diagonal neighbours of an even
 		// row use columns 0 and +1 while those of an odd row use 0 and -1.
 		if(thisRow % 2 == 0){
 			if((thisRow+1 < Level_Generation.CubeArray.GetLength(0) && thisRow+1 >= 0) && (thisColumn+1 < Level_Generation.CubeArray.GetLength(1) && thisColumn+1 >= 0)){
 				if(Level_Generation.CubeArray[thisRow + 1,thisColumn + 1] == 1 || Level_Generation.CubeArray[thisRow + 1,thisColumn + 1] == 2){
-					tempVal = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn+1) - playerColumn));
-					tempString.Add(1.ToString()+","+1.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn+1) - playerColumn));
+					candidates.Add(1.ToString()+","+1.ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow-1 < Level_Generation.CubeArray.GetLength(0) && thisRow-1 >= 0) && (thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)){
 				if(Level_Generation.CubeArray[thisRow-1,thisColumn] == 1 || Level_Generation.CubeArray[thisRow-1,thisColumn] == 2){
-					tempVal = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
-					tempString.Add((-1).ToString()+","+0.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
+					candidates.Add((-1).ToString()+","+0.ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow+1 < Level_Generation.CubeArray.GetLength(0) && thisRow+1 >= 0) && (thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)){
 				if(Level_Generation.CubeArray[thisRow+1,thisColumn] == 1 || Level_Generation.CubeArray[thisRow+1,thisColumn] == 2){
-					tempVal = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
-					tempString.Add(1.ToString()+","+0.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
+					candidates.Add(1.ToString()+","+0.ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow-1 < Level_Generation.CubeArray.GetLength(0) && thisRow-1 >= 0) && (thisColumn+1 < Level_Generation.CubeArray.GetLength(1) && thisColumn+1 >= 0)){
 				if(Level_Generation.CubeArray[thisRow-1,thisColumn+1] == 1 || Level_Generation.CubeArray[thisRow-1,thisColumn+1] == 2){
-					tempVal = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn+1) - playerColumn));
-					tempString.Add((-1).ToString()+","+1.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn+1) - playerColumn));
+					candidates.Add((-1).ToString()+","+1.ToString()+","+distance.ToString());
 				}
 			}
 			
@@ -338,54 +338,48 @@ public class Slicer : MonoBehaviour {
 			
 			if((thisRow+1 < Level_Generation.CubeArray.GetLength(0) && thisRow+1 >= 0) && (thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)){
 				if(Level_Generation.CubeArray[thisRow+1,thisColumn] == 1 || Level_Generation.CubeArray[thisRow+1,thisColumn] == 2){
-					tempVal = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
-					tempString.Add(1.ToString()+","+0.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
+					candidates.Add(1.ToString()+","+0.ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow-1 < Level_Generation.CubeArray.GetLength(0) && thisRow-1 >= 0) && (thisColumn-1 < Level_Generation.CubeArray.GetLength(1) && thisColumn-1 >= 0)){
 				if(Level_Generation.CubeArray[thisRow-1,thisColumn-1] == 1 || Level_Generation.CubeArray[thisRow-1,thisColumn-1] == 2){
-					tempVal = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn-1) - playerColumn));
-					tempString.Add((-1).ToString()+","+(-1).ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn-1) - playerColumn));
+					candidates.Add((-1).ToString()+","+(-1).ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow+1 < Level_Generation.CubeArray.GetLength(0) && thisRow+1 >= 0) && (thisColumn-1 < Level_Generation.CubeArray.GetLength(1) && thisColumn-1 >= 0)){
 				if(Level_Generation.CubeArray[thisRow+1,thisColumn-1] == 1 || Level_Generation.CubeArray[thisRow+1,thisColumn-1] == 2){
-					tempVal = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn-1) - playerColumn));
-					tempString.Add(1.ToString()+","+(-1).ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow+1) - playerRow))+Mathf.Abs(((thisColumn-1) - playerColumn));
+					candidates.Add(1.ToString()+","+(-1).ToString()+","+distance.ToString());
 				}
 			}
 			
 			if((thisRow-1 < Level_Generation.CubeArray.GetLength(0) && thisRow-1 >= 0) && (thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)){
 				if(Level_Generation.CubeArray[thisRow-1,thisColumn] == 1 || Level_Generation.CubeArray[thisRow-1,thisColumn] == 2){
-					tempVal = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
-					tempString.Add((-1).ToString()+","+0.ToString()+","+tempVal.ToString());
+					distance = Mathf.Abs(((thisRow-1) - playerRow))+Mathf.Abs(((thisColumn) - playerColumn));
+					candidates.Add((-1).ToString()+","+0.ToString()+","+distance.ToString());
 				}
 			}
 		}
 		
-		string[] temp;
-		temp = new string[tempString.Count];
-		for(int i=0;i<tempString.Count;i++){
-			temp[i] = tempString[i];
-		}
-		
-		string[] temp1 = new string[tempString.Count];
-		int[] temp2 = new int[tempString.Count];
+		string[] steps = new string[candidates.Count];
+		int[] distances = new int[candidates.Count];
 		string[] _splitedVal;
-		for(int i=0;i<temp.Length;i++){
-			_splitedVal = temp[i].Split(',');
-			temp2[i] = Convert.ToInt32(_splitedVal[2]);
-			temp1[i] = _splitedVal[0] + "," + _splitedVal[1];
+		for(int i=0;i<candidates.Count;i++){
+			_splitedVal = candidates[i].Split(',');
+			distances[i] = Convert.ToInt32(_splitedVal[2]);
+			steps[i] = _splitedVal[0] + "," + _splitedVal[1];
 		}
 		
 		// Sorting the distances with the labels as paired items puts the neighbour closest to the
 		// player (Manhattan distance) first; ties keep no guaranteed order.
-		Array.Sort(temp2,temp1);
+		Array.Sort(distances,steps);
 		
 		// With no walkable neighbour the down-right step is taken, which leaves the board.
-		return temp1.Length > 0 ? temp1[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
+		return steps.Length > 0 ? steps[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
 	}
 	
 	public void SetDirection(int xSign,int ySign,int zSign,int xIncrement,int yIncrement,Vector3 forward){
