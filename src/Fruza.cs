@@ -431,39 +431,39 @@ public class Fruza : MonoBehaviour
     /// </summary>
     string FindAroundGrids(int thisRow, int thisColumn, int playerRow, int playerColumn)
     {
-        List<string> allValuesCheck = new List<string>();
+        List<string> candidates = new List<string>();
         if (thisRow % 2 == 0)
         {
             if (thisRow + 1 < Level_Generation.CubeArray.GetLength(0) && thisRow + 1 >= 0 && thisColumn + 1 < Level_Generation.CubeArray.GetLength(1) && thisColumn + 1 >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow + 1, thisColumn + 1] == 1 || Level_Generation.CubeArray[thisRow + 1, thisColumn + 1] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn + 1) - playerColumn);
-                    allValuesCheck.Add(1.ToString() + "," + 1.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn + 1) - playerColumn);
+                    candidates.Add(1.ToString() + "," + 1.ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow - 1 < Level_Generation.CubeArray.GetLength(0) && thisRow - 1 >= 0 && thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow - 1, thisColumn] == 1 || Level_Generation.CubeArray[thisRow - 1, thisColumn] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
-                    allValuesCheck.Add((-1).ToString() + "," + 0.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
+                    candidates.Add((-1).ToString() + "," + 0.ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow + 1 < Level_Generation.CubeArray.GetLength(0) && thisRow + 1 >= 0 && thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow + 1, thisColumn] == 1 || Level_Generation.CubeArray[thisRow + 1, thisColumn] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
-                    allValuesCheck.Add(1.ToString() + "," + 0.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
+                    candidates.Add(1.ToString() + "," + 0.ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow - 1 < Level_Generation.CubeArray.GetLength(0) && thisRow - 1 >= 0 && thisColumn + 1 < Level_Generation.CubeArray.GetLength(1) && thisColumn + 1 >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow - 1, thisColumn + 1] == 1 || Level_Generation.CubeArray[thisRow - 1, thisColumn + 1] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs(thisColumn + 1 - playerColumn);
-                    allValuesCheck.Add((-1).ToString() + "," + 1.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs(thisColumn + 1 - playerColumn);
+                    candidates.Add((-1).ToString() + "," + 1.ToString() + "," + distance.ToString());
                 }
             }
         }
@@ -473,53 +473,48 @@ public class Fruza : MonoBehaviour
             {
                 if (Level_Generation.CubeArray[thisRow + 1, thisColumn] == 1 || Level_Generation.CubeArray[thisRow + 1, thisColumn] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
-                    allValuesCheck.Add(1.ToString() + "," + 0.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
+                    candidates.Add(1.ToString() + "," + 0.ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow - 1 < Level_Generation.CubeArray.GetLength(0) && thisRow - 1 >= 0 && thisColumn - 1 < Level_Generation.CubeArray.GetLength(1) && thisColumn - 1 >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow - 1, thisColumn - 1] == 1 || Level_Generation.CubeArray[thisRow - 1, thisColumn - 1] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - 1 - playerColumn));
-                    allValuesCheck.Add((-1).ToString() + "," + (-1).ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - 1 - playerColumn));
+                    candidates.Add((-1).ToString() + "," + (-1).ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow + 1 < Level_Generation.CubeArray.GetLength(0) && thisRow + 1 >= 0 && thisColumn - 1 < Level_Generation.CubeArray.GetLength(1) && thisColumn - 1 >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow + 1, thisColumn - 1] == 1 || Level_Generation.CubeArray[thisRow + 1, thisColumn - 1] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - 1 - playerColumn));
-                    allValuesCheck.Add(1.ToString() + "," + (-1).ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow + 1 - playerRow) + Mathf.Abs((thisColumn - 1 - playerColumn));
+                    candidates.Add(1.ToString() + "," + (-1).ToString() + "," + distance.ToString());
                 }
             }
             if (thisRow - 1 < Level_Generation.CubeArray.GetLength(0) && thisRow - 1 >= 0 && thisColumn < Level_Generation.CubeArray.GetLength(1) && thisColumn >= 0)
             {
                 if (Level_Generation.CubeArray[thisRow - 1, thisColumn] == 1 || Level_Generation.CubeArray[thisRow - 1, thisColumn] == 2)
                 {
-                    int totalLength = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
-                    allValuesCheck.Add((-1).ToString() + "," + 0.ToString() + "," + totalLength.ToString());
+                    int distance = Mathf.Abs(thisRow - 1 - playerRow) + Mathf.Abs((thisColumn - playerColumn));
+                    candidates.Add((-1).ToString() + "," + 0.ToString() + "," + distance.ToString());
                 }
             }
         }
-        string[] sendStrings=new string[allValuesCheck.Count];
-        for (int i = 0; i < allValuesCheck.Count; i++)
+        string[] steps = new string[candidates.Count];
+        int[] distances = new int[candidates.Count];
+        for (int i = 0; i < candidates.Count; i++)
         {
-            sendStrings[i] = allValuesCheck[i];
-        }
-        string[] innerCordinate = new string[allValuesCheck.Count];
-        int[] innerNumberSorts = new int[allValuesCheck.Count];
-        for (int i = 0; i < sendStrings.Length; i++)
-        {
-            string[] passDatas = sendStrings[i].Split(new Char[] { ',' });
-            innerNumberSorts[i] = Convert.ToInt32(passDatas[2]);
-            innerCordinate[i] = passDatas[0] + "," + passDatas[1];
+            string[] parts = candidates[i].Split(new Char[] { ',' });
+            distances[i] = Convert.ToInt32(parts[2]);
+            steps[i] = parts[0] + "," + parts[1];
         }
         // Sorting the distances with the step strings as keys keeps each pair together. Index 0 is
         // then the nearest neighbour. If no neighbour qualifies, the down-right step is taken,
         // which leaves the board.
-        Array.Sort(innerNumberSorts, innerCordinate);
-        return innerCordinate.Length > 0 ? innerCordinate[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
+        Array.Sort(distances, steps);
+        return steps.Length > 0 ? steps[0] : (thisRow % 2 == 0 ? "1,1" : "1,0");
     }
 
 
