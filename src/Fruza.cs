@@ -362,11 +362,11 @@ public class Fruza : MonoBehaviour
             // The player index is read as single characters at positions 0 and 2, and subtracting
             // 48 turns a digit character into its value. This only handles rows and columns from 0
             // to 9.
-            string searchString = FindAroundGrids(xPos, yPos, Convert.ToInt32(playerIndex[0])-48, Convert.ToInt32(playerIndex[2])-48);
+            string nearestStep = FindAroundGrids(xPos, yPos, Convert.ToInt32(playerIndex[0])-48, Convert.ToInt32(playerIndex[2])-48);
             // The first two fields are the row and column step of the neighbour nearest the
             // player.
-            string[] intialDir = searchString.Split(new Char[] { ',' });
-            GetRotationAndCordinates(Convert.ToInt32(intialDir[0]), Convert.ToInt32(intialDir[1]));
+            string[] rowAndColumn = nearestStep.Split(new Char[] { ',' });
+            GetRotationAndCordinates(Convert.ToInt32(rowAndColumn[0]), Convert.ToInt32(rowAndColumn[1]));
         }
         else if (DirectionType == "GridOut")
         {
