@@ -208,8 +208,8 @@ public class Ergan : MonoBehaviour
 
 	void TurnRowIntoDefaultColor()
 	{
-		int xpos = xPos;
-		int ypos = yPos;
+		int row = xPos;
+		int col = yPos;
 
 		string playerIndex = _enemyGenerator.getPlayerIndex();
 		// Reads characters 0 and 2 of the player index as single digits (character minus '0'), so
@@ -218,16 +218,16 @@ public class Ergan : MonoBehaviour
 		int playerYPos = System.Convert.ToInt32(playerIndex[2]) - 48;
 
 		//forward Direction
-		while(xpos < Level_Generation.CubeArray.GetLength(0) && ypos < Level_Generation.CubeArray.GetLength(1))
+		while(row < Level_Generation.CubeArray.GetLength(0) && col < Level_Generation.CubeArray.GetLength(1))
 		{
 
 			// Tiles valued 2 turn back to 1, except the tile the player stands on.
-			if(Level_Generation.CubeArray[xpos,ypos] == 2)
+			if(Level_Generation.CubeArray[row,col] == 2)
 			{
-				if(xpos != playerXPos || ypos != playerYPos)
+				if(row != playerXPos || col != playerYPos)
 				{
-					Level_Generation.CubeArray[xpos,ypos] = 1;
-					Level_Generation.Cube_ObjectArray[xpos,ypos].GetComponent<Cube>().unSelectCube();
+					Level_Generation.CubeArray[row,col] = 1;
+					Level_Generation.Cube_ObjectArray[row,col].GetComponent<Cube>().unSelectCube();
 				}
 			}
 			
@@ -235,40 +235,40 @@ public class Ergan : MonoBehaviour
 			// Rows alternate in offset: from an even row a forward step also raises the column,
 			// from an odd row it does not. The backward walk mirrors this so both stay on one
 			// diagonal line.
-			if(xpos % 2 == 0 )
+			if(row % 2 == 0 )
 			{
-				xpos++;
-				ypos++;
+				row++;
+				col++;
 			}
 			else
 			{
-				xpos++;
+				row++;
 			}
 		}
 
-		xpos = xPos;
-		ypos = yPos;
+		row = xPos;
+		col = yPos;
 		//Backward Direction
-		while(xpos >= 0 && ypos >= 0)
+		while(row >= 0 && col >= 0)
 		{
-			if(Level_Generation.CubeArray[xpos,ypos] == 2)
+			if(Level_Generation.CubeArray[row,col] == 2)
 			{
-				if(xpos != playerXPos || ypos != playerYPos)
+				if(row != playerXPos || col != playerYPos)
 				{
-					Level_Generation.CubeArray[xpos,ypos] = 1;
-					Level_Generation.Cube_ObjectArray[xpos,ypos].GetComponent<Cube>().unSelectCube();
+					Level_Generation.CubeArray[row,col] = 1;
+					Level_Generation.Cube_ObjectArray[row,col].GetComponent<Cube>().unSelectCube();
 				}
 			}
 			
 			
-			if(xpos % 2 == 0)
+			if(row % 2 == 0)
 			{
-				xpos--;	
+				row--;	
 			}
 			else
 			{
-				xpos--;
-				ypos--;
+				row--;
+				col--;
 			}
 		}
 
