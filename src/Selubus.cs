@@ -509,9 +509,9 @@ public class Selubus : MonoBehaviour
 
     public void IntitateParticles()
     {
-        GameObject par = Instantiate(deadParticlesPrefab) as GameObject;
-        par.transform.position = transform.position + new Vector3(0, 0.2f, 0);
-        Destroy(par, 3);
+        GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
+        deadParticles.transform.position = transform.position + new Vector3(0, 0.2f, 0);
+        Destroy(deadParticles, 3);
         Leaderboard.ReportAchievement("destroy_any_enemy");
     }
 
