@@ -370,9 +370,9 @@ public class Bob : MonoBehaviour {
         else if (DirectionType == "GridOut")
         {
             // GridOut jumps straight past the last row in one step. For example, with 6 rows and
-            // xPos 2, gridRow is 4, so xPos becomes 6 and the z offset scales by -4.
-            int gridRow = Level_Generation.CubeArray.GetLength(0) - xPos;
-            StartCoroutine(SetDirection(1, 1, -1*gridRow, gridRow, 1, new Vector3(0, 135f, 0)));
+            // xPos 2, rowsLeft is 4, so xPos becomes 6 and the z offset scales by -4.
+            int rowsLeft = Level_Generation.CubeArray.GetLength(0) - xPos;
+            StartCoroutine(SetDirection(1, 1, -1*rowsLeft, rowsLeft, 1, new Vector3(0, 135f, 0)));
         }
     }
 
