@@ -58,7 +58,7 @@ public class Bob_Zen : MonoBehaviour
 	
 	public void Initilize(int _xPos,int _yPos,string _directionType,int _enemyNumber)
 	{
-		timer = (float)0;
+		timer = 0;
 		xPos = _xPos;
 		yPos = _yPos;
 		enemyNumber = _enemyNumber;
@@ -267,7 +267,7 @@ public class Bob_Zen : MonoBehaviour
 					else
 					{
 				setNextStep();
-				timer = (float)0;
+				timer = 0;
 					}
 			}
 		}
@@ -462,7 +462,7 @@ public class Bob_Zen : MonoBehaviour
 		EndPos = GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yDifference,0);
 		}
 		
-		timer = (float)0;
+		timer = 0;
 		
 		transform.eulerAngles = forward;
 		

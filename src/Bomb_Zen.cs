@@ -63,7 +63,7 @@ public class Bomb_Zen : MonoBehaviour
 	
 	public void Initilize(int _xPos,int _yPos,string _directionType,int _enemyNumber)
 	{
-		timer = (float)0;
+		timer = 0;
 		xPos = _xPos;
 		yPos = _yPos;
 		enemyNumber = _enemyNumber;
@@ -87,7 +87,7 @@ public class Bomb_Zen : MonoBehaviour
 		
 		
 		// The integer Random.Range gives a delay of 2 or 3 seconds, never 4.
-		Invoke("StartTicking",(float)Random.Range(2,4));
+		Invoke("StartTicking",Random.Range(2,4));
 	}
 	
 	
@@ -375,7 +375,7 @@ public class Bomb_Zen : MonoBehaviour
 				else
 				{
 				setNextStep();
-				timer = (float)0;
+				timer = 0;
 				}
 			}
 		}
@@ -557,7 +557,7 @@ public class Bomb_Zen : MonoBehaviour
 		EndPos = GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yDifference,0);
 		}
 		
-		timer = (float)0;
+		timer = 0;
 		
 		transform.eulerAngles = forward;
 		
