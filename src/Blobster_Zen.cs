@@ -201,11 +201,11 @@ public class Blobster_Zen : MonoBehaviour {
 					transform.position = EndPos;
 			}
 			
-			bool isOkay = Check_OutOfArea();
+			bool isOutOfArea = Check_OutOfArea();
 			
 			// Landing on an empty cell frees it (50 marks free), then the enemy falls for 3
 			// seconds before being destroyed.
-			if(isOkay){
+			if(isOutOfArea){
 				if(xPos >= 0 && yPos >= 0){
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;
 				}

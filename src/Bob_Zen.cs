@@ -237,8 +237,8 @@ public class Bob_Zen : MonoBehaviour
 			else
 			transform.position = EndPos;
 			
-			bool check = Check_OutOfArea();
-			if(check)
+			bool isOutOfArea = Check_OutOfArea();
+			if(isOutOfArea)
 			{
 				if(xPos>=0 && yPos>=0)
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;

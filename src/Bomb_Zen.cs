@@ -349,8 +349,8 @@ public class Bomb_Zen : MonoBehaviour
 			else
 			transform.position = EndPos;
 			
-			bool check = Check_OutOfArea();
-			if(check)
+			bool isOutOfArea = Check_OutOfArea();
+			if(isOutOfArea)
 			{
 				if(xPos>=0 && yPos>=0)
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;

@@ -272,13 +272,11 @@ public class Froster_Zen : MonoBehaviour
 				transform.position = EndPos;
 			}
 
-			bool isOutsideAreaX = false;
-
             
 
 			// on enter out my cube system	               
-			isOutsideAreaX = Check_OutOfArea ();
-			if (isOutsideAreaX) {       
+			bool isOutOfArea = Check_OutOfArea ();
+			if (isOutOfArea) {       
 				if (this.xPos >= 0 && this.yPos >= 0) {
 					// The cell is released before falling, so other enemies may enter it.
 					GridManager_Zen.EnemyVaules [this.xPos.ToString () + "," + this.yPos.ToString ()] = 50;

@@ -217,13 +217,11 @@ public class Fruza_Zen : MonoBehaviour
 				transform.position = EndPos;
 			}
 
-			bool isOutsideAreaX = false;
-
 
 
 			// on enter out my cube system	               
-			isOutsideAreaX = Check_OutOfArea ();
-			if (isOutsideAreaX) {       
+			bool isOutOfArea = Check_OutOfArea ();
+			if (isOutOfArea) {       
 				if (this.xPos >= 0 && this.yPos >= 0) {
 					// The cell is released before the fall so it can be reused.
 					GridManager_Zen.EnemyVaules [this.xPos.ToString () + "," + this.yPos.ToString ()] = 50;
