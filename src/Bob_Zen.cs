@@ -336,8 +336,8 @@ public class Bob_Zen : MonoBehaviour
 		{
 			// Random.Range with integer arguments excludes the upper bound, so this gives 0 to 3
 			// with equal chance.
-			int tempIndex = Random.Range(0,4); 
-			if(tempIndex==0)
+			int randomDirection = Random.Range(0,4); 
+			if(randomDirection==0)
 			{
 				if(xPos%2==0)
 				{
@@ -349,7 +349,7 @@ public class Bob_Zen : MonoBehaviour
 				}
 			}
 			else
-			if(tempIndex==1)
+			if(randomDirection==1)
 			{
 				if(xPos%2==0)
 				{
@@ -362,7 +362,7 @@ public class Bob_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==2)
+			if(randomDirection==2)
 			{
 				if(xPos%2==0)
 				{
@@ -375,7 +375,7 @@ public class Bob_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==3)
+			if(randomDirection==3)
 			{
 				if(xPos%2==0)
 				{

@@ -438,8 +438,8 @@ public class Bomb_Zen : MonoBehaviour
 		else
 		if(DirectionType == "Random")
 		{
-			int tempIndex = Random.Range(0,4); 
-			if(tempIndex==0)
+			int randomDirection = Random.Range(0,4); 
+			if(randomDirection==0)
 			{
 				if(xPos%2==0)
 				{
@@ -451,7 +451,7 @@ public class Bomb_Zen : MonoBehaviour
 				}
 			}
 			else
-			if(tempIndex==1)
+			if(randomDirection==1)
 			{
 				if(xPos%2==0)
 				{
@@ -464,7 +464,7 @@ public class Bomb_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==2)
+			if(randomDirection==2)
 			{
 				if(xPos%2==0)
 				{
@@ -477,7 +477,7 @@ public class Bomb_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==3)
+			if(randomDirection==3)
 			{
 				if(xPos%2==0)
 				{

@@ -281,26 +281,26 @@ public class Fruza_Zen : MonoBehaviour
 				}
 			}
 		} else if (DirectionType == "Random") {
-			int Ftimer = UnityEngine.Random.Range (0, 4);
-			if (Ftimer == 0) {
+			int randomDirection = UnityEngine.Random.Range (0, 4);
+			if (randomDirection == 0) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, -1, -1, 1, 1, new Vector3 (0f, 135f, 0f));
 				} else {                 
 					SetDirection (1, -1, -1, 1, 0, new Vector3 (0f, 135f, 0f));
 				}
-			} else if (Ftimer == 1) {
+			} else if (randomDirection == 1) {
 				if (xPos % 2 == 0) {                                          
 					SetDirection (-1, -1, -1, 1, 0, new Vector3 (0f, 225f, 0f));
 				} else {                     
 					SetDirection (-1, -1, -1, 1, -1, new Vector3 (0f, 225f, 0f));
 				}
-			} else if (Ftimer == 2) {
+			} else if (randomDirection == 2) {
 				if (xPos % 2 == 0) {
 					SetDirection (-1, 1, 1, -1, 0, new Vector3 (0f, 315f, 0f));
 				} else {
 					SetDirection (-1, 1, 1, -1, -1, new Vector3 (0f, 315f, 0f));
 				}
-			} else if (Ftimer == 3) {
+			} else if (randomDirection == 3) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, 1, 1, -1, 1, new Vector3 (0f, 45f, 0f));
 				} else {
