@@ -119,10 +119,10 @@ public class Blobster_Zen : MonoBehaviour {
 	}
 	
 	public void IntitateParticles(){
-		GameObject obj = Instantiate(deadParticlesPrefab) as GameObject;
+		GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
 		
-		obj.transform.position = transform.position + new Vector3(0,0.2f,0);
-		Destroy(obj,3);
+		deadParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles,3);
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}
 	

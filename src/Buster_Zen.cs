@@ -148,10 +148,10 @@ public class Buster_Zen : MonoBehaviour
 
 	public void IntitateParticles()
 	{
-		GameObject _dp = (GameObject)Instantiate(deadParticlesPrefab);
-		_dp.transform.position = this.transform.position + new Vector3(0,0.2f,0);
-		_dp.particleSystem.renderer.material.color = new Color32(157,172,48,255);
-		Destroy(_dp,3);
+		GameObject deadParticles = (GameObject)Instantiate(deadParticlesPrefab);
+		deadParticles.transform.position = this.transform.position + new Vector3(0,0.2f,0);
+		deadParticles.particleSystem.renderer.material.color = new Color32(157,172,48,255);
+		Destroy(deadParticles,3);
 	}
 
 	public void FreezeBlastCall()

@@ -146,9 +146,9 @@ public class Ergan_Zen : MonoBehaviour
 
 	public void IntitateParticles()
 	{
-		GameObject _dp = (GameObject)Instantiate(deadParticlesPrefab);
-		_dp.transform.position = this.transform.position + new Vector3(0,0.2f,0);
-		Destroy(_dp,3);
+		GameObject deadParticles = (GameObject)Instantiate(deadParticlesPrefab);
+		deadParticles.transform.position = this.transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles,3);
 		// Every particle burst reports the achievement, so it is sent once per destroyed enemy.
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}

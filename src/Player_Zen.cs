@@ -670,9 +670,9 @@ public class Player_Zen : MonoBehaviour
 		
 		//First Cube Movement
 		//Particle Instantiate
-		GameObject obj = Instantiate (TeleportParticlePrefab)as GameObject;
-		obj.transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0) + new Vector3 (0, 0.15f, 0);
-		Destroy (obj, 2.1f);
+		GameObject oldCubeParticle = Instantiate (TeleportParticlePrefab)as GameObject;
+		oldCubeParticle.transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0) + new Vector3 (0, 0.15f, 0);
+		Destroy (oldCubeParticle, 2.1f);
 		
 		//move to next cube directly
 		xPos = _xIndex;
@@ -680,9 +680,9 @@ public class Player_Zen : MonoBehaviour
 		
 		//Second Cube Movement
 		//Particle Instantiate
-		GameObject obj1 = Instantiate (TeleportParticlePrefab)as GameObject;
-		obj1.transform.position = anotherCubePos + new Vector3 (0, 0.15f, 0);
-		Destroy (obj1, 2.1f);
+		GameObject newCubeParticle = Instantiate (TeleportParticlePrefab)as GameObject;
+		newCubeParticle.transform.position = anotherCubePos + new Vector3 (0, 0.15f, 0);
+		Destroy (newCubeParticle, 2.1f);
 		
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			audio.PlayOneShot (teleportSound);
