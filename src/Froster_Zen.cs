@@ -127,25 +127,25 @@ public class Froster_Zen : MonoBehaviour
 	}
 	void IntitiateFireCube ()
 	{                     
-		GameObject particles = Instantiate (IceCubePrefab)as GameObject;
+		GameObject iceCubeShot = Instantiate (IceCubePrefab)as GameObject;
 		// The projectile is placed relative to the enemy and then unparented, so it keeps that
 		// spawn point but does not follow the enemy afterwards.
-		particles.transform.parent = transform;
-		particles.transform.localPosition = Vector3.zero + new Vector3 (0, 0.5f, 0);   
-		particles.GetComponent <IceCubeFroster_Zen> ().intiaterFroster = gameObject;  
-		particles.transform.parent = null;
-		particles.tag = "ICECUBE";
+		iceCubeShot.transform.parent = transform;
+		iceCubeShot.transform.localPosition = Vector3.zero + new Vector3 (0, 0.5f, 0);   
+		iceCubeShot.GetComponent <IceCubeFroster_Zen> ().intiaterFroster = gameObject;  
+		iceCubeShot.transform.parent = null;
+		iceCubeShot.tag = "ICECUBE";
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			audio.PlayOneShot (iceCubeFireSound);  
 		}                                           
 		// Facing 225 degrees shoots along one diagonal. Any other facing uses the opposite yaw.
 		if (Mathf.Round (transform.eulerAngles.y) == 225) {
-			particles.transform.localEulerAngles = new Vector3 (-40f, 45f, 0f);
+			iceCubeShot.transform.localEulerAngles = new Vector3 (-40f, 45f, 0f);
 		} else {
-			particles.transform.localEulerAngles = new Vector3 (-40f, -45f, 0f);
+			iceCubeShot.transform.localEulerAngles = new Vector3 (-40f, -45f, 0f);
 		}
 		// The projectile is removed after 5 seconds even if it never hits anything.
-		Destroy (particles, 5f);
+		Destroy (iceCubeShot, 5f);
 	}
 	void AssignIntialUpdate ()
 	{

@@ -149,32 +149,32 @@ public class Selubus_Zen : MonoBehaviour {
 		}
 		void IntitiateFireBall()
 		{
-			GameObject _firePrefab = (GameObject)Instantiate(FireBallPrefab);
-			_firePrefab.transform.position = fireBallPlace.transform.position;
+			GameObject fireBall = (GameObject)Instantiate(FireBallPrefab);
+			fireBall.transform.position = fireBallPlace.transform.position;
 			// The facing yaw is rounded because eulerAngles can return values like 224.99. Yaws
 			// 225, 135 and 45 are matched to the jump directions, and any other yaw, 315 in
 			// practice, takes the last case.
 			if(Mathf.Round(transform.eulerAngles.y)==225)
 			{
-				_firePrefab.transform.localEulerAngles=new Vector3(-45f,45f,0f);
+				fireBall.transform.localEulerAngles=new Vector3(-45f,45f,0f);
 			}
 			else if(Mathf.Round(transform.eulerAngles.y)==135)
 			{
-				_firePrefab.transform.localEulerAngles=new Vector3(-45f,-45f,0f);
+				fireBall.transform.localEulerAngles=new Vector3(-45f,-45f,0f);
 			}
 			else if(Mathf.Round(transform.eulerAngles.y)==45)
 			{
-				_firePrefab.transform.localEulerAngles=new Vector3(50f,-135f,0f);
+				fireBall.transform.localEulerAngles=new Vector3(50f,-135f,0f);
 			}
 			else
 			{
-				_firePrefab.transform.localEulerAngles=new Vector3(50f,135f,0f);
+				fireBall.transform.localEulerAngles=new Vector3(50f,135f,0f);
 			}
 			if ((PlayerPrefs.GetInt("Sound", 1) == 1) && FireSound)
 			{
 				audio.PlayOneShot(FireSound);
 			}
-			Destroy(_firePrefab,5f);
+			Destroy(fireBall,5f);
 		}
 		void initialMovement()
 		{
