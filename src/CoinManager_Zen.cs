@@ -49,10 +49,10 @@ public class CoinManager_Zen : MonoBehaviour
 		// The upper bound is exclusive, so rows rowCount-5 to rowCount-1 can be chosen; needs at
 		// least five rows.
 		int RowNumber = Random.Range (GridManager_Zen.rowCount - 5, GridManager_Zen.rowCount);
-		int ColumnNumber = Random.Range (0, GridManager_Zen.rows [RowNumber].transform.childCount);
+		int childIndex = Random.Range (0, GridManager_Zen.rows [RowNumber].transform.childCount);
 		// The cube's own yIndex is used instead of the child order, because grid keys use the
 		// cube's column index.
-		int columnIndex = GridManager_Zen.rows [RowNumber].transform.GetChild (ColumnNumber).GetComponent<Cube_Zen> ().yIndex;
+		int columnIndex = GridManager_Zen.rows [RowNumber].transform.GetChild (childIndex).GetComponent<Cube_Zen> ().yIndex;
 		int enemyValue = 0;
 		// Only cells marked free with 50 get a coin; an occupied or unknown cell skips this tick
 		// instead of retrying.

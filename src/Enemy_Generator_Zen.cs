@@ -109,14 +109,14 @@ public class Enemy_Generator_Zen : MonoBehaviour
 
             // Rows with a hollow gap have only three cubes, so the yIndex is read from the chosen
             // cube instead of using the child index.
-            int _rowChildCount = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
-            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_rowChildCount).GetComponent<Cube_Zen>().yIndex;
-            int _tempInt = 0;
-            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _tempInt))
+            int _childIndex = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
+            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_childIndex).GetComponent<Cube_Zen>().yIndex;
+            int _enemyValue = 0;
+            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _enemyValue))
             {
                 // Any value other than 50 means a coin (15) or a special tile value (2 to 7), so
                 // the spawn is skipped rather than retried.
-                if (_tempInt == 50)
+                if (_enemyValue == 50)
                 {
                     return _xPos.ToString() + "," + _yPos.ToString();
                 }
@@ -287,14 +287,14 @@ public class Enemy_Generator_Zen : MonoBehaviour
                     _enemy.transform.localEulerAngles = new Vector3(0, 135, 0);
             int busterXPos = 0;
             int busterYPos = 0;
-            string _p = _gameManager._player.GetComponent<Player_Zen>().getPlayerIndex();
-            if (_p == null)
+            string _playerIndex = _gameManager._player.GetComponent<Player_Zen>().getPlayerIndex();
+            if (_playerIndex == null)
             {
                 Destroy(_enemy);
                 return;
             }
-            busterXPos = System.Convert.ToInt32(_p.Split(',')[0]);
-            busterYPos = System.Convert.ToInt32(_p.Split(',')[1]);
+            busterXPos = System.Convert.ToInt32(_playerIndex.Split(',')[0]);
+            busterYPos = System.Convert.ToInt32(_playerIndex.Split(',')[1]);
                     _enemy.GetComponent<Buster_Zen>().Initilize(busterXPos, busterYPos, "Random", enemyNumber);
              _enemy.GetComponent<Buster_Zen>()._enemyGenerator = this;
                     break;

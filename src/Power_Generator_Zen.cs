@@ -80,12 +80,12 @@ public class Power_Generator_Zen : MonoBehaviour
                  _xPos = Random.Range(GridManager_Zen.rowCount - 12, GridManager_Zen.rowCount - 6);
             }
           
-            int _rowChildCount = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
-            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_rowChildCount).GetComponent<Cube_Zen>().yIndex;
-            int _tempInt =0;
-            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _tempInt))
+            int _childIndex = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
+            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_childIndex).GetComponent<Cube_Zen>().yIndex;
+            int _enemyValue =0;
+            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _enemyValue))
             {
-                if (_tempInt == 50)
+                if (_enemyValue == 50)
                 {
                     return _xPos.ToString() + "," + _yPos.ToString();
                 }
