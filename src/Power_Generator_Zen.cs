@@ -43,8 +43,7 @@ public class Power_Generator_Zen : MonoBehaviour
                 return;
             }
             DecidePowerNumber();
-            // Despite the name, this spawns the chosen power-up.
-            InstantiateEnemy();
+            InstantiatePowerUp();
             Invoke("Generate_PowerUp", powerGenerationGape);
         }
 
@@ -53,7 +52,7 @@ public class Power_Generator_Zen : MonoBehaviour
             powerNumber = Random.Range(0, powerObj.Length);
         }
 
-            void InstantiateEnemy()
+            void InstantiatePowerUp()
         {
             if (isCancelInvoke)
             {
