@@ -103,8 +103,8 @@ public class Power_Generator_Zen : MonoBehaviour
 
             void AssingBehaviour(GameObject _power)
         {
-            int shiledXPos =0;
-            int shiledYPos =0;
+            int powerXPos =0;
+            int powerYPos =0;
             string _poss=null;
 
 
@@ -113,78 +113,78 @@ public class Power_Generator_Zen : MonoBehaviour
             switch (_power.name)
             {
                 case "Shield(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "Watch(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "FreezeBlast(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
 
                 case "Teleport(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "Rocket(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
             }
