@@ -1282,12 +1282,11 @@ public class Player_Zen : MonoBehaviour
 			}			
 		}
 	
-	void SetDirection (int xSign, int ySign, int zSign, int xIncrement, int yIncrement, Vector3 forward)
+	void SetDirection (int xSign, int ySign, int zSign, int columnStep, int rowStep, Vector3 forward)
 	{
-		// The parameter names are crossed: xIncrement is added to yPos and yIncrement to xPos.
-		// Callers pass the row step as yIncrement (always 1) and the column shift as xIncrement.
-		yPos += xIncrement;
-		xPos += yIncrement;
+		// Callers pass the column shift as columnStep and the row step as rowStep (always 1).
+		yPos += columnStep;
+		xPos += rowStep;
 		
 		int cubeValue = 0;
 		
@@ -1296,8 +1295,8 @@ public class Player_Zen : MonoBehaviour
 			// Values 5 and 6 mark blast-area cubes; the step is undone so the player stays put and
 			// no jump starts.
 			if (cubeValue == 5 || cubeValue == 6) {
-				yPos -= xIncrement;
-				xPos -= yIncrement;
+				yPos -= columnStep;
+				xPos -= rowStep;
 				return;
 			}
 		}
