@@ -1190,9 +1190,6 @@ public class Player_Zen : MonoBehaviour
 			if (Vector3.Distance (TouchStartPos, TouchCurrPos) > 50) {
 				takeInput = false;
 				
-				float xComp = Mathf.Abs (TouchCurrPos.x - TouchStartPos.x);
-				float yComp = Mathf.Abs (TouchCurrPos.y - TouchStartPos.y);
-				
 				if (TouchCurrPos.x > TouchStartPos.x) {
 					CancelInvoke ("SendPlayerDownWithCube");
 					InputGiven ("right");
