@@ -42,7 +42,7 @@ public class Player_Zen : MonoBehaviour
 	//no input while player is blobster captured
 	//this store the collided enemy game object so that on player break it can 
 	//be destroyed
-	GameObject enemyTemp;
+	GameObject capturingEnemy;
 	int tapCount;
 	int life;
 	
@@ -883,7 +883,7 @@ public class Player_Zen : MonoBehaviour
 	{
 		tapCount = 0;
 		isCharacterFroze = true;
-		enemyTemp = _enemyObject;
+		capturingEnemy = _enemyObject;
 	}
 	
 	void AssignPlayerUpdate ()
@@ -899,7 +899,7 @@ public class Player_Zen : MonoBehaviour
 		isCharacterFroze = false;
 		
 		// The capturing enemy is destroyed on release so it cannot catch the player again at once.
-		DetectForBehaviour (enemyTemp);
+		DetectForBehaviour (capturingEnemy);
 		
 		if (iceCube) {
 			Destroy (iceCube);
