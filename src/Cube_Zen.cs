@@ -29,15 +29,6 @@ public class Cube_Zen : MonoBehaviour {
 	{
 		value = _value;
 		
-		int subValue = 0;
-		// subValue is worked out from the atmosphere here but no branch below reads it.
-		if(Background_Zen.AtmosphereType == 0)
-			subValue = 1;
-		else if(Background_Zen.AtmosphereType == 1)
-			subValue = 4;
-		else if(Background_Zen.AtmosphereType == 2)
-			subValue = 3;
-
 		// All decorations are hidden first so reassigning a value never leaves an earlier tree or
 		// spike showing.
 		TreeObject1.SetActive (false);
