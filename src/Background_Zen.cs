@@ -39,9 +39,9 @@ public class Background_Zen : MonoBehaviour
 		_camera = GetComponent<Camera> ();
 		// Both lists use the same start index, so colorSchemas1 must be at least as long as
 		// colorSchemas.
-		int k = UnityEngine.Random.Range (0, colorSchemas.Length);
-		colorCountUpper = k;
-		colorCountDown = k;
+		int startIndex = UnityEngine.Random.Range (0, colorSchemas.Length);
+		colorCountUpper = startIndex;
+		colorCountDown = startIndex;
 		ApplyColorUpper (colorSchemas [colorCountUpper]);
 		ApplyColorDown (colorSchemas1 [colorCountDown]);
 		tweenColorUpper.from = colorSchemas [colorCountUpper];

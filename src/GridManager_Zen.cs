@@ -64,9 +64,9 @@ public class GridManager_Zen : MonoBehaviour
         GameObject _row = new GameObject("GameObject");
         _row.name = rowCount.ToString();
         _row.transform.parent = _instance.transform;
-        TweenPosition _tweenPlayer = _row.AddComponent<TweenPosition>();
-        _tweenPlayer.ignoreTimeScale = false;
-        _tweenPlayer.enabled = false;
+        TweenPosition _tweenRow = _row.AddComponent<TweenPosition>();
+        _tweenRow.ignoreTimeScale = false;
+        _tweenRow.enabled = false;
         int _hollowCounter = 0;
         for (int i = 0; i < 4; i++)
         {
