@@ -29,7 +29,7 @@ public class GameOver_Zen : MonoBehaviour {
 		// The score is submitted on every game over, not only for a new best.
 		Leaderboard.SendScoreLeaderboard(PlayerPrefs.GetInt("Score_Zen" , 0) , "arcade_highscore");
 		BackgroundSound.StopMusic();
-		if(PlayerPrefs.GetInt("Sound" , 1) == 1 &&(bool)gameOverSound) {
+		if(PlayerPrefs.GetInt("Sound" , 1) == 1 && gameOverSound) {
 			audio.PlayOneShot(gameOverSound);
 		}
 		// The short delay lets the game-over screen draw before the screenshot is taken for

@@ -35,12 +35,12 @@ public class Selubus_Zen : MonoBehaviour {
 		}
 		void OnEnable()
 		{
-			Player_Zen._StopEnemy += new Player_Zen.StopEnemy(StopMovement);
+			Player_Zen._StopEnemy += StopMovement;
 
 		}
 		void OnDisable()
 		{
-			Player_Zen._StopEnemy -= new Player_Zen.StopEnemy(StopMovement);
+			Player_Zen._StopEnemy -= StopMovement;
 
 		}
 
