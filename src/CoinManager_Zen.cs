@@ -57,9 +57,7 @@ public class CoinManager_Zen : MonoBehaviour
 		// Only cells marked free with 50 get a coin; an occupied or unknown cell skips this tick
 		// instead of retrying.
 		if (GridManager_Zen.EnemyVaules.TryGetValue (RowNumber + "," + columnIndex, out enemyValue)) {
-			if (enemyValue == 50)
-				;
-			else
+			if (enemyValue != 50)
 				return;
 		} else {
 			Debug.Log ("coin No Data ");
