@@ -70,12 +70,12 @@ public class Blobster_Zen : MonoBehaviour {
 		transform.position = EndPos;
 		// Gameplay starts directly in hop mode, starting from a completed position with timer
 		// reset below 1.
-		thisUpdate = new ThisUpdate(Character_Movement);
+		thisUpdate = Character_Movement;
 	}
 	
 	void AssignIntialUpdate(){
 		if(GameManager_Zen.isGamePlaying){
-			thisUpdate = new ThisUpdate(initialMovement);
+			thisUpdate = initialMovement;
 		}
 	}
 	
@@ -101,7 +101,7 @@ public class Blobster_Zen : MonoBehaviour {
 		if(isLevelClear == true){
 			Invoke("DestoryThis",3);
 			// A cleared level floats the enemy upward for 3 seconds before it is removed.
-			thisUpdate = new ThisUpdate(CharacterUp);
+			thisUpdate = CharacterUp;
 		}else{
 			thisUpdate = null;
 		}
@@ -141,7 +141,7 @@ public class Blobster_Zen : MonoBehaviour {
 		IceCube.SetActive(false);
 		isFreezeBlast = false;
 		GetComponent<Collider>().enabled = true;
-		thisUpdate = new ThisUpdate(Character_Movement);
+		thisUpdate = Character_Movement;
 	}
 	
 	#region initialMovement
@@ -161,7 +161,7 @@ public class Blobster_Zen : MonoBehaviour {
 			if(isFreezeBlast){
 				IntitateIceCube();
 			}else{
-				thisUpdate = new ThisUpdate(Character_Movement);
+				thisUpdate = Character_Movement;
 			}
 		}
 	}
@@ -210,7 +210,7 @@ public class Blobster_Zen : MonoBehaviour {
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;
 				}
 				Invoke("DestoryThis",3);
-				thisUpdate = new ThisUpdate(CharacterOut);
+				thisUpdate = CharacterOut;
 			}else{
 				
 				// Stays on its cell and reclaims it, so touching the player leaves it frozen
@@ -371,7 +371,7 @@ public class Blobster_Zen : MonoBehaviour {
 		
 		timer = 0;
 		transform.eulerAngles = forward;
-		thisUpdate = new ThisUpdate(Character_Movement);
+		thisUpdate = Character_Movement;
 		PlayAnimation("Jump",1.0f);
 		if(PlayerPrefs.GetInt("Sound",1) == 1){
 			if(JumpSound){

@@ -150,7 +150,7 @@ public class Froster_Zen : MonoBehaviour
 	void AssignIntialUpdate ()
 	{
 		if (GameManager_Zen.isGamePlaying) {
-			thisUpdate = new ThisUpdate (initialMovement);
+			thisUpdate = initialMovement;
 		}
 	}
 	// Update is called once per frame
@@ -176,7 +176,7 @@ public class Froster_Zen : MonoBehaviour
 		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
-			thisUpdate = new ThisUpdate (CharacterUp);
+			thisUpdate = CharacterUp;
 		} else {                  
 			thisUpdate = null;
 		}
@@ -222,7 +222,7 @@ public class Froster_Zen : MonoBehaviour
 		IceCube.SetActive (false);
 		isFreezeBlast = false;
 		collider.enabled = true;
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 	}
 	void initialMovement ()
 	{
@@ -236,7 +236,7 @@ public class Froster_Zen : MonoBehaviour
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {
-				thisUpdate = new ThisUpdate (Character_Movement);
+				thisUpdate = Character_Movement;
 			}
 		}
 	}
@@ -283,7 +283,7 @@ public class Froster_Zen : MonoBehaviour
 				}
                         
 				Invoke ("DestoryThis", 3f);
-				thisUpdate = new ThisUpdate (CharacterOut);
+				thisUpdate = CharacterOut;
 			} else {     
 				if (isCollidedWithPlayer) {
 					if (this.xPos >= 0 && this.yPos >= 0) {
@@ -418,7 +418,7 @@ public class Froster_Zen : MonoBehaviour
 		}
 		timer = 0f;
 		transform.eulerAngles = forward;     
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 		PlayAnimation ("Jump", 1f);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			if (JumpSound) {

@@ -96,12 +96,12 @@ public class Fruza_Zen : MonoBehaviour
 			        
 		// Hopping starts immediately, and the first arc has zero travel because start and end are
 		// the same.
-		thisUpdate = new ThisUpdate (Character_Movement);
+		thisUpdate = Character_Movement;
 	}
 	void AssignIntialUpdate ()
 	{
 		if (GameManager_Zen.isGamePlaying) {
-			thisUpdate = new ThisUpdate (initialMovement);
+			thisUpdate = initialMovement;
 		}
 	}
 	// Update is called once per frame
@@ -127,7 +127,7 @@ public class Fruza_Zen : MonoBehaviour
 		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
-			thisUpdate = new ThisUpdate (CharacterUp);
+			thisUpdate = CharacterUp;
 		} else {                  
 			thisUpdate = null;
 		}
@@ -168,7 +168,7 @@ public class Fruza_Zen : MonoBehaviour
 		IceCube.SetActive (false);
 		isFreezeBlast = false;
 		collider.enabled = true;
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 	}
 	void initialMovement ()
 	{
@@ -181,7 +181,7 @@ public class Fruza_Zen : MonoBehaviour
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {
-				thisUpdate = new ThisUpdate (Character_Movement);
+				thisUpdate = Character_Movement;
 			}
 		}
 	}
@@ -228,7 +228,7 @@ public class Fruza_Zen : MonoBehaviour
 				}
 
 				Invoke ("DestoryThis", 3f);
-				thisUpdate = new ThisUpdate (CharacterOut);
+				thisUpdate = CharacterOut;
 			} else {     
 				if (isCollidedWithPlayer) {
 					if (this.xPos >= 0 && this.yPos >= 0) {
@@ -360,7 +360,7 @@ public class Fruza_Zen : MonoBehaviour
 		}
 		timer = 0f;
 		transform.eulerAngles = forward;     
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 		PlayAnimation ("Jump", 1f);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			if (JumpSound) {

@@ -212,7 +212,7 @@ public class Player_Zen : MonoBehaviour
 			}
 			
 			StopPlayerForTimeSpan (5, col.gameObject);
-			thisUpdate = new Player_Zen.ThisUpdate (BlobsterCaptureUpdate);
+			thisUpdate = BlobsterCaptureUpdate;
 			transform.localScale = new Vector3 (1,1,1);
 			col.GetComponent<Blobster_Zen>().CollideWithPlayer ();
 			}
@@ -325,7 +325,7 @@ public class Player_Zen : MonoBehaviour
 			}
 			
 			StopPlayerForTimeSpan (5, col.gameObject);
-			thisUpdate = new Player_Zen.ThisUpdate (BlobsterCaptureUpdate);
+			thisUpdate = BlobsterCaptureUpdate;
 			transform.localScale = new Vector3 (1,1,1);
 			}
 		else if (col.transform.tag == "ICECUBE" && thisUpdate==new Player_Zen.ThisUpdate(PlayerMovement) && isShieldPower) {
@@ -693,7 +693,7 @@ public class Player_Zen : MonoBehaviour
 	
 	void AssignTeleportMovement ()
 	{
-		thisUpdate = new Player_Zen.ThisUpdate (TeleportMovement);
+		thisUpdate = TeleportMovement;
 	}
 
 	void TeleportMovement ()
@@ -719,7 +719,7 @@ public class Player_Zen : MonoBehaviour
 				upperCubeCount--;
 				isTeleportPower = false;
 				transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0);
-				thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+				thisUpdate = PlayerMovement;
 				}
 		teleportMovementCount++;
 			}
@@ -794,7 +794,7 @@ public class Player_Zen : MonoBehaviour
 	
 	void CallRocketPower ()
 	{
-		thisUpdate = new Player_Zen.ThisUpdate (RocketPowerMovement);
+		thisUpdate = RocketPowerMovement;
 	}
 
 	public float parabolaHeight = 1;
@@ -815,7 +815,7 @@ public class Player_Zen : MonoBehaviour
 			isRocketPowerUp = false;
 			transform.position =GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yPlayerDifference,0);
 			upperCubeCount--;
-			thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+			thisUpdate = PlayerMovement;
 			}
 		}
 	#endregion
@@ -894,7 +894,7 @@ public class Player_Zen : MonoBehaviour
 		
 		transform.localScale = originalScale;
 		upperCubeCount--;
-		thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+		thisUpdate = PlayerMovement;
 		
 		isCharacterFroze = false;
 		
@@ -1091,7 +1091,7 @@ public class Player_Zen : MonoBehaviour
 				
 				// Input is accepted again only after landing; the power-up checks below may
 				// replace this update at once.
-				thisUpdate = new Player_Zen.ThisUpdate (GetInput_Mouse);
+				thisUpdate = GetInput_Mouse;
 				{
 					if (isTeleportPower) {
 						TelePortPower ();
@@ -1128,7 +1128,7 @@ public class Player_Zen : MonoBehaviour
 						}
 					}
 			} else {
-				thisUpdate = new Player_Zen.ThisUpdate (GameOverUpdate);
+				thisUpdate = GameOverUpdate;
 				PlayerOutGameOver ();
 			}
 		}
@@ -1159,7 +1159,7 @@ public class Player_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			PlayAnimation ("Drop", 2);
-			thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+			thisUpdate = PlayerMovement;
 		}
 		}
 	
@@ -1319,7 +1319,7 @@ public class Player_Zen : MonoBehaviour
 			EndPos += new Vector3 (0.752f * xSign, 0.922f * ySign, 0.752f * zSign);
 			}			
 		
-		thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+		thisUpdate = PlayerMovement;
 		PlayAnimation ("Jump", 2);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1 && JumpSound) {
 			audio.PlayOneShot (JumpSound);
