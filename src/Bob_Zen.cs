@@ -131,9 +131,9 @@ public class Bob_Zen : MonoBehaviour
 	
 	public void IntitateParticles()
 	{
-		GameObject _tempParticles = Instantiate(deadParticlesPrefab) as GameObject;
-		_tempParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
-		Destroy(_tempParticles, 3.0f);
+		GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
+		deadParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles, 3.0f);
 		
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}

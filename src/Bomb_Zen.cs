@@ -193,9 +193,9 @@ public class Bomb_Zen : MonoBehaviour
 		// Any key present in GridValues counts, including tiles whose value is 0.
 		if(isValidIndex(row,column))
 		{
-			GameObject _tempParticles = Instantiate(BlasParticlePrefab) as GameObject;
-			_tempParticles.transform.localPosition = GridManager_Zen.GridObjects[row.ToString()+","+column.ToString()].transform.localPosition+new Vector3(0,0.6f,0);
-			Destroy(_tempParticles, 0.7f);
+			GameObject blastParticles = Instantiate(BlasParticlePrefab) as GameObject;
+			blastParticles.transform.localPosition = GridManager_Zen.GridObjects[row.ToString()+","+column.ToString()].transform.localPosition+new Vector3(0,0.6f,0);
+			Destroy(blastParticles, 0.7f);
 		}
 	}
 	
@@ -245,9 +245,9 @@ public class Bomb_Zen : MonoBehaviour
 	
 	public void IntitateParticles()
 	{
-		GameObject _tempParticles = Instantiate(deadParticlesPrefab) as GameObject;
-		_tempParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
-		Destroy(_tempParticles, 3.0f);
+		GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
+		deadParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles, 3.0f);
 		
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}
