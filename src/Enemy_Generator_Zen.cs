@@ -140,8 +140,8 @@ public class Enemy_Generator_Zen : MonoBehaviour
             {
                 case "Blobster_Zen(Clone)":
                     _enemy.transform.localEulerAngles = new Vector3(0, 135, 0);
-                    int _enXPos = 0;
-                    int _enyPos = 0;
+                    int blobsterXPos = 0;
+                    int blobsterYPos = 0;
 
                     string _poss = DecidePos(true);
                     if (_poss == null)
@@ -152,11 +152,11 @@ public class Enemy_Generator_Zen : MonoBehaviour
 
                     // _poss always has the form "x,y" as built in DecidePos, so both parts parse
                     // as integers.
-                    _enXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    _enyPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    blobsterXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    blobsterYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
 
 
-                    _enemy.GetComponent<Blobster_Zen>().Initilize(_enXPos, _enyPos, "Random", enemyNumber);
+                    _enemy.GetComponent<Blobster_Zen>().Initilize(blobsterXPos, blobsterYPos, "Random", enemyNumber);
             _enemy.GetComponent<Blobster_Zen>()._enemyGenerator = this;
                     break;
 
