@@ -232,7 +232,7 @@ public class Froster_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			Destroy (_shadow);
-			(transform).tag = "BLOBSTER";
+			transform.tag = "BLOBSTER";
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {

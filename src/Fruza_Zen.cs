@@ -177,7 +177,7 @@ public class Fruza_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			Destroy (_shadow);
-			(transform).tag = "FRUZA";
+			transform.tag = "FRUZA";
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {
