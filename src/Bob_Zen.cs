@@ -58,7 +58,7 @@ public class Bob_Zen : MonoBehaviour
 	
 	public void Initilize(int _xPos,int _yPos,string _directionType,int _enemyNumber)
 	{
-		timer = (float)0;
+		timer = 0;
 		xPos = _xPos;
 		yPos = _yPos;
 		enemyNumber = _enemyNumber;
@@ -131,9 +131,9 @@ public class Bob_Zen : MonoBehaviour
 	
 	public void IntitateParticles()
 	{
-		GameObject _tempParticles = Instantiate(deadParticlesPrefab) as GameObject;
-		_tempParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
-		Destroy(_tempParticles, 3.0f);
+		GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
+		deadParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles, 3.0f);
 		
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}
@@ -237,8 +237,8 @@ public class Bob_Zen : MonoBehaviour
 			else
 			transform.position = EndPos;
 			
-			bool check = Check_OutOfArea();
-			if(check)
+			bool isOutOfArea = Check_OutOfArea();
+			if(isOutOfArea)
 			{
 				if(xPos>=0 && yPos>=0)
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;
@@ -267,7 +267,7 @@ public class Bob_Zen : MonoBehaviour
 					else
 					{
 				setNextStep();
-				timer = (float)0;
+				timer = 0;
 					}
 			}
 		}
@@ -336,8 +336,8 @@ public class Bob_Zen : MonoBehaviour
 		{
 			// Random.Range with integer arguments excludes the upper bound, so this gives 0 to 3
 			// with equal chance.
-			int tempIndex = Random.Range(0,4); 
-			if(tempIndex==0)
+			int randomDirection = Random.Range(0,4); 
+			if(randomDirection==0)
 			{
 				if(xPos%2==0)
 				{
@@ -349,7 +349,7 @@ public class Bob_Zen : MonoBehaviour
 				}
 			}
 			else
-			if(tempIndex==1)
+			if(randomDirection==1)
 			{
 				if(xPos%2==0)
 				{
@@ -362,7 +362,7 @@ public class Bob_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==2)
+			if(randomDirection==2)
 			{
 				if(xPos%2==0)
 				{
@@ -375,7 +375,7 @@ public class Bob_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==3)
+			if(randomDirection==3)
 			{
 				if(xPos%2==0)
 				{
@@ -462,7 +462,7 @@ public class Bob_Zen : MonoBehaviour
 		EndPos = GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yDifference,0);
 		}
 		
-		timer = (float)0;
+		timer = 0;
 		
 		transform.eulerAngles = forward;
 		

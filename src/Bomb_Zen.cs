@@ -63,7 +63,7 @@ public class Bomb_Zen : MonoBehaviour
 	
 	public void Initilize(int _xPos,int _yPos,string _directionType,int _enemyNumber)
 	{
-		timer = (float)0;
+		timer = 0;
 		xPos = _xPos;
 		yPos = _yPos;
 		enemyNumber = _enemyNumber;
@@ -87,7 +87,7 @@ public class Bomb_Zen : MonoBehaviour
 		
 		
 		// The integer Random.Range gives a delay of 2 or 3 seconds, never 4.
-		Invoke("StartTicking",(float)Random.Range(2,4));
+		Invoke("StartTicking",Random.Range(2,4));
 	}
 	
 	
@@ -193,9 +193,9 @@ public class Bomb_Zen : MonoBehaviour
 		// Any key present in GridValues counts, including tiles whose value is 0.
 		if(isValidIndex(row,column))
 		{
-			GameObject _tempParticles = Instantiate(BlasParticlePrefab) as GameObject;
-			_tempParticles.transform.localPosition = GridManager_Zen.GridObjects[row.ToString()+","+column.ToString()].transform.localPosition+new Vector3(0,0.6f,0);
-			Destroy(_tempParticles, 0.7f);
+			GameObject blastParticles = Instantiate(BlasParticlePrefab) as GameObject;
+			blastParticles.transform.localPosition = GridManager_Zen.GridObjects[row.ToString()+","+column.ToString()].transform.localPosition+new Vector3(0,0.6f,0);
+			Destroy(blastParticles, 0.7f);
 		}
 	}
 	
@@ -245,9 +245,9 @@ public class Bomb_Zen : MonoBehaviour
 	
 	public void IntitateParticles()
 	{
-		GameObject _tempParticles = Instantiate(deadParticlesPrefab) as GameObject;
-		_tempParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
-		Destroy(_tempParticles, 3.0f);
+		GameObject deadParticles = Instantiate(deadParticlesPrefab) as GameObject;
+		deadParticles.transform.position = transform.position + new Vector3(0,0.2f,0);
+		Destroy(deadParticles, 3.0f);
 		
 		Leaderboard.ReportAchievement("destroy_any_enemy");
 	}
@@ -349,8 +349,8 @@ public class Bomb_Zen : MonoBehaviour
 			else
 			transform.position = EndPos;
 			
-			bool check = Check_OutOfArea();
-			if(check)
+			bool isOutOfArea = Check_OutOfArea();
+			if(isOutOfArea)
 			{
 				if(xPos>=0 && yPos>=0)
 					GridManager_Zen.EnemyVaules[xPos.ToString()+","+yPos.ToString()] = 50;
@@ -375,7 +375,7 @@ public class Bomb_Zen : MonoBehaviour
 				else
 				{
 				setNextStep();
-				timer = (float)0;
+				timer = 0;
 				}
 			}
 		}
@@ -438,8 +438,8 @@ public class Bomb_Zen : MonoBehaviour
 		else
 		if(DirectionType == "Random")
 		{
-			int tempIndex = Random.Range(0,4); 
-			if(tempIndex==0)
+			int randomDirection = Random.Range(0,4); 
+			if(randomDirection==0)
 			{
 				if(xPos%2==0)
 				{
@@ -451,7 +451,7 @@ public class Bomb_Zen : MonoBehaviour
 				}
 			}
 			else
-			if(tempIndex==1)
+			if(randomDirection==1)
 			{
 				if(xPos%2==0)
 				{
@@ -464,7 +464,7 @@ public class Bomb_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==2)
+			if(randomDirection==2)
 			{
 				if(xPos%2==0)
 				{
@@ -477,7 +477,7 @@ public class Bomb_Zen : MonoBehaviour
 			}
 			
 			else
-			if(tempIndex==3)
+			if(randomDirection==3)
 			{
 				if(xPos%2==0)
 				{
@@ -557,7 +557,7 @@ public class Bomb_Zen : MonoBehaviour
 		EndPos = GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yDifference,0);
 		}
 		
-		timer = (float)0;
+		timer = 0;
 		
 		transform.eulerAngles = forward;
 		

@@ -127,30 +127,30 @@ public class Froster_Zen : MonoBehaviour
 	}
 	void IntitiateFireCube ()
 	{                     
-		GameObject particles = Instantiate (IceCubePrefab)as GameObject;
+		GameObject iceCubeShot = Instantiate (IceCubePrefab)as GameObject;
 		// The projectile is placed relative to the enemy and then unparented, so it keeps that
 		// spawn point but does not follow the enemy afterwards.
-		particles.transform.parent = transform;
-		particles.transform.localPosition = Vector3.zero + new Vector3 (0, 0.5f, 0);   
-		particles.GetComponent <IceCubeFroster_Zen> ().intiaterFroster = gameObject;  
-		particles.transform.parent = null;
-		particles.tag = "ICECUBE";
+		iceCubeShot.transform.parent = transform;
+		iceCubeShot.transform.localPosition = Vector3.zero + new Vector3 (0, 0.5f, 0);   
+		iceCubeShot.GetComponent <IceCubeFroster_Zen> ().intiaterFroster = gameObject;  
+		iceCubeShot.transform.parent = null;
+		iceCubeShot.tag = "ICECUBE";
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			audio.PlayOneShot (iceCubeFireSound);  
 		}                                           
 		// Facing 225 degrees shoots along one diagonal. Any other facing uses the opposite yaw.
 		if (Mathf.Round (transform.eulerAngles.y) == 225) {
-			particles.transform.localEulerAngles = new Vector3 (-40f, 45f, 0f);
+			iceCubeShot.transform.localEulerAngles = new Vector3 (-40f, 45f, 0f);
 		} else {
-			particles.transform.localEulerAngles = new Vector3 (-40f, -45f, 0f);
+			iceCubeShot.transform.localEulerAngles = new Vector3 (-40f, -45f, 0f);
 		}
 		// The projectile is removed after 5 seconds even if it never hits anything.
-		Destroy (particles, 5f);
+		Destroy (iceCubeShot, 5f);
 	}
 	void AssignIntialUpdate ()
 	{
 		if (GameManager_Zen.isGamePlaying) {
-			thisUpdate = new ThisUpdate (initialMovement);
+			thisUpdate = initialMovement;
 		}
 	}
 	// Update is called once per frame
@@ -176,7 +176,7 @@ public class Froster_Zen : MonoBehaviour
 		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
-			thisUpdate = new ThisUpdate (CharacterUp);
+			thisUpdate = CharacterUp;
 		} else {                  
 			thisUpdate = null;
 		}
@@ -222,7 +222,7 @@ public class Froster_Zen : MonoBehaviour
 		IceCube.SetActive (false);
 		isFreezeBlast = false;
 		collider.enabled = true;
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 	}
 	void initialMovement ()
 	{
@@ -232,11 +232,11 @@ public class Froster_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			Destroy (_shadow);
-			(transform).tag = "BLOBSTER";
+			transform.tag = "BLOBSTER";
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {
-				thisUpdate = new ThisUpdate (Character_Movement);
+				thisUpdate = Character_Movement;
 			}
 		}
 	}
@@ -272,20 +272,18 @@ public class Froster_Zen : MonoBehaviour
 				transform.position = EndPos;
 			}
 
-			bool isOutsideAreaX = false;
-
             
 
 			// on enter out my cube system	               
-			isOutsideAreaX = Check_OutOfArea ();
-			if (isOutsideAreaX) {       
+			bool isOutOfArea = Check_OutOfArea ();
+			if (isOutOfArea) {       
 				if (this.xPos >= 0 && this.yPos >= 0) {
 					// The cell is released before falling, so other enemies may enter it.
 					GridManager_Zen.EnemyVaules [this.xPos.ToString () + "," + this.yPos.ToString ()] = 50;
 				}
                         
 				Invoke ("DestoryThis", 3f);
-				thisUpdate = new ThisUpdate (CharacterOut);
+				thisUpdate = CharacterOut;
 			} else {     
 				if (isCollidedWithPlayer) {
 					if (this.xPos >= 0 && this.yPos >= 0) {
@@ -341,26 +339,26 @@ public class Froster_Zen : MonoBehaviour
 				}
 			}
 		} else if (DirectionType == "Random") {
-			int Ftimer = UnityEngine.Random.Range (0, 4);
-			if (Ftimer == 0) {
+			int randomDirection = UnityEngine.Random.Range (0, 4);
+			if (randomDirection == 0) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, -1, -1, 1, 1, new Vector3 (0f, 135f, 0f));
 				} else {                 
 					SetDirection (1, -1, -1, 1, 0, new Vector3 (0f, 135f, 0f));
 				}
-			} else if (Ftimer == 1) {
+			} else if (randomDirection == 1) {
 				if (xPos % 2 == 0) {                                          
 					SetDirection (-1, -1, -1, 1, 0, new Vector3 (0f, 225f, 0f));
 				} else {                     
 					SetDirection (-1, -1, -1, 1, -1, new Vector3 (0f, 225f, 0f));
 				}
-			} else if (Ftimer == 2) {
+			} else if (randomDirection == 2) {
 				if (xPos % 2 == 0) {
 					SetDirection (-1, 1, 1, -1, 0, new Vector3 (0f, 315f, 0f));
 				} else {
 					SetDirection (-1, 1, 1, -1, -1, new Vector3 (0f, 315f, 0f));
 				}
-			} else if (Ftimer == 3) {
+			} else if (randomDirection == 3) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, 1, 1, -1, 1, new Vector3 (0f, 45f, 0f));
 				} else {
@@ -420,7 +418,7 @@ public class Froster_Zen : MonoBehaviour
 		}
 		timer = 0f;
 		transform.eulerAngles = forward;     
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 		PlayAnimation ("Jump", 1f);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			if (JumpSound) {

@@ -96,12 +96,12 @@ public class Fruza_Zen : MonoBehaviour
 			        
 		// Hopping starts immediately, and the first arc has zero travel because start and end are
 		// the same.
-		thisUpdate = new ThisUpdate (Character_Movement);
+		thisUpdate = Character_Movement;
 	}
 	void AssignIntialUpdate ()
 	{
 		if (GameManager_Zen.isGamePlaying) {
-			thisUpdate = new ThisUpdate (initialMovement);
+			thisUpdate = initialMovement;
 		}
 	}
 	// Update is called once per frame
@@ -127,7 +127,7 @@ public class Fruza_Zen : MonoBehaviour
 		CancelInvoke ("DeactivateFreezeBlast");
 		if (isLevelClear) {
 			Invoke ("DestoryThis", 3f);
-			thisUpdate = new ThisUpdate (CharacterUp);
+			thisUpdate = CharacterUp;
 		} else {                  
 			thisUpdate = null;
 		}
@@ -168,7 +168,7 @@ public class Fruza_Zen : MonoBehaviour
 		IceCube.SetActive (false);
 		isFreezeBlast = false;
 		collider.enabled = true;
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 	}
 	void initialMovement ()
 	{
@@ -177,11 +177,11 @@ public class Fruza_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			Destroy (_shadow);
-			(transform).tag = "FRUZA";
+			transform.tag = "FRUZA";
 			if (isFreezeBlast) {
 				IntitateIceCube ();        
 			} else {
-				thisUpdate = new ThisUpdate (Character_Movement);
+				thisUpdate = Character_Movement;
 			}
 		}
 	}
@@ -217,20 +217,18 @@ public class Fruza_Zen : MonoBehaviour
 				transform.position = EndPos;
 			}
 
-			bool isOutsideAreaX = false;
-
 
 
 			// on enter out my cube system	               
-			isOutsideAreaX = Check_OutOfArea ();
-			if (isOutsideAreaX) {       
+			bool isOutOfArea = Check_OutOfArea ();
+			if (isOutOfArea) {       
 				if (this.xPos >= 0 && this.yPos >= 0) {
 					// The cell is released before the fall so it can be reused.
 					GridManager_Zen.EnemyVaules [this.xPos.ToString () + "," + this.yPos.ToString ()] = 50;
 				}
 
 				Invoke ("DestoryThis", 3f);
-				thisUpdate = new ThisUpdate (CharacterOut);
+				thisUpdate = CharacterOut;
 			} else {     
 				if (isCollidedWithPlayer) {
 					if (this.xPos >= 0 && this.yPos >= 0) {
@@ -283,26 +281,26 @@ public class Fruza_Zen : MonoBehaviour
 				}
 			}
 		} else if (DirectionType == "Random") {
-			int Ftimer = UnityEngine.Random.Range (0, 4);
-			if (Ftimer == 0) {
+			int randomDirection = UnityEngine.Random.Range (0, 4);
+			if (randomDirection == 0) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, -1, -1, 1, 1, new Vector3 (0f, 135f, 0f));
 				} else {                 
 					SetDirection (1, -1, -1, 1, 0, new Vector3 (0f, 135f, 0f));
 				}
-			} else if (Ftimer == 1) {
+			} else if (randomDirection == 1) {
 				if (xPos % 2 == 0) {                                          
 					SetDirection (-1, -1, -1, 1, 0, new Vector3 (0f, 225f, 0f));
 				} else {                     
 					SetDirection (-1, -1, -1, 1, -1, new Vector3 (0f, 225f, 0f));
 				}
-			} else if (Ftimer == 2) {
+			} else if (randomDirection == 2) {
 				if (xPos % 2 == 0) {
 					SetDirection (-1, 1, 1, -1, 0, new Vector3 (0f, 315f, 0f));
 				} else {
 					SetDirection (-1, 1, 1, -1, -1, new Vector3 (0f, 315f, 0f));
 				}
-			} else if (Ftimer == 3) {
+			} else if (randomDirection == 3) {
 				if (xPos % 2 == 0) {                                       
 					SetDirection (1, 1, 1, -1, 1, new Vector3 (0f, 45f, 0f));
 				} else {
@@ -362,7 +360,7 @@ public class Fruza_Zen : MonoBehaviour
 		}
 		timer = 0f;
 		transform.eulerAngles = forward;     
-		thisUpdate = new ThisUpdate (Character_Movement); 
+		thisUpdate = Character_Movement; 
 		PlayAnimation ("Jump", 1f);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			if (JumpSound) {

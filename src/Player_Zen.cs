@@ -42,7 +42,7 @@ public class Player_Zen : MonoBehaviour
 	//no input while player is blobster captured
 	//this store the collided enemy game object so that on player break it can 
 	//be destroyed
-	GameObject enemyTemp;
+	GameObject capturingEnemy;
 	int tapCount;
 	int life;
 	
@@ -212,7 +212,7 @@ public class Player_Zen : MonoBehaviour
 			}
 			
 			StopPlayerForTimeSpan (5, col.gameObject);
-			thisUpdate = new Player_Zen.ThisUpdate (BlobsterCaptureUpdate);
+			thisUpdate = BlobsterCaptureUpdate;
 			transform.localScale = new Vector3 (1,1,1);
 			col.GetComponent<Blobster_Zen>().CollideWithPlayer ();
 			}
@@ -325,7 +325,7 @@ public class Player_Zen : MonoBehaviour
 			}
 			
 			StopPlayerForTimeSpan (5, col.gameObject);
-			thisUpdate = new Player_Zen.ThisUpdate (BlobsterCaptureUpdate);
+			thisUpdate = BlobsterCaptureUpdate;
 			transform.localScale = new Vector3 (1,1,1);
 			}
 		else if (col.transform.tag == "ICECUBE" && thisUpdate==new Player_Zen.ThisUpdate(PlayerMovement) && isShieldPower) {
@@ -670,9 +670,9 @@ public class Player_Zen : MonoBehaviour
 		
 		//First Cube Movement
 		//Particle Instantiate
-		GameObject obj = Instantiate (TeleportParticlePrefab)as GameObject;
-		obj.transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0) + new Vector3 (0, 0.15f, 0);
-		Destroy (obj, 2.1f);
+		GameObject oldCubeParticle = Instantiate (TeleportParticlePrefab)as GameObject;
+		oldCubeParticle.transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0) + new Vector3 (0, 0.15f, 0);
+		Destroy (oldCubeParticle, 2.1f);
 		
 		//move to next cube directly
 		xPos = _xIndex;
@@ -680,9 +680,9 @@ public class Player_Zen : MonoBehaviour
 		
 		//Second Cube Movement
 		//Particle Instantiate
-		GameObject obj1 = Instantiate (TeleportParticlePrefab)as GameObject;
-		obj1.transform.position = anotherCubePos + new Vector3 (0, 0.15f, 0);
-		Destroy (obj1, 2.1f);
+		GameObject newCubeParticle = Instantiate (TeleportParticlePrefab)as GameObject;
+		newCubeParticle.transform.position = anotherCubePos + new Vector3 (0, 0.15f, 0);
+		Destroy (newCubeParticle, 2.1f);
 		
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			audio.PlayOneShot (teleportSound);
@@ -693,7 +693,7 @@ public class Player_Zen : MonoBehaviour
 	
 	void AssignTeleportMovement ()
 	{
-		thisUpdate = new Player_Zen.ThisUpdate (TeleportMovement);
+		thisUpdate = TeleportMovement;
 	}
 
 	void TeleportMovement ()
@@ -719,7 +719,7 @@ public class Player_Zen : MonoBehaviour
 				upperCubeCount--;
 				isTeleportPower = false;
 				transform.position = GridManager_Zen.GridObjects [xPos.ToString () + "," + yPos.ToString ()].GetComponent<Cube_Zen>().getCubeChild ().position + new Vector3 (0, yPlayerDifference, 0);
-				thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+				thisUpdate = PlayerMovement;
 				}
 		teleportMovementCount++;
 			}
@@ -794,7 +794,7 @@ public class Player_Zen : MonoBehaviour
 	
 	void CallRocketPower ()
 	{
-		thisUpdate = new Player_Zen.ThisUpdate (RocketPowerMovement);
+		thisUpdate = RocketPowerMovement;
 	}
 
 	public float parabolaHeight = 1;
@@ -815,7 +815,7 @@ public class Player_Zen : MonoBehaviour
 			isRocketPowerUp = false;
 			transform.position =GridManager_Zen.GridObjects[xPos.ToString()+","+yPos.ToString()].GetComponent<Cube_Zen>().getCubeChild().position+new Vector3(0,yPlayerDifference,0);
 			upperCubeCount--;
-			thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+			thisUpdate = PlayerMovement;
 			}
 		}
 	#endregion
@@ -883,7 +883,7 @@ public class Player_Zen : MonoBehaviour
 	{
 		tapCount = 0;
 		isCharacterFroze = true;
-		enemyTemp = _enemyObject;
+		capturingEnemy = _enemyObject;
 	}
 	
 	void AssignPlayerUpdate ()
@@ -894,12 +894,12 @@ public class Player_Zen : MonoBehaviour
 		
 		transform.localScale = originalScale;
 		upperCubeCount--;
-		thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+		thisUpdate = PlayerMovement;
 		
 		isCharacterFroze = false;
 		
 		// The capturing enemy is destroyed on release so it cannot catch the player again at once.
-		DetectForBehaviour (enemyTemp);
+		DetectForBehaviour (capturingEnemy);
 		
 		if (iceCube) {
 			Destroy (iceCube);
@@ -1091,7 +1091,7 @@ public class Player_Zen : MonoBehaviour
 				
 				// Input is accepted again only after landing; the power-up checks below may
 				// replace this update at once.
-				thisUpdate = new Player_Zen.ThisUpdate (GetInput_Mouse);
+				thisUpdate = GetInput_Mouse;
 				{
 					if (isTeleportPower) {
 						TelePortPower ();
@@ -1128,7 +1128,7 @@ public class Player_Zen : MonoBehaviour
 						}
 					}
 			} else {
-				thisUpdate = new Player_Zen.ThisUpdate (GameOverUpdate);
+				thisUpdate = GameOverUpdate;
 				PlayerOutGameOver ();
 			}
 		}
@@ -1159,7 +1159,7 @@ public class Player_Zen : MonoBehaviour
 			transform.position = Vector3.Lerp (StartPos, EndPos, timer);
 		} else {
 			PlayAnimation ("Drop", 2);
-			thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+			thisUpdate = PlayerMovement;
 		}
 		}
 	
@@ -1189,9 +1189,6 @@ public class Player_Zen : MonoBehaviour
 			//drag
 			if (Vector3.Distance (TouchStartPos, TouchCurrPos) > 50) {
 				takeInput = false;
-				
-				float xComp = Mathf.Abs (TouchCurrPos.x - TouchStartPos.x);
-				float yComp = Mathf.Abs (TouchCurrPos.y - TouchStartPos.y);
 				
 				if (TouchCurrPos.x > TouchStartPos.x) {
 					CancelInvoke ("SendPlayerDownWithCube");
@@ -1282,12 +1279,11 @@ public class Player_Zen : MonoBehaviour
 			}			
 		}
 	
-	void SetDirection (int xSign, int ySign, int zSign, int xIncrement, int yIncrement, Vector3 forward)
+	void SetDirection (int xSign, int ySign, int zSign, int columnStep, int rowStep, Vector3 forward)
 	{
-		// The parameter names are crossed: xIncrement is added to yPos and yIncrement to xPos.
-		// Callers pass the row step as yIncrement (always 1) and the column shift as xIncrement.
-		yPos += xIncrement;
-		xPos += yIncrement;
+		// Callers pass the column shift as columnStep and the row step as rowStep (always 1).
+		yPos += columnStep;
+		xPos += rowStep;
 		
 		int cubeValue = 0;
 		
@@ -1296,8 +1292,8 @@ public class Player_Zen : MonoBehaviour
 			// Values 5 and 6 mark blast-area cubes; the step is undone so the player stays put and
 			// no jump starts.
 			if (cubeValue == 5 || cubeValue == 6) {
-				yPos -= xIncrement;
-				xPos -= yIncrement;
+				yPos -= columnStep;
+				xPos -= rowStep;
 				return;
 			}
 		}
@@ -1323,7 +1319,7 @@ public class Player_Zen : MonoBehaviour
 			EndPos += new Vector3 (0.752f * xSign, 0.922f * ySign, 0.752f * zSign);
 			}			
 		
-		thisUpdate = new Player_Zen.ThisUpdate (PlayerMovement);
+		thisUpdate = PlayerMovement;
 		PlayAnimation ("Jump", 2);
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1 && JumpSound) {
 			audio.PlayOneShot (JumpSound);

@@ -43,8 +43,7 @@ public class Power_Generator_Zen : MonoBehaviour
                 return;
             }
             DecidePowerNumber();
-            // Despite the name, this spawns the chosen power-up.
-            InstantiateEnemy();
+            InstantiatePowerUp();
             Invoke("Generate_PowerUp", powerGenerationGape);
         }
 
@@ -53,7 +52,7 @@ public class Power_Generator_Zen : MonoBehaviour
             powerNumber = Random.Range(0, powerObj.Length);
         }
 
-            void InstantiateEnemy()
+            void InstantiatePowerUp()
         {
             if (isCancelInvoke)
             {
@@ -80,12 +79,12 @@ public class Power_Generator_Zen : MonoBehaviour
                  _xPos = Random.Range(GridManager_Zen.rowCount - 12, GridManager_Zen.rowCount - 6);
             }
           
-            int _rowChildCount = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
-            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_rowChildCount).GetComponent<Cube_Zen>().yIndex;
-            int _tempInt =0;
-            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _tempInt))
+            int _childIndex = Random.Range(0, GridManager_Zen.rows[_xPos].transform.childCount);
+            int _yPos = GridManager_Zen.rows[_xPos].transform.GetChild(_childIndex).GetComponent<Cube_Zen>().yIndex;
+            int _enemyValue =0;
+            if (GridManager_Zen.EnemyVaules.TryGetValue(_xPos.ToString() + "," + _yPos.ToString(), out _enemyValue))
             {
-                if (_tempInt == 50)
+                if (_enemyValue == 50)
                 {
                     return _xPos.ToString() + "," + _yPos.ToString();
                 }
@@ -104,8 +103,8 @@ public class Power_Generator_Zen : MonoBehaviour
 
             void AssingBehaviour(GameObject _power)
         {
-            int shiledXPos =0;
-            int shiledYPos =0;
+            int powerXPos =0;
+            int powerYPos =0;
             string _poss=null;
 
 
@@ -114,78 +113,78 @@ public class Power_Generator_Zen : MonoBehaviour
             switch (_power.name)
             {
                 case "Shield(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "Watch(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "FreezeBlast(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
 
                 case "Teleport(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
 
                 case "Rocket(Clone)":
-                    shiledXPos = 0;
-                    shiledYPos = 0;
+                    powerXPos = 0;
+                    powerYPos = 0;
                     _poss = DecidePos(true);
                     if (_poss == null)
                     {
                         Destroy(_power);
                         return;
                     }
-                    shiledXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
-                    shiledYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
-                    _power.GetComponent<PowerCommon>().Initialize(shiledXPos, shiledYPos, powerNumber);
+                    powerXPos = System.Convert.ToInt32(_poss.Split(',')[0]);
+                    powerYPos = System.Convert.ToInt32(_poss.Split(',')[1]);
+                    _power.GetComponent<PowerCommon>().Initialize(powerXPos, powerYPos, powerNumber);
              _power.GetComponent<PowerCommon>()._powerGenerator = this;
                     break;
             }
