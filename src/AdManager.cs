@@ -4,7 +4,7 @@ public class AdManager : MonoBehaviour {
 
     public static AdManager instance;
 
-    public static int isPlayerDeathCounter;
+    public static int playerDeathCounter;
     void Start()
     {
         if (instance == null) instance = this;
@@ -102,7 +102,7 @@ public class AdManager : MonoBehaviour {
         // Show an ad
         if (Heyzap.HZInterstitialAd.IsAvailable("default"))
         {
-            isPlayerDeathCounter = 0;
+            playerDeathCounter = 0;
             Heyzap.HZInterstitialAd.ShowWithOptions(options);
         }
     }

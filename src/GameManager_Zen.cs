@@ -52,8 +52,8 @@ public class GameManager_Zen : MonoBehaviour
     {
 		// This counter is static and never reset here, so once it reaches 4 every later death
 		// shows an interstitial.
-		AdManager.isPlayerDeathCounter++;
-		if(AdManager.isPlayerDeathCounter>=4)
+		AdManager.playerDeathCounter++;
+		if(AdManager.playerDeathCounter>=4)
 		{
 			AdManager.instance.ShowInterstitial();
 		}

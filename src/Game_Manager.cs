@@ -105,10 +105,10 @@ public class Game_Manager : MonoBehaviour {
 	void	GameOver(){
 		this._nguiManager._gameUI.gameObject.SetActive(false);
 		
-		AdManager.isPlayerDeathCounter++;
+		AdManager.playerDeathCounter++;
 		// After the fourth death, every later death shows an interstitial while the counter is not
 		// reset.
-		if(AdManager.isPlayerDeathCounter>=4)	AdManager.instance.ShowInterstitial();
+		if(AdManager.playerDeathCounter>=4)	AdManager.instance.ShowInterstitial();
 		
 		PlayerPrefs.SetInt("VideoAdCount",PlayerPrefs.GetInt("VideoAdCount",0)+1);
 		// The optional video-ad popup is offered on every third game over, and only when a video

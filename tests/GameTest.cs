@@ -15,7 +15,7 @@ public abstract class GameTest : IDisposable {
 		Application.persistentDataPath = folder;
 		Time.timeScale = 1;
 		Application.isQuitting = false;
-		AdManager.isPlayerDeathCounter = 0;
+		AdManager.playerDeathCounter = 0;
 		UnityEngine.Random.seed = 1;
 		Engine.Exceptions.Clear();
 		Heyzap.HeyzapAds.ResetForTest();

@@ -350,7 +350,7 @@ public class ZenTests : GameTest {
 		PlayerPrefs.SetInt("VideoAdCount", 2);
 		PlayerPrefs.SetInt("Coins", 0);
 		StartRun();
-		AdManager.isPlayerDeathCounter = 3;
+		AdManager.playerDeathCounter = 3;
 		Runner.Wait(6);
 		Assert.Equal(1, Heyzap.HZInterstitialAd.ShownCount);
 		Assert.True(Shown("PopUp/WatchVideo"));
